@@ -1,0 +1,5 @@
+public struct BoxInfoEx
+{
+    public int iMapID;                   //门ID
+    public CityObject cityObject;
+}

@@ -1,0 +1,4 @@
+public class BattleStructs
+{
+    public const int GOODS_COUNT = 16;
+}
