@@ -1,0 +1,90 @@
+// The start: does the Unity player's part. Starts the stand-in servers, loads the first scene (/GameLauncher),
+// runs frames and carries out the commands typed on standard input (see README).
+using System;
+using System.IO;
+using System.Threading;
+using UnityEngine;
+
+public static class Program
+{
+	public const string FirstScene = "GameLauncher";
+
+	public static int Main(string[] args)
+	{
+		for (int i = 0; i + 1 < args.Length; i++)
+		{
+			if (args[i] == "--data") { Engine.DataPath = Path.GetFullPath(args[i + 1]); }
+		}
+		Application.LoadLevel(FirstScene);
+		RunFrames(1);
+		string line;
+		while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
+		{
+			if (!Command(line.Trim())) { break; }
+			RunFrames(1);
+		}
+		return 0;
+	}
+
+	/// <summary>Runs frames at the game's pace, so that sockets and downloads have their time.</summary>
+	public static void RunFrames(int n)
+	{
+		for (int i = 0; i < n && !Engine.QuitRequested; i++)
+		{
+			Engine.Step();
+			Thread.Sleep((int)(Engine.FrameTime * 1000));
+		}
+	}
+
+	static GameObject Target(string path)
+	{
+		GameObject go = GameObject.Find(path);
+		if (go == null) { Console.WriteLine("no active object at " + path); }
+		return go;
+	}
+
+	/// <summary>One command: click, send, type, key, wait, show, quit.</summary>
+	public static bool Command(string line)
+	{
+		if (line.Length == 0 || line.StartsWith("#")) { return true; }
+		string[] parts = line.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+		string arg = parts.Length > 1 ? parts[1] : null;
+		GameObject go;
+		switch (parts[0])
+		{
+			case "click":
+				if ((go = Target(arg)) != null) { go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver); }
+				break;
+			case "send":
+				if ((go = Target(arg)) != null && parts.Length > 2)
+				{
+					string[] m = parts[2].Split(new[] { ' ' }, 2);
+					go.SendMessage(m[0], m.Length > 1 ? m[1] : null, SendMessageOptions.DontRequireReceiver);
+				}
+				break;
+			case "type":
+				if ((go = Target(arg)) != null)
+				{
+					Component input = go.GetComponent("UIInput");
+					if (input != null) { input.GetType().GetProperty("text").SetValue(input, parts.Length > 2 ? parts[2] : string.Empty); }
+					else { Console.WriteLine("no UIInput at " + arg); }
+				}
+				break;
+			case "key":
+				Engine.KeysThisFrame.Add((KeyCode)Enum.Parse(typeof(KeyCode), arg));
+				break;
+			case "wait":
+				RunFrames(arg == null ? 1 : int.Parse(arg));
+				break;
+			case "show":
+				Console.Write(Engine.Show(arg));
+				break;
+			case "quit":
+				return false;
+			default:
+				Console.WriteLine("unknown command: " + parts[0]);
+				break;
+		}
+		return true;
+	}
+}

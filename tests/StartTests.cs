@@ -1,0 +1,18 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// Jobs of the start area.
+public class StartTests : GameTest
+{
+	[Fact]
+	public void TraceLogAppendsFileAndLine()
+	{
+		string log = Path.Combine(Application.persistentDataPath, "Trace.log");
+		File.WriteAllText(log, string.Empty);
+		Trace.Log("hello");
+		string line = File.ReadAllText(log);
+		Assert.Contains("StartTests.cs:", line);
+		Assert.EndsWith("] hello\r\n", line);
+	}
+}
