@@ -15,4 +15,15 @@ public class StartTests : GameTest
 		Assert.Contains("StartTests.cs:", line);
 		Assert.EndsWith("] hello\r\n", line);
 	}
+
+	[Fact]
+	public void DeviceInfoScreenShowsImeiAndImsi()
+	{
+		Phone.Answers["getIMEI"] = "867530900000001";
+		new GameObject("PhoneInfo").AddComponent<TestPhoneInfo>();
+		Engine.Step();
+		string screen = Engine.Show("/PhoneInfo");
+		Assert.Contains("[GUI \"867530900000001\"]", screen);
+		Assert.Contains("[GUI \"460000000000001\"]", screen);
+	}
 }

@@ -1,0 +1,64 @@
+// Stand-in for UnityEngine's bridge to the phone's Java side (AndroidJavaClass, AndroidJavaObject) and for the phone
+// itself: the game's activity answers each method from Phone.Answers (a plain phone's values, which a test may change);
+// every call is recorded in Phone.Calls.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public static class Phone
+	{
+		public static readonly Dictionary<string, object> Answers = new Dictionary<string, object>();
+		public static readonly List<string> Calls = new List<string>();
+
+		static Phone() { Reset(); }
+
+		public static void Reset()
+		{
+			Calls.Clear();
+			Answers.Clear();
+			Answers["getIMEI"] = "355000000000001";
+			Answers["getIMSI"] = "460000000000001";
+			Answers["getDeviceId"] = "a1b2c3d4e5f60718";
+			Answers["getUniqueID"] = "a1b2c3d4e5f60718";
+			Answers["getPhoneNumber"] = string.Empty;
+			Answers["getMacAddress"] = "02:00:00:00:00:01";
+			Answers["getDeviceModel"] = "Android Phone";
+			Answers["getSystemVersion"] = "4.4.2";
+			Answers["getPhoneOSInfo"] = "Android 4.4.2";
+			Answers["getScreenResolution"] = Screen.width + "*" + Screen.height;
+			Answers["getRamSize"] = 1024;
+			Answers["isConnected"] = true;
+			Answers["isWifiConnected"] = true;
+			Answers["getNetworkType"] = 1;
+		}
+
+		internal static object Answer(string className, string method, object[] args, Type type)
+		{
+			Calls.Add(className + "." + method + "(" + string.Join(", ", args ?? new object[0]) + ")");
+			if (method == "currentActivity") { return new AndroidJavaObject("currentActivity"); }
+			if (type != null && Answers.TryGetValue(method, out object v) && v != null)
+			{
+				return type.IsInstanceOfType(v) ? v : System.Convert.ChangeType(v, type);
+			}
+			return type != null && type.IsValueType ? Activator.CreateInstance(type) : null;
+		}
+	}
+
+	public class AndroidJavaObject : IDisposable
+	{
+		protected string m_className;
+		public AndroidJavaObject(string className, params object[] args) { m_className = className; }
+		public void Call(string methodName, params object[] args) { Phone.Answer(m_className, methodName, args, null); }
+		public T Call<T>(string methodName, params object[] args) { return (T)Phone.Answer(m_className, methodName, args, typeof(T)); }
+		public void CallStatic(string methodName, params object[] args) { Phone.Answer(m_className, methodName, args, null); }
+		public T CallStatic<T>(string methodName, params object[] args) { return (T)Phone.Answer(m_className, methodName, args, typeof(T)); }
+		public T GetStatic<T>(string fieldName) { return (T)Phone.Answer(m_className, fieldName, null, typeof(T)); }
+		public void Dispose() { }
+	}
+
+	public class AndroidJavaClass : AndroidJavaObject
+	{
+		public AndroidJavaClass(string className) : base(className) { }
+	}
+}
