@@ -49,7 +49,8 @@ public class Item
 	public static string ColorName(int iID)
 	{
 		G_ItemBase itemBase = GetBase(iID);
-		string name = itemBase.szName == null ? string.Empty : Encoding.UTF8.GetString(itemBase.szName).TrimEnd('\0');
+		int n = System.Array.IndexOf(itemBase.szName, (byte)0);
+		string name = Encoding.UTF8.GetString(itemBase.szName, 0, n < 0 ? itemBase.szName.Length : n);
 		return ColorValue(ref itemBase) + name + "[-]";
 	}
 }

@@ -11,7 +11,7 @@ using System.Text;
 /// 配置表读取。每张表是 Resources/Config/表名.txt (表名即行结构名, 如 G_ItemBase):
 /// 以 Tab 分隔, 第一行是字段名, 以后每行一条; 数组字段的元素以 ';' 分隔, 结构元素的字段以 ',' 分隔 (按声明顺序);
 /// 名字字段写文字 (存为 UTF-8, 补 0)。没有的列取 0, 数组总是按 SizeConst 补足。
-/// G_Xxx 的查询找不到时返回 0 且不改动 row。
+/// 查询找不到时返回 0, row 只补上空的数组。
 /// </summary>
 public static class ScriptInfo
 {
@@ -36,6 +36,16 @@ public static class ScriptInfo
 		int i = rows.FindIndex(match);
 		if (i < 0)
 		{
+			// 如原来的调用 (ref 结构按值传入传出), 行不变, 只是空的数组都按长度建好
+			object o = row;
+			foreach (FieldInfo f in typeof(T).GetFields())
+			{
+				if (f.FieldType.IsArray && f.GetValue(o) == null)
+				{
+					f.SetValue(o, Value(f, string.Empty));
+				}
+			}
+			row = (T)o;
 			return 0;
 		}
 		row = (T)Copy(rows[i]);
