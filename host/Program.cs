@@ -7,7 +7,7 @@ using UnityEngine;
 
 public static class Program
 {
-	public const string FirstScene = "GameLauncher";
+	public const string FirstScene = "UpdateScene";
 
 	public static int Main(string[] args)
 	{

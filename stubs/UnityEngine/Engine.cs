@@ -61,6 +61,7 @@ namespace UnityEngine
 			s_behaviours.Clear();
 			s_destroyQueue.Clear();
 			s_prefabs = null;
+			s_pendingScene = null;
 			Time.s_frame = 0;
 			QuitRequested = false;
 			Application.loadedLevelName = string.Empty;
@@ -107,6 +108,12 @@ namespace UnityEngine
 			{
 				s_destroyQueue.Remove(d);
 				DestroyNow(d.Key);
+			}
+			if (s_pendingScene != null)
+			{
+				string name = s_pendingScene;
+				s_pendingScene = null;
+				SwapScene(name);
 			}
 		}
 
@@ -438,7 +445,11 @@ namespace UnityEngine
 		}
 
 		/// <summary>Builds a scene's root objects: every prefab-list line under Scenes/NAME/ that has no deeper line above it.</summary>
-		public static void LoadScene(string name)
+		static string s_pendingScene;
+		/// <summary>Application.LoadLevel: the scene is swapped at the end of the frame, as Unity does.</summary>
+		public static void LoadScene(string name) { s_pendingScene = name; }
+
+		static void SwapScene(string name)
 		{
 			foreach (GameObject go in s_roots.Where(r => !r.m_bKeep).ToList()) { DestroyNow(go); }
 			Application.loadedLevelName = name;
