@@ -3,6 +3,7 @@
 using System;
 using System.IO;
 using System.Threading;
+using Servers;
 using UnityEngine;
 
 public static class Program
@@ -11,10 +12,17 @@ public static class Program
 
 	public static int Main(string[] args)
 	{
+		string serve = null;
+		int platformPort = StandInServers.PlatformPort, gamePort = StandInServers.GamePort, patchPort = StandInServers.PatchPort;
 		for (int i = 0; i + 1 < args.Length; i++)
 		{
 			if (args[i] == "--data") { Engine.DataPath = Path.GetFullPath(args[i + 1]); }
+			if (args[i] == "--serve") { serve = args[i + 1]; }
+			if (args[i] == "--platform-port") { platformPort = int.Parse(args[i + 1]); }
+			if (args[i] == "--game-port") { gamePort = int.Parse(args[i + 1]); }
+			if (args[i] == "--patch-port") { patchPort = int.Parse(args[i + 1]); }
 		}
+		if (serve != null) { StandInServers.Start(serve, platformPort, gamePort, patchPort); }
 		Application.LoadLevel(FirstScene);
 		RunFrames(1);
 		string line;
@@ -23,6 +31,7 @@ public static class Program
 			if (!Command(line.Trim())) { break; }
 			RunFrames(1);
 		}
+		StandInServers.Stop();
 		return 0;
 	}
 

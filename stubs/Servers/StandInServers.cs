@@ -1,0 +1,44 @@
+// Stands in for the game's servers: starts the platform, game and patch server stand-ins on 127.0.0.1 from a
+// folder holding replies.json (the reply script, keys "platform" and "game") and patches/ (the patch files).
+using System.Collections.Generic;
+using System.IO;
+
+namespace Servers
+{
+	public static class StandInServers
+	{
+		/// <summary>The default ports, which the game's settings file names.</summary>
+		public const int PlatformPort = 39001;
+		public const int GamePort = 39002;
+		public const int PatchPort = 39003;
+
+		public static FrameServer Platform;
+		public static FrameServer Game;
+		public static PatchServer Patch;
+
+		/// <summary>Starts the three servers (a port of 0 takes any free port; see each server's Port).</summary>
+		public static void Start(string dir, int platformPort = PlatformPort, int gamePort = GamePort, int patchPort = PatchPort)
+		{
+			Stop();
+			string replies = Path.Combine(dir, "replies.json");
+			Dictionary<string, ReplyScript> scripts = File.Exists(replies) ? ReplyScript.Load(replies) : new Dictionary<string, ReplyScript>();
+			scripts.TryGetValue("platform", out ReplyScript platform);
+			scripts.TryGetValue("game", out ReplyScript game);
+			Platform = new FrameServer("platform", platform);
+			Platform.Start(platformPort);
+			Game = new FrameServer("game", game);
+			Game.Start(gamePort);
+			Patch = new PatchServer(Path.Combine(dir, "patches"));
+			Patch.Start(patchPort);
+		}
+
+		public static void Stop()
+		{
+			Platform?.Stop();
+			Game?.Stop();
+			Patch?.Stop();
+			Platform = Game = null;
+			Patch = null;
+		}
+	}
+}
