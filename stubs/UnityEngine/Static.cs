@@ -153,6 +153,12 @@ namespace UnityEngine
 		public Vector3 center;
 		public Vector3 size = Vector3.one;
 	}
+	public class Camera : Behaviour { }
+	public struct RaycastHit
+	{
+		public Vector3 point;
+		public Collider collider;
+	}
 
 	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
