@@ -293,6 +293,8 @@ namespace UnityEngine
 		public Vector3 eulerAngles { get { return localEulerAngles; } set { localEulerAngles = value; } }
 		public void Rotate(Vector3 euler) { localEulerAngles = localEulerAngles + euler; }
 		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
+		/// <summary>Turns ANGLE degrees about AXIS (kept as Euler angles: exact for a turn about one axis).</summary>
+		public void Rotate(Vector3 axis, float angle) { float m = axis.magnitude; if (m > 0) { Rotate(axis * (angle / m)); } }
 		public void Translate(Vector3 v) { localPosition = localPosition + v; }
 		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
 	}
