@@ -11,10 +11,6 @@ public class UIButtonMessage : MonoBehaviour
 	public string functionName;
 	public Trigger trigger = Trigger.OnClick;
 
-	void OnHover(bool isOver)
-	{
-		if ((isOver && trigger == Trigger.OnMouseOver) || (!isOver && trigger == Trigger.OnMouseOut)) { Send(); }
-	}
 	void OnPress(bool isPressed)
 	{
 		if ((isPressed && trigger == Trigger.OnPress) || (!isPressed && trigger == Trigger.OnRelease)) { Send(); }
