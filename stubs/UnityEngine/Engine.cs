@@ -370,9 +370,9 @@ namespace UnityEngine
 					if (!isGo && (!typeof(Component).IsAssignableFrom(ft) || ft.IsAbstract)) { continue; }
 					object cur = f.GetValue(c);
 					if (cur is Object o && o != null) { continue; }
-					Transform existing = c.transform.Find(f.Name);
+					Transform existing = c.transform.Walk().Skip(1).FirstOrDefault(t => t.name == f.Name);
 					GameObject child = existing != null ? existing.gameObject : new GameObject(f.Name);
-					child.transform.SetParent(c.transform);
+					if (existing == null) { child.transform.SetParent(c.transform); }
 					if (isGo) { f.SetValue(c, child); continue; }
 					Component comp = child.GetComponent(ft) ?? child.AddComponent(ft);
 					f.SetValue(c, comp);
