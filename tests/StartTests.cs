@@ -26,4 +26,19 @@ public class StartTests : GameTest
 		Assert.Contains("[GUI \"867530900000001\"]", screen);
 		Assert.Contains("[GUI \"460000000000001\"]", screen);
 	}
+
+	[Fact]
+	public void LoadingScreenSizesItsTipBoxToTheHelpText()
+	{
+		GameObject go = new GameObject("Loading");
+		LoadingScene loading = go.AddComponent<LoadingScene>();
+		loading.lbHelp = new GameObject("lbHelp").AddComponent<UILabel>();
+		loading.lbHelp.font = new GameObject("font").AddComponent<UIFont>();
+		loading.lbHelp.text = "[ff0000]Tip[-]: gold\nbuild";
+		loading.lbHelp.cachedTransform.localScale = new Vector3(20, 20, 1);
+		loading.spTip = new GameObject("spTip").AddComponent<UISlicedSprite>();
+		Engine.Step();
+		// the widest line is 9 characters once the colour tags are stripped, and there are 2 lines
+		Assert.Equal(new Vector3(9 * 20 + 160, 2 * 20 + 20, 1), loading.spTip.cachedTransform.localScale);
+	}
 }
