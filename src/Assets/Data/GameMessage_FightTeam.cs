@@ -48,20 +48,20 @@ public struct CMD_G_FightTeamHelpSummon
 }
 
 /// <summary>
-/// Fight Team Info
+/// 战队信息(浏览, 邀请)
 /// </summary>
 [StructLayout(LayoutKind.Sequential, Pack = 4)]
 public struct CMD_G_FightTeamInfo
 {
+	public uint								dwFTID;						//战队ID
 	[MarshalAs(UnmanagedType.ByValArray, SizeConst = 32)]
 	public byte[]							cFightTeamName;				//战队名称
-	[MarshalAs(UnmanagedType.ByValArray, SizeConst = 32)]
-	public byte[]							cMember;
-	public uint								dwFTID;						//战队ID
-	public int								iCount;						//数量
-	public int								iFightingPower;				//战斗力
-	public int								iGrade;						//等级
+	[MarshalAs(UnmanagedType.ByValArray, SizeConst = 4)]
+	public CMD_MemberName[]					cMember;					//队长与护法昵称
+	public int								iGrade;						//战队等级
 	public int								iIcon;						//图标
+	public int								iCount;						//成员数
+	public int								iFightingPower;				//战斗力
 	public int								iTop;						//排名
 }
 
