@@ -120,7 +120,7 @@ public static class Converter
 	/// <summary>
 	/// UTF-8字节转字符串,到第一个0为止
 	/// </summary>
-	public static string Bytes2String(byte[] bytes)
+	public static string Bytes2String(this byte[] bytes)
 	{
 		if (bytes == null)
 		{
@@ -135,6 +135,16 @@ public static class Converter
 	public static string RealTrim(ref byte[] bytes)
 	{
 		return Bytes2String(bytes);
+	}
+
+	public static string RealTrim(byte[] bytes)
+	{
+		return Bytes2String(bytes);
+	}
+
+	public static string RealTrim(string str)
+	{
+		return str.TrimEnd('\0');
 	}
 
 	/// <summary>
