@@ -207,9 +207,9 @@ namespace UnityEngine
 		internal static bool Send(GameObject go, string method, object value)
 		{
 			bool any = false;
+			if (!go.activeInHierarchy) { return false; }	// messages are not sent to inactive objects
 			foreach (Component c in go.Live().OfType<MonoBehaviour>().ToList())
 			{
-				if (!((Behaviour)c).enabled && !go.activeInHierarchy) { continue; }
 				any |= Call(c, method, value, true);
 			}
 			return any;
