@@ -15,6 +15,33 @@ public class MasterData : MonoBehaviour
     };
     static MasterStatus mStatus = MasterStatus.STAT_TOWN;
 
+    // PlayerData 中的数据位置
+    public enum ClassType
+    {
+        CLASS_ITEM = PlayerData.ITEM,
+        CLASS_ACTIVE = PlayerData.ACTIVE,
+        CLASS_DAILY_QUEST = PlayerData.DAILY,
+        CLASS_FORGE = PlayerData.ForgeTmp,
+    };
+
+    // 道具类别 (G_ItemBase.iTID)
+    public enum ItemType
+    {
+        ITEM_TYPE_DESIGN = 1,       // 图纸
+        ITEM_TYPE_CHIP = 3,         // 符文碎片
+        ITEM_TYPE_EQUIP_CHIP = 5,   // 装备碎片
+    };
+
+    // 资源类型 (同 ScriptDefine.ResType)
+    public enum ResourceType
+    {
+        RT_GOLD = (int)ScriptDefine.ResType.RES_GOLD,
+        RT_FOOD = (int)ScriptDefine.ResType.RES_FOOD,
+        RT_STAMINA = (int)ScriptDefine.ResType.RES_ENERGY,
+        RT_TALENT = (int)ScriptDefine.ResType.RES_POWER,
+        RT_GLORY = (int)ScriptDefine.ResType.RES_CORPSADD,
+    };
+
     // Use this for initialization
     void Start()
     {

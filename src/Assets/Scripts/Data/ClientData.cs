@@ -162,6 +162,13 @@ public class ClientData
         return dictData;
     }
 
+    // dataID 为 long 的重载 (MConst.PtrID)
+    public object this[long index] { get { return this[(int)index]; } set { this[(int)index] = value; } }
+    public System.ValueType this[long index, long key] { get { return this[(int)index, key]; } set { this[(int)index, key] = value; } }
+    public T GetData<T>(long dataID) where T : struct { return GetData<T>((int)dataID); }
+    public T GetData<T>(long dataID, long key) where T : struct { return GetData<T>((int)dataID, key); }
+    public Dictionary<long, System.ValueType> GetDict(long dataID) { return GetDict((int)dataID); }
+
 	//--------------------------------------
 	//========== ___allData___ necessary ===========
     public bool IsDataValid(int dataID)
