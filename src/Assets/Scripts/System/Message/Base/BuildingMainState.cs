@@ -3,6 +3,7 @@ public enum BuildingMainState {
     /// 空闲状态
     /// </summary>
     eFree = 0,
+    eIdle = eFree,
     /// <summary>
     /// 可收获状态
     /// </summary>

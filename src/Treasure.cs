@@ -1,0 +1,16 @@
+using UnityEngine;
+
+/// <summary>
+/// 城市中的宝箱事件: 点击领取
+/// </summary>
+public class Treasure : MonoBehaviour
+{
+	public int iEventIndex;
+
+	void OnClick()
+	{
+		EventNetMsg.SendApplyEventAward(iEventIndex, 0, (int)ENUM_EventType.EVENT_TREASURE);
+		GuidePrompt.RefreshPrompt(GuidePrompt.CaptionChestEvent, this);
+		Destroy(gameObject);
+	}
+}
