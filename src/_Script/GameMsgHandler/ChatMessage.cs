@@ -7,6 +7,9 @@ using UnityEngine;
 
 public class ChatMessage : GameMsgHandler
 {
+    public const int Tag_NoneButton = 0;    // 系统公告优先级: 普通
+    public const int Tag_Transmit = 1;      // 系统公告优先级: 转发 (转盘中奖)
+    public const int Button_Normal = 1;     // 公告播放次数
     private void Start()
     {
         if (!m_bLoaded)

@@ -4,6 +4,9 @@ using UnityEngine;
 
 public class ActivitiesData
 {
+    public const int RED_BAG_ACTIVITY = 0x20;            // 红包 (工人满城跑)
+    public const int YEAR_SEVEN_MODEL_ACTIVITY = 0x1f;   // 年夜饭
+    public const int HALLOW = 0x21;                      // 万圣节
     private G_ActiveEventData m_scrData = default(G_ActiveEventData);
     private CMD_G_ActiveEventRewardUpdate m_data = default(CMD_G_ActiveEventRewardUpdate);
     private int m_iSaveTime = 0;
