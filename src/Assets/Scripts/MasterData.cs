@@ -6,6 +6,7 @@ using System.Text;
 public class MasterData : MonoBehaviour
 {
     private const int MAX_SHOP_GOODS = 1000;
+    public const int masterData = 1; // PlayerData 中领主数据 (CMD_G_MasterData) 的ID
 
     public enum MasterStatus
     {

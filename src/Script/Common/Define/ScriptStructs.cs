@@ -16,12 +16,22 @@ public struct tagAttr
 }
 
 /// <summary>
-/// 资源或道具与数量
+/// 消耗/奖励组中的资源与数量
 /// </summary>
 [StructLayout(LayoutKind.Sequential, Pack = 4)]
-public struct tagResNum
+public struct TeamResoure
 {
-	public int								iID;					//资源类型或道具ID
+	public int								iID;					//资源类型
+	public int								iNum;					//数量 (负数为消耗)
+}
+
+/// <summary>
+/// 消耗/奖励组中的道具与数量
+/// </summary>
+[StructLayout(LayoutKind.Sequential, Pack = 4)]
+public struct TeamItem
+{
+	public int								iID;					//道具ID
 	public int								iNum;					//数量 (负数为消耗)
 }
 
@@ -194,9 +204,9 @@ public struct G_CostRewardGroup
 {
 	public int								iGroupID;				//组ID
 	[MarshalAs(UnmanagedType.ByValArray, SizeConst = ExportFile.TEAM_RES_CNT)]
-	public tagResNum[]						res;					//资源
+	public TeamResoure[]						res;					//资源
 	[MarshalAs(UnmanagedType.ByValArray, SizeConst = ExportFile.TEAM_ITEM_CNT)]
-	public tagResNum[]						item;					//道具
+	public TeamItem[]						item;					//道具
 	public int								iItemGroup1;			//随机物品组1
 	public int								iItemGroup2;			//随机物品组2
 }
@@ -910,7 +920,8 @@ public struct G_TowerCheckPoint
 	public int								iType;					//类型
 	[MarshalAs(UnmanagedType.ByValArray, SizeConst = ExportFile.NAME_LENEX)]
 	public byte[]							cName;					//名字
-	public int								iSlot;					//温酒数量
+	[MarshalAs(UnmanagedType.ByValArray, SizeConst = ExportFile.TOWER_SLOT_NUM)]
+	public int[]							iSlot;					//各槽的前置据点 (-1 为不开放)
 	public int								iFirstWin;				//首胜奖励组
 	public int								iNomalWin;				//胜利奖励组
 	public int								iPersonRewardID;		//个人属性奖励

@@ -1,0 +1,4 @@
+/// <summary>
+/// 倒计时结束 (幻境战报提示等) 的回调
+/// </summary>
+public delegate void OnTimeEnd();
