@@ -64,7 +64,7 @@ public class HurtControl : MonoBehaviour
 			int hurtOne = (int)((float)hurt * DividePercent[n][i]);
             int randHurt = UnityEngine.Random.Range(0, 100);
             Vector3 position = new Vector3(-100 + randHurt / 10 * UnityEngine.Random.Range(18, 23), -100 + randHurt % 10 * UnityEngine.Random.Range(18, 23), 0);
-            StartCoroutine(WaitForCreate(gameObject, -hurtOne, position));
+            StartCoroutine(WaitForCreate(gameObject, hurtOne, position));
         }        
     }
 
