@@ -370,6 +370,9 @@ namespace UnityEngine
 					if (!isGo && (!typeof(Component).IsAssignableFrom(ft) || ft.IsAbstract)) { continue; }
 					object cur = f.GetValue(c);
 					if (cur is Object o && o != null) { continue; }
+					// a field of a type that an object above carries is wired to that object, as a prefab's author would
+					Component above = isGo ? null : Ancestors(c.transform).Select(t => t.gameObject.GetComponent(ft)).FirstOrDefault(x => x != null);
+					if (above != null) { f.SetValue(c, above); continue; }
 					Transform existing = c.transform.Walk().Skip(1).FirstOrDefault(t => t.name == f.Name);
 					GameObject child = existing != null ? existing.gameObject : new GameObject(f.Name);
 					if (existing == null) { child.transform.SetParent(c.transform); }
@@ -379,6 +382,11 @@ namespace UnityEngine
 					FillFields(comp, depth + 1);
 				}
 			}
+		}
+
+		static IEnumerable<Transform> Ancestors(Transform t)
+		{
+			for (Transform p = t.m_parent; p != null; p = p.m_parent) { yield return p; }
 		}
 
 		/// <summary>A loaded prefab asset turns into a live object when the code uses it as one.</summary>
