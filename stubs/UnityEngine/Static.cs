@@ -95,7 +95,25 @@ namespace UnityEngine
 
 	/// <summary>Missing art (atlases, textures, sounds) loads as this blank placeholder.</summary>
 	public class Texture : Object { public int width, height; }
-	public class Texture2D : Texture { }
+	public class Texture2D : Texture
+	{
+		Color[] m_pixels;
+		public Texture2D(int width, int height) { this.width = width; this.height = height; m_pixels = new Color[width * height]; }
+		public Texture2D() : this(0, 0) { }
+		public Color[] GetPixels() { return (Color[])m_pixels.Clone(); }
+		public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
+		{
+			Color[] block = new Color[blockWidth * blockHeight];
+			for (int j = 0; j < blockHeight; j++) { for (int i = 0; i < blockWidth; i++) { block[j * blockWidth + i] = m_pixels[(y + j) * width + x + i]; } }
+			return block;
+		}
+		public void SetPixels(Color[] colors) { Array.Copy(colors, m_pixels, Math.Min(colors.Length, m_pixels.Length)); }
+		public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors)
+		{
+			for (int j = 0; j < blockHeight; j++) { for (int i = 0; i < blockWidth; i++) { m_pixels[(y + j) * width + x + i] = colors[j * blockWidth + i]; } }
+		}
+		public void Apply() { }
+	}
 	public class AudioClip : Object { }
 
 	public static class Resources
