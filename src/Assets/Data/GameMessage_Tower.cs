@@ -165,6 +165,8 @@ public struct CMD_G_TowerFightExample
 public struct ElemTowerUserInfo
 {
 	public uint								dwUser;						//玩家ID
+	[MarshalAs(UnmanagedType.ByValArray, SizeConst = 32)]
+	public byte[]							cNickName;					//昵称
 }
 
 /// <summary>
