@@ -255,4 +255,16 @@ public static partial class GSTR
 	public const string ERR_LOCAL_NAME_SHORT	= "名字不能少于2个字符";
 	public const string ERR_LOCAL_NAME_ERR		= "名字中含有非法字符";
 	#endregion
+
+	//冷却类型 (CMD_G_CooldownData.iType)
+	public enum LeaveTime
+	{
+		LEAVE_FIGHT_TEAM = 3,										//退出战队后不能加入战队
+	}
+
+	//召唤信息的提示 (战队BOSS召唤法阵没有BOSS时)
+	public enum StringIndex
+	{
+		CLAN_RELIC = (int)ENUM_FightTeamFail.FT_SUMMON_NO_BOSS,
+	}
 }

@@ -235,6 +235,21 @@ public class ClientData
     }
 
     //------------ status ------------
+    public enum TeamStatus      // 战队成员 iStatus
+    {
+        Online = 1,             // 在线
+    }
+
+    public enum ClanStatus      // 战队成员 iStatus
+    {
+        IsOnDoorGuard = 2,      // 护法
+    }
+
+    public enum PlayerStatus    // CMD_G_PlayerData.iF_Status
+    {
+        HasInvited = 2,         // 已邀请加入战队 (PlayerData.FLAG_INVITE)
+    }
+
     public static void SetStatus(int flag, ref int iStatus)
     {
         iStatus = (iStatus | (1 << (flag & 31)));

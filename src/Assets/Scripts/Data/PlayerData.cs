@@ -53,6 +53,14 @@ public class PlayerData : ClientData
 
     public const int ForgeTmp = 50;
 
+    public static class Key
+    {
+        public const int MASTER = BASE;         // CMD_G_MasterData
+        public const int COOLDOWN = CD;         // <iType, CMD_G_CooldownData>
+        public const int SCIENCE_LIST = BLESS;  // <iScienceID, NumberScience>
+        public const int CTY_DATA = 28;         // <dwPlayerID, CMD_G_PlayerData> 场景里的玩家
+    }
+
     //----------- Global ------------
     public const int G_SHOP = 101;	// Player.CmdPropMall,
     public const int G_MALL = 102;	// Player.CmdRealMall,

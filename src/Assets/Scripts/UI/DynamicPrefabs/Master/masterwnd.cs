@@ -151,7 +151,7 @@ public class MasterWnd : BaseWnd
         }
 
         // 窗口退出。
-        public virtual void OnButtonExit(GameObject go)
+        public virtual void OnButtonExit(GameObject go = null)
         {
                 lastWindow = string.Empty;
 

@@ -1,0 +1,19 @@
+using UnityEngine;
+
+/// <summary>
+/// 主城状态
+/// </summary>
+public class CityMain
+{
+	/// 主城场景已加载, 主界面已建立
+	public static bool IsCityInit()
+	{
+		return Application.loadedLevelName == "Town" && MainUI.Singleton != null;
+	}
+
+	/// 已进入游戏并在主城中
+	public static bool HasLogined()
+	{
+		return PlayerData.MyData != null && IsCityInit();
+	}
+}
