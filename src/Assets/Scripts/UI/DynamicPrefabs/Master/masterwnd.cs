@@ -345,7 +345,7 @@ public class MasterWnd : BaseWnd
                         t.ShowItemTip(obj);
         }
 
-        public static void UpdateDisplay<T>(object obj) where T : MasterWnd
+        public static void UpdateDisplay<T>(object obj = null) where T : MasterWnd
         {
                 T t = Wnd as T;
 

@@ -243,7 +243,7 @@ public class ChatInput : MonoBehaviour
     /// <param name="txt">团队的聊天信息</param>
     /// <param name="name">自己的昵称</param>
     /// <returns></returns>
-    public static string GetChatTeamTxt(string txt, string name, uint ID, bool isNeedKey, bool isSystem = false)
+    public static string GetChatTeamTxt(string txt, string name, uint ID, bool isNeedKey = true, bool isSystem = false)
     {
         m_Name.Remove(0, m_Name.Length);
         m_ChatTxt.Remove(0, m_ChatTxt.Length);
@@ -281,7 +281,7 @@ public class ChatInput : MonoBehaviour
     /// <summary>
     /// 将聊天信息保存为结构体
     /// </summary>
-    public static void ChatWholeInfo(ChatChannelType type, string txt, string userName, uint userID, string aimName, uint aimID, bool privateFlag, bool isGM = false)
+    public static void ChatWholeInfo(ChatChannelType type, string txt, string userName, uint userID, string aimName = null, uint aimID = 0, bool privateFlag = false, bool isGM = false)
     {
         if (chatNumMax <= wholeChat.Count)
         {
