@@ -12,6 +12,27 @@ using System.Runtime.InteropServices;
 public struct LoginInfo
 {
 	public int iMobilePhone;			//手机标识,详细信息请参考PlatformHeader_cn.h中的CLIENTMobilePhoneType
+	public int								iRpt;					//是否重连
+	public int								iFormChanneID;			//渠道ID
+	public int								iSubChanneID;			//子渠道ID
+	public int								iMemery;				//内存大小
+	public int								iNetType;				//网络类型
+	[MarshalAs(UnmanagedType.ByValArray, SizeConst = 16)]
+	public byte[]							cMobile;				//手机号
+	[MarshalAs(UnmanagedType.ByValArray, SizeConst = 17)]
+	public byte[]							cImsi;					//IMSI
+	[MarshalAs(UnmanagedType.ByValArray, SizeConst = 17)]
+	public byte[]							cImei;					//IMEI
+	[MarshalAs(UnmanagedType.ByValArray, SizeConst = 33)]
+	public byte[]							cMachineID;				//机器码
+	[MarshalAs(UnmanagedType.ByValArray, SizeConst = 33)]
+	public byte[]							cMachineName;			//机型
+	[MarshalAs(UnmanagedType.ByValArray, SizeConst = 33)]
+	public byte[]							cResolutionRatio;		//分辨率
+	[MarshalAs(UnmanagedType.ByValArray, SizeConst = 33)]
+	public byte[]							cOS;					//系统版本
+	[MarshalAs(UnmanagedType.ByValArray, SizeConst = 33)]
+	public byte[]							cMac;					//MAC地址
 }
 
 /// <summary>
@@ -298,6 +319,11 @@ struct CMD_PS_IFengReturn
 [StructLayout(LayoutKind.Sequential, Pack = 4)]
 public struct CMD_PS_Login
 {
+	public const int						MaxNameLen = 32;		//帐号最大长度
+	public const int						MaxPsswordLen = 32;		//密码最大长度(MD5)
+	public const int						StrUserAccountLen = 33;	//帐号字段长度
+	public const int						StrPassWordLen = 33;	//密码字段长度
+
 	//登录信息
 	[MarshalAs(UnmanagedType.ByValArray, SizeConst = 33)]
 	public byte[]							cUserAccount;			//登录帐号

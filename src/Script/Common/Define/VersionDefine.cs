@@ -13,6 +13,25 @@ public enum ENUM_SDKAPP
     PC = 0,
     Common,
     Kuaifahr,
+    ZH,             //自有账号
+    UC,
+    Baifu,
+    DU,
+    MI,
+    QiHoo,
+    DownJoy,
+    VG,
+    WDJ,
+    JiuYi,
+    BR,
+    DianJin,
+    Fgwan,
+    Cooguo,
+    YYH,
+    TTDT,
+    PipaW,
+    IFeng,
+    MM,             //移动MM短信支付
 }
 public class VersionDefine
 {

@@ -27,6 +27,12 @@ public abstract class SdkControl
         Login,
         Pay,
     };
+
+	//SDK已就绪(回到游戏中),可以充值
+	public static class SDK_STAT
+	{
+		public const Status INITED = Status.Game;
+	}
 	#endregion
 
 	#region 静态变量
