@@ -1,0 +1,85 @@
+using UnityEngine;
+
+/// <summary>
+/// 城镇: 领主数据的读写,进入城镇时的处理
+/// </summary>
+public class TownMain
+{
+	public static CMD_G_MasterData GetMasterInfo()
+	{
+		if (PlayerData.MyData == null)
+		{
+			return new CMD_G_MasterData();
+		}
+		return PlayerData.MyData.GetData<CMD_G_MasterData>(PlayerData.BASE);
+	}
+
+	public static CMD_G_MasterData MasterInfo
+	{
+		get { return GetMasterInfo(); }
+	}
+
+	public static string MasterName
+	{
+		get { return Converter.Bytes2String(MasterInfo.cNickName); }
+	}
+
+	/// <summary>
+	/// 保存领主数据, bUpdate 时刷新主界面
+	/// </summary>
+	public static void SetMasterInfo(CMD_G_MasterData data, bool bUpdate = true)
+	{
+		PlayerData.MyData[PlayerData.BASE] = data;
+		if (bUpdate && MainUI.Singleton)
+		{
+			MainUI.Singleton.UpdateDisplay();
+		}
+	}
+
+	/// <summary>
+	/// 按资源类型把 iNum 加到领主数据上,返回加上的数量
+	/// </summary>
+	public static int SetDataByType(int iType, int iNum, ref CMD_G_MasterData data)
+	{
+		switch ((ScriptDefine.ResType)iType)
+		{
+			case ScriptDefine.ResType.RES_GOLD:
+				data.iGold += iNum;
+				break;
+			case ScriptDefine.ResType.RES_DIAMOND:
+				data.iDiamond += iNum;
+				break;
+			case ScriptDefine.ResType.RES_PEOPLE:
+				data.iWorker += iNum;
+				break;
+			case ScriptDefine.ResType.RES_FOOD:
+				data.iFood += iNum;
+				break;
+			case ScriptDefine.ResType.RES_ENERGY:
+				data.iStamina += iNum;
+				break;
+			case ScriptDefine.ResType.RES_POWER:
+				data.iPotential += iNum;
+				break;
+			case ScriptDefine.ResType.RES_GRADE:
+				data.iGradeXp += iNum;
+				break;
+			case ScriptDefine.ResType.RES_CORPSADD:
+				data.iRankXp += iNum;
+				break;
+		}
+		return iNum;
+	}
+
+	/// <summary>
+	/// 进入城镇(主界面建好后): 城镇音乐,显示排队的提示和弹窗,检查引导提示
+	/// </summary>
+	public static void OnEnterTown()
+	{
+		AudioMain.PlayMusicAudio(AudioMain.MUSIC_BGM_TOWN, true);
+		MasterData.Status = MasterData.MasterStatus.STAT_TOWN;
+		Toast.Dequeue();
+		PopupWnd.Dequeue();
+		EnterGame.EnterGuide();
+	}
+}
