@@ -1,5 +1,3 @@
-using System.Runtime.InteropServices;
-
 /// <summary>
 /// 登录方式
 /// </summary>
@@ -33,19 +31,6 @@ public enum E_AccountPasswordError
 	ePasswordToLong,
 	ePasswordFail,
 	ePasswordDiffrent,
-}
-
-/// <summary>
-/// 登录过的服务器(存档)
-/// </summary>
-[StructLayout(LayoutKind.Sequential, Pack = 4)]
-public struct SaveValidate
-{
-	[MarshalAs(UnmanagedType.ByValArray, SizeConst = 64)]
-	public byte[]							cAddr;					//服务器地址
-	public ushort							wPort;					//服务器端口
-	public int								iIndex;					//登录顺序,越大越近
-	public int								iSid;					//服务器编号
 }
 
 /// <summary>
