@@ -586,6 +586,18 @@ public struct G_Building
 	public int								iBID;					//建筑ID
 	public int								iBT;					//建筑类型
 	public int								iMasterGrade;			//领主等级
+	public int								iTaskID;				//开启所需任务
+}
+
+/// <summary>
+/// 建筑升级
+/// </summary>
+[StructLayout(LayoutKind.Sequential, Pack = 4)]
+public struct G_BuildingUpgrade
+{
+	public int								iBID;					//建筑ID
+	public int								iGrade;					//升到的等级
+	public int								iNeedTime;				//所需时间(秒)
 }
 
 /// <summary>

@@ -1,0 +1,5 @@
+
+// BuildingModel.cs names this namespace; nothing in it is used
+namespace Proto
+{
+}

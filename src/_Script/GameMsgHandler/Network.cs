@@ -1,0 +1,5 @@
+
+// ChatMessage.cs names this namespace; nothing in it is used
+namespace Network
+{
+}
