@@ -60,6 +60,15 @@ public class PlayerData : ClientData
 
     public const int FLAG_INVITE = 2;
 
+    //----------- 数据索引的别名 (值同上) ------------
+    public const int DATA_INDEX_MASTER = BASE;
+    public const int DATA_INDEX_ITEM = ITEM;
+    public enum DataType { DATA_MASTER = BASE, DATA_ITEM = ITEM, DATA_TALENT = TALENT, DATA_SKILL = SKILL, DATA_BUFF = BUFF, DATA_EQUIP = EQUIP, DATA_TROOP = ARMY, DATA_HELPERSKILL = ARRAY, DATA_ENCHANT = ENCHANT, DATA_OWN_ENCHANTREWARD = ENCHANTRWD, DATA_ELM_FLAG = FLAG, DATA_ELM_MARROW = ELM, DATA_ELM_MARROW_VALUE = ELMATTR, DATA_OWN_TEAMTECHNOLOGY = BLESS, DATA_NORMAL_SHOP = G_SHOP, DATA_MALL_SHOP = G_MALL }
+    public enum TYPE_DATA { TYPE_PLAYER_BATTLESTATUSDATA = BATTLE, TYPE_PLAYER_BAG = ITEM, TYPE_PLAYER_ELEMENT = ELM, TYPE_PLAYER_FIGHTTEAMBASE = 2 /* ClanData 中的战队信息 */ }
+    public enum DICT_TYPE { QuestInfo = DAILY, FuncOpen = FUNC }
+    public enum QUEST_ID { RankReward = 99 }         // 每日任务中的军衔俸禄
+    public enum HelperSkill { HELPERSKILL_KA = 3 }   // 阵位: 之前为助将(KAO), 之后为(SHE), 本位为(QILIN)
+
     //-----雷区----
     public static CMD_G_TopRanking[] arraryNameData = null;
     public static CMD_G_TopGrade[] arraryLevelData = null;

@@ -146,6 +146,8 @@ public class MasterWnd : BaseWnd
         {
         }
 
+        public void UpdateDisplay() { UpdateDisplay(null); }
+
         public virtual void ShowItemTip(object obj)
         {
         }
@@ -345,7 +347,7 @@ public class MasterWnd : BaseWnd
                         t.ShowItemTip(obj);
         }
 
-        public static void UpdateDisplay<T>(object obj) where T : MasterWnd
+        public static void UpdateDisplay<T>(object obj = null) where T : MasterWnd
         {
                 T t = Wnd as T;
 
