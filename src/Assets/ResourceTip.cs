@@ -9,7 +9,7 @@ public class ResourceTip : BaseTip
 
 	public static void Show(GameObject parent, CRes res, AssetBundleLoader.DelegateAdded onShown)
 	{
-		Show(parent, res.mData.iID, res.Count, onShown);
+		Show(parent, res.Data.iID, res.Count, onShown);
 	}
 
 	public static void Show(GameObject parent, int type, int val, AssetBundleLoader.DelegateAdded onShown)

@@ -19,7 +19,7 @@ public class ToastSingle : MonoBehaviour
 			return;
 		}
 
-		GameObject go = NGUITools.AddChild(GameObject.Find(PopupWnd.strRoot));
+		GameObject go = NGUITools.AddChild(GameObject.Find("PanelUI 2 MessageBox"));
 		go.name = "ToastSingle";
 		go.transform.localPosition = new Vector3(0, 100 - 40 * (m_iShown++ % 5), -50);
 		go.AddComponent<ToastSingle>();
