@@ -146,6 +146,8 @@ public class MasterWnd : BaseWnd
         {
         }
 
+        public void UpdateDisplay() { UpdateDisplay(null); }
+
         public virtual void ShowItemTip(object obj)
         {
         }
