@@ -178,6 +178,10 @@ public static class GlobalMethod
     {
         return Fmt2zhCN(Value);
     }
+    public static string FormatValue(this int Value)
+    {
+        return FormatValue((long)Value);
+    }
     // 5位数以下缩写
     public static string Fmt2enUS(long val)
     {
@@ -209,7 +213,7 @@ public static class GlobalMethod
 
     // 创建动画
     const string AniName = "_UniqueAnimation";
-    public static void CreateEffectAnimation(GameObject root, string strAtlas, string strSprite, bool bOnce = true, float scale = 1.0f)
+    public static void CreateEffectAnimation(this GameObject root, string strAtlas, string strSprite, bool bOnce = true, float scale = 1.0f)
     {
         CreateEffectAnimation(root, strAtlas, strSprite, Vector3.zero, 0, bOnce, scale);
     }

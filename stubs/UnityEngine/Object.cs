@@ -287,6 +287,7 @@ namespace UnityEngine
 			get { return m_parent == null ? localPosition : m_parent.position + Vector3.Scale(m_parent.lossyScale, localPosition); }
 			set { localPosition = m_parent == null ? value : Vector3.Scale(value - m_parent.position, m_parent.lossyScale.Inverse()); }
 		}
+		public Vector3 InverseTransformPoint(Vector3 p) { return Vector3.Scale(p - position, lossyScale.Inverse()); }
 		public Vector3 lossyScale { get { return m_parent == null ? localScale : Vector3.Scale(m_parent.lossyScale, localScale); } }
 		public Quaternion rotation { get { return localRotation; } set { localRotation = value; } }
 		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }

@@ -171,7 +171,11 @@ namespace UnityEngine
 		public Vector3 center;
 		public Vector3 size = Vector3.one;
 	}
-	public class Camera : Behaviour { }
+	/// <summary>The UI camera: screen and world coordinates are the same plane here.</summary>
+	public class Camera : Behaviour
+	{
+		public Vector3 ScreenToWorldPoint(Vector3 position) { return position; }
+	}
 	public struct RaycastHit
 	{
 		public Vector3 point;

@@ -71,7 +71,7 @@ public struct CMD_G_EatElmSuc
 	public int								iLevel;						//等级
 	public int								iExp;						//经验
 	public int								nCrit;						//暴击倍数
-	public int								enRet;						//结果
+	public ENUM_UseItemFail					enRet;						//结果
 }
 
 /// <summary>

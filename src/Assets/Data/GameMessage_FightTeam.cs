@@ -160,6 +160,7 @@ public struct CMD_G_FightTeamRecruit
 public struct CMD_G_FightTeamScienceUpGrade
 {
 	public uint								dwFTID;						//战队ID
+	public int								iScienceID;					//科技ID
 }
 
 /// <summary>
@@ -219,6 +220,10 @@ public struct CMD_G_FightTeam_ARG
 [StructLayout(LayoutKind.Sequential, Pack = 4)]
 public struct CMD_G_FightTeam_Announce
 {
+	public uint								dwUserID;					//玩家ID
+	public uint								dwFTID;						//战队ID
+	[MarshalAs(UnmanagedType.ByValArray, SizeConst = 256)]
+	public byte[]							cAnnounce;					//公告
 }
 
 /// <summary>
@@ -364,6 +369,8 @@ public struct CMD_G_FightTeam_Quit
 [StructLayout(LayoutKind.Sequential, Pack = 4)]
 public struct CMD_G_FightTeam_Recruit
 {
+	public uint								dwUserID;					//玩家ID
+	public uint								dwFTID;						//战队ID
 }
 
 /// <summary>
@@ -423,6 +430,9 @@ public struct CMD_G_PlayerData
 {
 	public uint								dwPlayerID;					//目标玩家ID
 	public int								iF_Status;					//在线状态
+	[MarshalAs(UnmanagedType.ByValArray, SizeConst = 32)]
+	public byte[]							cNickName;					//昵称
+	public int								iGrade;						//等级
 }
 
 /// <summary>

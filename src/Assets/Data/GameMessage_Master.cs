@@ -43,6 +43,7 @@ public struct CMD_G_MasterData
 	public uint								dwUserID;					//玩家ID
 	[MarshalAs(UnmanagedType.ByValArray, SizeConst = 32)]
 	public byte[]							cNickName;					//昵称
+	public int								bTalk;						//禁言
 	public int								iOccupation;				//职业
 	public int								iGrade;						//等级
 	public int								iGradeXp;					//经验
@@ -186,6 +187,7 @@ public struct CMD_G_BattleStatusData
 	public int								iDefence;
 	public int								iMaxHP;
 	public int								iMaxMP;
+	public int								iFightingPower;				//战斗力
 }
 
 /// <summary>
@@ -316,8 +318,7 @@ public struct CMD_G_EnchantReward_Fail
 public struct CMD_G_EnchantReward_Suc
 {
 	public int								iIndex;						//奖励位置
-	[MarshalAs(UnmanagedType.ByValArray, SizeConst = 4)]
-	public G_NomalValue[]					resReward;					//获得的奖励
+	public G_NomalValue						resReward;					//获得的奖励
 }
 
 /// <summary>
@@ -380,6 +381,15 @@ public struct CMD_G_ForgeEquipSuc
 	public uint								key;						//物品键值
 	public ENUM_ForgeEquipConfirm			confirmFlag;				//确认标志
 	[MarshalAs(UnmanagedType.ByValArray, SizeConst = 2)]
+	public CMD_G_Forge[]					Forge;						//洗练属性
+}
+
+/// <summary>
+/// 洗练的临时结果(等待确认), 存在 PlayerData 的 ForgeTmp 中
+/// </summary>
+public struct G_ForgeData
+{
+	public uint								key;						//物品键值
 	public CMD_G_Forge[]					Forge;						//洗练属性
 }
 
@@ -564,7 +574,7 @@ public struct CMD_G_ResetSkillSuc
 [StructLayout(LayoutKind.Sequential, Pack = 4)]
 public struct CMD_G_SellItemFail
 {
-	public int								enFail;
+	public ENUM_UseItemFail					enFail;
 }
 
 /// <summary>

@@ -142,7 +142,7 @@ public static class Converter
 		return Bytes2String(bytes);
 	}
 
-	public static string RealTrim(string str)
+	public static string RealTrim(this string str)
 	{
 		return str.TrimEnd('\0');
 	}

@@ -6,6 +6,7 @@ using UnityEngine;
 public class BtPvp : MonoBehaviour
 {
 	public static bool m_bReopenWndPvp = false;
+	public static PVPUserInfo[] m_PvpInfoData = new PVPUserInfo[0];	//竞技场对手
 
 	void Start()
 	{

@@ -135,6 +135,39 @@ public class BuildingDataInfo
 
 	#region 开放条件
 	//所在区域是否已解锁 (建筑表没有区域时总是已解锁)
+	//当前等级的产量
+	public int GetProductMax()
+	{
+		G_BuildingUpgrade row = new G_BuildingUpgrade();
+		ScriptInfo.Find(r => r.iBID == iBuildingID && r.iGrade == m_iGrade, ref row);
+		return row.iProductMax;
+	}
+
+	//下一个增加工人的等级
+	public bool GetWorkerAdd(ref int iLevel, ref int iWorkerAdd)
+	{
+		G_BuildingUpgrade row = new G_BuildingUpgrade();
+		if (ScriptInfo.Find(r => r.iBID == iBuildingID && r.iGrade > m_iGrade && r.iWorkerAdd > 0, ref row) == 0)
+		{
+			return false;
+		}
+		iLevel = row.iGrade;
+		iWorkerAdd = row.iWorkerAdd;
+		return true;
+	}
+
+	//下一个开启新生产模式的等级
+	public bool GetProductOpenGrade(ref int iLevel)
+	{
+		G_BuildingUpgrade row = new G_BuildingUpgrade();
+		if (ScriptInfo.Find(r => r.iBID == iBuildingID && r.iGrade > m_iGrade && r.iOpenProduct > 0, ref row) == 0)
+		{
+			return false;
+		}
+		iLevel = row.iGrade;
+		return true;
+	}
+
 	public bool GetRegionOpened(ref int iRegion)
 	{
 		iRegion = 0;

@@ -598,6 +598,9 @@ public struct G_BuildingUpgrade
 	public int								iBID;					//建筑ID
 	public int								iGrade;					//升到的等级
 	public int								iNeedTime;				//所需时间(秒)
+	public int								iProductMax;			//每分钟产量
+	public int								iWorkerAdd;				//增加的工人
+	public int								iOpenProduct;			//开启新的生产模式
 }
 
 /// <summary>
@@ -854,6 +857,8 @@ public struct G_FightTeamBless
 	public int								iID;					//科技ID
 	[MarshalAs(UnmanagedType.ByValArray, SizeConst = ExportFile.NAME_LENEX)]
 	public byte[]							cName;					//名字
+	[MarshalAs(UnmanagedType.ByValArray, SizeConst = ExportFile.NAME_LENEX)]
+	public byte[]							cPicName;				//图标
 	public int								iAdditionType;			//加成类型 (ScriptDefine.TeammateAddition)
 	public int								iAdditionObj;			//加成对象
 	public int								iAttrID;				//属性

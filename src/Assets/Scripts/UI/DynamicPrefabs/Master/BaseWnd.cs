@@ -28,6 +28,11 @@ public class BaseWnd : MonoBehaviour
 	{
 	}
 
+	/// 关闭音效, 子类按需要重写
+	protected virtual void OnCloseSound()
+	{
+	}
+
 	protected virtual void OnOpen()
 	{
 		OnOpenSound();
