@@ -693,6 +693,9 @@ public struct G_TaskRelation
 	public int								iTaskID;				//任务ID
 	[MarshalAs(UnmanagedType.ByValArray, SizeConst = ExportFile.TASK_NAME_LENEX)]
 	public byte[]							cTaskName;				//名字
+	[MarshalAs(UnmanagedType.ByValArray, SizeConst = ExportFile.NAME_LENEX)]
+	public byte[]							cTaskIcon;				//图标 (图集 TaskIcon)
+	public int								iFastDone;				//1: 可快速完成
 }
 
 /// <summary>
@@ -704,6 +707,12 @@ public struct G_TaskSubTask
 	public int								iTaskID;				//任务ID
 	[MarshalAs(UnmanagedType.ByValArray, SizeConst = ExportFile.TASK_NAME_LENEX)]
 	public byte[]							cTaskName;				//名字
+	[MarshalAs(UnmanagedType.ByValArray, SizeConst = 4)]
+	public int[]							iSubID;					//子任务ID (0 为没有)
+	[MarshalAs(UnmanagedType.ByValArray, SizeConst = 4)]
+	public int[]							iSubType;				//子任务类型 (E_TaskMsgType)
+	[MarshalAs(UnmanagedType.ByValArray, SizeConst = 4)]
+	public int[]							iSubTimes;				//需完成次数
 }
 
 /// <summary>
