@@ -515,6 +515,11 @@ public struct G_VipGradeList
 public struct G_VipPrivilege
 {
 	public int								iPriID;					//特权ID
+	public int								iGrade;					//拥有此特权的VIP等级
+	[MarshalAs(UnmanagedType.ByValArray, SizeConst = ExportFile.DESCR_LENEX)]
+	public byte[]							cDesc;					//说明
+	public int								iBuildingID;			//开放的建筑 (0 为没有)
+	public int								iProductID;				//开放的生产 (0 为没有)
 }
 
 /// <summary>
