@@ -35,7 +35,7 @@ public class PatchTests : GameTest
 	void StartGame()
 	{
 		Application.LoadLevel("UpdateScene");
-		Engine.Step();
+		Engine.Step(2);
 		m_ui = UnityEngine.Object.FindObjectOfType<PatchUI>();
 	}
 
@@ -67,7 +67,7 @@ public class PatchTests : GameTest
 		float maxProgress = 0;
 		Assert.True(RunUntil(() => { maxProgress = Math.Max(maxProgress, m_ui.sliderUpdate.sliderValue); return Application.loadedLevelName == GameLauncher.LOGIN_SCENE; }));
 		Assert.Equal("new notice", File.ReadAllText(Path.Combine(Application.persistentDataPath, "data/notice.txt")));
-		Assert.Contains("Range: bytes=4-", string.Join("\n", StandInServers.Patch.Requests));
+		Assert.Contains("GET /data/notice.txt from 4", StandInServers.Patch.Requests);
 		Assert.True(maxProgress > 0);
 		Assert.Equal(File.ReadAllText(Path.Combine(m_serve, "patches/md5.txt")), File.ReadAllText(Path.Combine(Application.persistentDataPath, "md5.txt")));
 	}

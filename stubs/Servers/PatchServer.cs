@@ -14,7 +14,7 @@ namespace Servers
 	{
 		public readonly string Root;
 		public int Port { get; private set; }
-		/// <summary>Every request line received ("GET /path"), in order (lock it while reading).</summary>
+		/// <summary>Every request line received ("GET /path", with " from N" for a range), in order (lock it while reading).</summary>
 		public readonly List<string> Requests = new List<string>();
 
 		TcpListener m_listener;
@@ -100,7 +100,7 @@ namespace Servers
 							if (status == 206) { extra = "Content-Range: bytes " + from + "-" + to + "/" + all.Length + "\r\n"; }
 						}
 					}
-					lock (Requests) { Requests.Add(request[0] + " " + request[1]); }
+					lock (Requests) { Requests.Add(request[0] + " " + request[1] + (ranged ? " from " + from : string.Empty)); }
 					Console.WriteLine("[patch] " + request[0] + " " + request[1] + (ranged ? " from " + from : string.Empty) + " -> " + status);
 					string head = "HTTP/1.1 " + status + " " + (status == 404 ? "Not Found" : status == 416 ? "Range Not Satisfiable" : status == 206 ? "Partial Content" : "OK") + "\r\n"
 						+ "Content-Type: application/octet-stream\r\nContent-Length: " + body.Length + "\r\n" + extra + "Connection: close\r\n\r\n";
