@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 
 // 游戏启动: 显示补丁界面, 检查更新, 完成后进入登录场景
 public class GameLauncher : MonoBehaviour {
@@ -15,9 +16,10 @@ public class GameLauncher : MonoBehaviour {
 		DontDestroyOnLoad (gameObject);
 	}
 
-	void Start () {
+	IEnumerator Start () {
 		patchUI = ((PatchUI)FindObjectOfType (typeof(PatchUI)));
 		checker = new PatchChecker (patchUI, gameObject.AddComponent<UpdateReport> ());
+		yield return null;	// 补丁界面先初始化
 		patchUI.SetVersion ((VersionDefine.MAIN_VER << 16) | VersionDefine.SUB_VER);
 		bChecking = true;
 		checker.Check ();
