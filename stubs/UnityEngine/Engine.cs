@@ -294,6 +294,14 @@ namespace UnityEngine
 		public static Type FindType(string name)
 		{
 			if (s_types.TryGetValue(name, out Type t)) { return t; }
+			// the game's assembly may not be loaded yet when the first scene is built from its class names
+			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies().ToList())
+			{
+				foreach (AssemblyName r in a.GetReferencedAssemblies())
+				{
+					if (!AppDomain.CurrentDomain.GetAssemblies().Any(x => x.GetName().Name == r.Name)) { try { Assembly.Load(r); } catch (Exception) { } }
+				}
+			}
 			t = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(name, false)).FirstOrDefault(x => x != null);
 			if (t == null)
 			{
