@@ -293,4 +293,17 @@ public class WidgetTests : GameTest
 		Assert.Equal(-40f, bg.Right.transform.localScale.x);
 		Assert.Equal(new Vector3(522, 80, 1), bg.Middle.transform.localScale);
 	}
+
+	[Fact]
+	public void AdjustSpriteFitsItsSpriteInsideTheSetBoxKeepingItsShape()
+	{
+		GameObject go = new GameObject("Icon");
+		UISprite sp = go.AddComponent<UISprite>();
+		sp.transform.localScale = new Vector3(200, 100, 1);
+		AdjustSprite adjust = go.AddComponent<AdjustSprite>();
+		adjust.m_iWidth = 50;
+		adjust.m_iHeight = 50;
+		Engine.Step();
+		Assert.Equal(new Vector3(50, 25, 1), sp.transform.localScale);
+	}
 }
