@@ -12,18 +12,19 @@ public static class Program
 
 	public static int Main(string[] args)
 	{
-		string serve = null;
+		string serve = null, scene = FirstScene;
 		int platformPort = StandInServers.PlatformPort, gamePort = StandInServers.GamePort, patchPort = StandInServers.PatchPort;
 		for (int i = 0; i + 1 < args.Length; i++)
 		{
 			if (args[i] == "--data") { Engine.DataPath = Path.GetFullPath(args[i + 1]); }
 			if (args[i] == "--serve") { serve = args[i + 1]; }
+			if (args[i] == "--scene") { scene = args[i + 1]; }
 			if (args[i] == "--platform-port") { platformPort = int.Parse(args[i + 1]); }
 			if (args[i] == "--game-port") { gamePort = int.Parse(args[i + 1]); }
 			if (args[i] == "--patch-port") { patchPort = int.Parse(args[i + 1]); }
 		}
 		if (serve != null) { StandInServers.Start(serve, platformPort, gamePort, patchPort); }
-		Application.LoadLevel(FirstScene);
+		Application.LoadLevel(scene);
 		RunFrames(1);
 		string line;
 		while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)

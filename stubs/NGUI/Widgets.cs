@@ -60,7 +60,7 @@ public class UILabel : UIWidget
 	string mText = string.Empty;
 
 	public string text { get { return mText; } set { mText = value ?? string.Empty; } }
-	public UIFont font { get; set; }
+	public UIFont font;
 	public int lineWidth { get; set; }
 	public override Vector2 relativeSize { get { return UIFont.PrintedSize(mText, true); } }
 }
