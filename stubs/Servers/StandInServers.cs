@@ -1,7 +1,9 @@
 // Stands in for the game's servers: starts the platform, game and patch server stand-ins on 127.0.0.1 from a
-// folder holding replies.json (the reply script, keys "platform" and "game") and patches/ (the patch files).
+// folder holding the reply script (replies.json and any other *.json, keys "platform" and "game") and patches/
+// (the patch files).
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 
 namespace Servers
 {
@@ -20,8 +22,17 @@ namespace Servers
 		public static void Start(string dir, int platformPort = PlatformPort, int gamePort = GamePort, int patchPort = PatchPort)
 		{
 			Stop();
-			string replies = Path.Combine(dir, "replies.json");
-			Dictionary<string, ReplyScript> scripts = File.Exists(replies) ? ReplyScript.Load(replies) : new Dictionary<string, ReplyScript>();
+			// every *.json in DIR is a part of the reply script (one a game area), read in name order
+			Dictionary<string, ReplyScript> scripts = new Dictionary<string, ReplyScript>();
+			foreach (string file in Directory.GetFiles(dir, "*.json").OrderBy(f => f, System.StringComparer.Ordinal))
+			{
+				foreach (KeyValuePair<string, ReplyScript> part in ReplyScript.Load(file))
+				{
+					if (!scripts.TryGetValue(part.Key, out ReplyScript all)) { scripts[part.Key] = part.Value; continue; }
+					all.OnConnect.AddRange(part.Value.OnConnect);
+					foreach (var r in part.Value.Replies) { all.Replies.Add(r.Key, r.Value); }
+				}
+			}
 			scripts.TryGetValue("platform", out ReplyScript platform);
 			scripts.TryGetValue("game", out ReplyScript game);
 			Platform = new FrameServer("platform", platform);
