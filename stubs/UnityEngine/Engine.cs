@@ -224,9 +224,10 @@ namespace UnityEngine
 				Transform t = parts.Length > 1 ? root.transform.Find(parts[1]) : root.transform;
 				if (t != null && t.gameObject.activeInHierarchy) { return t.gameObject; }
 			}
-			if (path.StartsWith("/") || path.Contains("/")) { return null; }
-			return s_roots.Where(r => !r.m_bDestroyed).SelectMany(r => r.transform.Walk())
-				.Select(t => t.gameObject).FirstOrDefault(g => g.name == path && g.activeInHierarchy);
+			if (path.StartsWith("/")) { return null; }
+			// a relative path ("A/B") starts at any object named A, as Unity's does
+			return s_roots.Where(r => !r.m_bDestroyed).SelectMany(r => r.transform.Walk()).Where(t => t.name == parts[0])
+				.Select(t => parts.Length > 1 ? t.Find(parts[1]) : t).FirstOrDefault(t => t != null && t.gameObject.activeInHierarchy)?.gameObject;
 		}
 
 		public static void Destroy(Object obj, float t)
@@ -280,7 +281,10 @@ namespace UnityEngine
 			{
 				foreach (string line in File.ReadAllLines(file))
 				{
-					string[] parts = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+					// a path with spaces ("Panel - BG") ends with a tab
+					int tab = line.IndexOf('\t');
+					string[] parts = tab < 0 ? line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)
+						: new[] { line.Substring(0, tab) }.Concat(line.Substring(tab).Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries)).ToArray();
 					if (parts.Length == 0 || parts[0].StartsWith("#")) { continue; }
 					PrefabDef def = new PrefabDef { m_path = parts[0] };
 					def.m_classes.AddRange(parts.Skip(1));
@@ -374,6 +378,7 @@ namespace UnityEngine
 					if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) { continue; }
 					if (f.GetCustomAttribute<HideInInspector>() != null || f.GetCustomAttribute<NonSerializedAttribute>() != null) { continue; }
 					Type ft = f.FieldType;
+					if (FillList(c, f)) { continue; }
 					bool isGo = ft == typeof(GameObject);
 					if (!isGo && (!typeof(Component).IsAssignableFrom(ft) || ft.IsAbstract)) { continue; }
 					object cur = f.GetValue(c);
@@ -390,6 +395,25 @@ namespace UnityEngine
 					FillFields(comp, depth + 1);
 				}
 			}
+		}
+
+		/// <summary>A null array or List field of objects or components gets the descendants named FIELD0, FIELD1... in order.</summary>
+		static bool FillList(Component c, FieldInfo f)
+		{
+			Type ft = f.FieldType;
+			Type el = ft.IsArray ? ft.GetElementType() : ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) ? ft.GetGenericArguments()[0] : null;
+			if (el == null || (el != typeof(GameObject) && !typeof(Component).IsAssignableFrom(el))) { return false; }
+			if (f.GetValue(c) is ICollection cur && cur.Count > 0) { return true; }
+			List<object> items = new List<object>();
+			for (Transform t; (t = c.transform.Walk().Skip(1).FirstOrDefault(x => x.name == f.Name + items.Count)) != null; )
+			{
+				items.Add(el == typeof(GameObject) ? t.gameObject : (object)(t.GetComponent(el) ?? t.gameObject.AddComponent(el)));
+			}
+			if (items.Count == 0) { return true; }
+			IList list = ft.IsArray ? Array.CreateInstance(el, items.Count) : (IList)Activator.CreateInstance(ft);
+			for (int i = 0; i < items.Count; i++) { if (ft.IsArray) { list[i] = items[i]; } else { list.Add(items[i]); } }
+			f.SetValue(c, list);
+			return true;
 		}
 
 		static IEnumerable<Transform> Ancestors(Transform t)

@@ -364,6 +364,7 @@ public enum CMD_GAME
 	SUB_G_ENTER_SCENE								= 2001,
 	SUB_G_SCENE_ERROR								= 2002,
 	SUB_G_REQUEST_REWARD							= 2003,
+	SUB_G_SCENE_INFO								= 2004,		//开启的关卡及得星 (SceneInfo[])
 
 	// MAIN_G_FIGHTING_EVENT
 	SUB_G_TEAMDUPLICATE_FIGHTING					= 2101,

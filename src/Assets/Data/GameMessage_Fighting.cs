@@ -75,11 +75,24 @@ public struct CMD_G_MonsterInfo
 }
 
 /// <summary>
-/// Raids Reward
+/// 一次扫荡的奖励
 /// </summary>
 [StructLayout(LayoutKind.Sequential, Pack = 4)]
 public struct CMD_G_RaidsReward
 {
+	public int								iExp;						//经验
+	public int								iGold;						//金币
+	public int								iItemID;					//掉落的道具
+	public int								iItemNum;					//道具数量
+}
+
+/// <summary>
+/// 进入关卡或战斗的错误
+/// </summary>
+[StructLayout(LayoutKind.Sequential, Pack = 4)]
+public struct CMD_G_FightingError
+{
+	public int								iErrorCode;					//1 关卡未开启 2 体力不足 3 食物不足 4 背包已满
 }
 
 /// <summary>

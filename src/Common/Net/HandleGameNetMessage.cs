@@ -37,6 +37,10 @@ public class HandleGameNetMessage : MonoBehaviour
 			go.AddComponent<EnterGame>();
 			go.AddComponent<ClientDataParser>();
 			go.AddComponent<ClientUIParser>();
+			go.AddComponent<FightingEventParser>();
+			go.AddComponent<DuplicateMessage>();
+			go.AddComponent<DuplicateData>();
+			go.AddComponent<WorldBossMessage>();
 		}
 		m_instance.ConnectServer(strIP, iPort, callBack);
 	}

@@ -807,6 +807,7 @@ public struct G_FightingScene
 	public int								iOpenCondition;			//开启条件 (-1 未开放)
 	public int								iPphysical;				//体力 (负数为消耗)
 	public int								iFood;					//食物
+	public int								iGoodsID;				//掉落物品组
 }
 
 /// <summary>

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 选中关卡的信息: 名字, 消耗, 得星, 难度, 进入战斗
+/// 选中关卡的信息: 名字, 消耗, 得星, 难度, 掉落, 进入战斗, 扫荡
 /// </summary>
 public class WndEnemyInfo : MonoBehaviour
 {
@@ -11,6 +11,8 @@ public class WndEnemyInfo : MonoBehaviour
 	public ChangeDifficulty changeDifficulty;
 	public GameObject btFight;
 	public GameObject btClose;
+	public GameObject btRaid;
+	public DropList dropList;
 
 	private static WndEnemyInfo mInstance = null;
 
@@ -34,6 +36,7 @@ public class WndEnemyInfo : MonoBehaviour
 	{
 		GlobalMethod.RegistObjectMessage(btFight, gameObject, "ButtonFight", UIButtonMessage.Trigger.OnClick, true);
 		GlobalMethod.RegistObjectMessage(btClose, gameObject, "ButtonClose", UIButtonMessage.Trigger.OnClick, true);
+		GlobalMethod.RegistObjectMessage(btRaid, gameObject, "ButtonRaid", UIButtonMessage.Trigger.OnClick, true);
 		changeDifficulty.init();
 		InfoInit();
 	}
@@ -51,6 +54,9 @@ public class WndEnemyInfo : MonoBehaviour
 		labelCost.text = "体力：" + (-pScene.iPphysical) + "  食物：" + (-pScene.iFood);
 		int star = DuplicateScenario.mSceneInfoEx[DuplicateScenario.sceneSelectID][DuplicateScenario.iDifficultyCur].sceneInfo.iSceneStar;
 		labelStar.text = star + "/" + pScene.iMaxStar;
+		//通关过的关卡可以扫荡
+		btRaid.SetActive(star > 0);
+		dropList.DropItemInit(pScene.iGoodsID);
 	}
 
 	public static void Show(GameObject parent)
@@ -91,6 +97,11 @@ public class WndEnemyInfo : MonoBehaviour
 		request.iDifficulty = DuplicateScenario.iDifficultyCur;
 		byte[] data = Converter.Struct2Bytes<CMD_G_RequestReward>(request);
 		HandleGameNetMessage.SendNetData(data, CMD_GAME.MAIN_G_DUPLICATE_EVENT, CMD_GAME.SUB_G_ENTER_SCENE);
+	}
+
+	void ButtonRaid()
+	{
+		MasterWnd.Create("Duplicate/WndTrusteeship", null, null);
 	}
 
 	void ButtonClose()

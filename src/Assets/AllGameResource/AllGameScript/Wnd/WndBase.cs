@@ -74,7 +74,12 @@ public class WndBase : MonoBehaviour
 	public static void Create(string strPrefab, GameObject parent = null, AssetBundleLoader.DelegateAdded onAdded = null)
 	{
 		if (parent == null)
+		{
 			parent = GameObject.Find(strRoot);
+			//根上的窗口一次只开一个 (副本地图 <-> 世界地图): 先关掉当前的
+			if (wnd != null)
+				wnd.OnButtonExit(null);
+		}
 
 		AssetBundleLoader.AddChild(parent, "DynamicPrefabs/" + strPrefab, null, delegate(GameObject go)
 		{

@@ -17,6 +17,13 @@ public class BattleMultiplayer
 		get { return m_FightData != null; }
 	}
 
+	//副本战斗
+	public static void SetDuplicatePVE(CMD_Net_Mes nm)
+	{
+		SetFightData(nm.byteData);
+		BattleMain.m_bMultiplayerBattle = false;
+	}
+
 	//组队副本战斗
 	public static void SetTeamPVE(CMD_Net_Mes nm)
 	{
