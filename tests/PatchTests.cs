@@ -18,12 +18,6 @@ public class PatchTests : GameTest
 		File.WriteAllText(Path.Combine(m_serve, "patches", "md5.txt"), string.Empty);
 	}
 
-	public override void Dispose()
-	{
-		StandInServers.Stop();
-		base.Dispose();
-	}
-
 	void Publish(string name, string text)
 	{
 		string path = Path.Combine(m_serve, "patches", name);
@@ -37,13 +31,6 @@ public class PatchTests : GameTest
 		Application.LoadLevel("UpdateScene");
 		Engine.Step(2);
 		m_ui = UnityEngine.Object.FindObjectOfType<PatchUI>();
-	}
-
-	// Runs frames at the game's pace until the condition holds (downloads run on their own threads).
-	static bool RunUntil(Func<bool> done)
-	{
-		for (int i = 0; i < 300 && !done(); i++) { Engine.Step(); Thread.Sleep(10); }
-		return done();
 	}
 
 	[Fact]

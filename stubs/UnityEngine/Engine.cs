@@ -224,9 +224,10 @@ namespace UnityEngine
 				Transform t = parts.Length > 1 ? root.transform.Find(parts[1]) : root.transform;
 				if (t != null && t.gameObject.activeInHierarchy) { return t.gameObject; }
 			}
-			if (path.StartsWith("/") || path.Contains("/")) { return null; }
-			return s_roots.Where(r => !r.m_bDestroyed).SelectMany(r => r.transform.Walk())
-				.Select(t => t.gameObject).FirstOrDefault(g => g.name == path && g.activeInHierarchy);
+			if (path.StartsWith("/")) { return null; }
+			// a relative path ("Panel/Button") is found under any object of its first name, as Unity does
+			return s_roots.Where(r => !r.m_bDestroyed).SelectMany(r => r.transform.Walk()).Where(t => t.name == parts[0])
+				.Select(t => parts.Length > 1 ? t.Find(parts[1]) : t).FirstOrDefault(t => t != null && t.gameObject.activeInHierarchy)?.gameObject;
 		}
 
 		public static void Destroy(Object obj, float t)
