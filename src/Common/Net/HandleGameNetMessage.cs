@@ -35,6 +35,7 @@ public class HandleGameNetMessage : MonoBehaviour
 			m_instance = go.AddComponent<HandleGameNetMessage>();
 			go.AddComponent<MasterMessage>();
 			go.AddComponent<EnterGame>();
+			go.AddComponent<MasterEnterParser>();
 			go.AddComponent<ClientDataParser>();
 			go.AddComponent<ClientUIParser>();
 		}
