@@ -59,6 +59,15 @@ public abstract class GameTest : IDisposable
 		WaitFor(path).GetComponent<UIInput>().text = text;
 	}
 
+	/// <summary>Starts the stand-in servers with samples/serve and the game from its first scene (the patch check), and
+	/// runs until the login scene shows its start panel.</summary>
+	protected static void StartGame()
+	{
+		StandInServers.Start(SampleServe);
+		Application.LoadLevel(Program.FirstScene);
+		WaitFor("StartLoginPanel/m_btStart");
+	}
+
 	/// <summary>
 	/// Starts the stand-in servers with samples/serve and the game from its first scene (the patch check), logs in
 	/// with an account through the login screens (start panel: account; account panel: type the account and password,
@@ -67,8 +76,7 @@ public abstract class GameTest : IDisposable
 	/// </summary>
 	protected static void EnterTown(string strAccount = "tester01", string strPassword = "123456")
 	{
-		StandInServers.Start(SampleServe);
-		Application.LoadLevel(Program.FirstScene);
+		StartGame();
 		Click("StartLoginPanel/m_btAccount");
 		Type("AccountLoginPanel/m_inputAccount", strAccount);
 		Type("AccountLoginPanel/m_inputPassword", strPassword);
