@@ -2,6 +2,7 @@
 // runs frames and carries out the commands typed on standard input (see README).
 using System;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using Servers;
 using UnityEngine;
@@ -58,6 +59,14 @@ public static class Program
 	{
 		if (line.Length == 0 || line.StartsWith("#")) { return true; }
 		string[] parts = line.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+		// a path holding spaces is quoted ("/Anchor/PanelUI/MainUI/Button - Bag"); click and show take the rest of the line
+		int q = line.IndexOf(" \"");
+		if (q > 0 && line.IndexOf('"', q + 2) > 0)
+		{
+			int e = line.IndexOf('"', q + 2);
+			parts = new[] { parts[0], line.Substring(q + 2, e - q - 2), line.Substring(e + 1).Trim() }.Where(p => p.Length > 0).ToArray();
+		}
+		else if ((parts[0] == "click" || parts[0] == "show") && parts.Length > 2) { parts = new[] { parts[0], parts[1] + " " + parts[2] }; }
 		string arg = parts.Length > 1 ? parts[1] : null;
 		GameObject go;
 		switch (parts[0])

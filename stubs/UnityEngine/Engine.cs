@@ -26,6 +26,7 @@ namespace UnityEngine
 		{
 			internal string m_path;
 			internal List<string> m_classes = new List<string>();
+			internal List<string> m_values = new List<string>();
 		}
 
 		static readonly List<GameObject> s_roots = new List<GameObject>();
@@ -280,10 +281,14 @@ namespace UnityEngine
 			{
 				foreach (string line in File.ReadAllLines(file))
 				{
-					string[] parts = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+					// a word holding spaces is quoted ("Scenes/Town/Anchor/PanelUI 1 Window"); FIELD=VALUE words are the
+					// serialized values of the object's components
+					string[] parts = System.Text.RegularExpressions.Regex.Matches(line, "\"([^\"]*)\"|\\S+")
+						.Select(m => m.Groups[1].Success ? m.Groups[1].Value : m.Value).ToArray();
 					if (parts.Length == 0 || parts[0].StartsWith("#")) { continue; }
 					PrefabDef def = new PrefabDef { m_path = parts[0] };
-					def.m_classes.AddRange(parts.Skip(1));
+					def.m_classes.AddRange(parts.Skip(1).Where(p => !p.Contains('=')));
+					def.m_values.AddRange(parts.Skip(1).Where(p => p.Contains('=')));
 					s_prefabs[def.m_path] = def;
 				}
 			}
@@ -338,7 +343,9 @@ namespace UnityEngine
 			root.m_bActive = false;
 			if (parent != null) { root.transform.SetParent(parent); }
 			List<Component> added = new List<Component>();
+			List<KeyValuePair<GameObject, PrefabDef>> valued = new List<KeyValuePair<GameObject, PrefabDef>>();
 			foreach (string cls in def.m_classes) { added.Add(AddBuilt(root, cls)); }
+			valued.Add(new KeyValuePair<GameObject, PrefabDef>(root, def));
 			string prefix = def.m_path + "/";
 			foreach (PrefabDef sub in Prefabs().Values.Where(p => p.m_path.StartsWith(prefix, StringComparison.OrdinalIgnoreCase)).OrderBy(p => p.m_path.Length))
 			{
@@ -350,10 +357,36 @@ namespace UnityEngine
 					t = next;
 				}
 				foreach (string cls in sub.m_classes) { added.Add(AddBuilt(t.gameObject, cls)); }
+				valued.Add(new KeyValuePair<GameObject, PrefabDef>(t.gameObject, sub));
 			}
+			foreach (KeyValuePair<GameObject, PrefabDef> v in valued) { foreach (string fv in v.Value.m_values) { SetValue(v.Key, fv); } }
 			foreach (Component c in added) { FillFields(c, 0); }
 			root.SetActive(true);
 			return root;
+		}
+
+		/// <summary>FIELD=VALUE on the first component of GO that has that field or property. An object's value names a
+		/// child path of GO or the nearest object of that name above it.</summary>
+		static void SetValue(GameObject go, string fv)
+		{
+			string name = fv.Substring(0, fv.IndexOf('=')), value = fv.Substring(fv.IndexOf('=') + 1);
+			foreach (Component c in go.m_components)
+			{
+				FieldInfo f = c.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+				PropertyInfo p = f == null ? c.GetType().GetProperty(name, BindingFlags.Instance | BindingFlags.Public) : null;
+				Type t = f?.FieldType ?? p?.PropertyType;
+				if (t == null || (p != null && !p.CanWrite)) { continue; }
+				object v;
+				if (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t))
+				{
+					Transform found = go.transform.Find(value) ?? Ancestors(go.transform).FirstOrDefault(a => a.name == value);
+					v = found == null ? null : t == typeof(GameObject) ? (object)found.gameObject : found.GetComponent(t);
+				}
+				else { v = t.IsEnum ? Enum.Parse(t, value) : System.Convert.ChangeType(value, t, System.Globalization.CultureInfo.InvariantCulture); }
+				if (f != null) { f.SetValue(c, v); } else { p.SetValue(c, v); }
+				return;
+			}
+			throw new InvalidOperationException("Prefabs.txt: no component of " + go.name + " has " + name);
 		}
 
 		static Component AddBuilt(GameObject go, string cls)

@@ -37,6 +37,9 @@ public class HandleGameNetMessage : MonoBehaviour
 			go.AddComponent<EnterGame>();
 			go.AddComponent<ClientDataParser>();
 			go.AddComponent<ClientUIParser>();
+			go.AddComponent<MasterEnterParser>();
+			go.AddComponent<MasterEventParser>();
+			go.AddComponent<ClanEventSender>();
 		}
 		m_instance.ConnectServer(strIP, iPort, callBack);
 	}

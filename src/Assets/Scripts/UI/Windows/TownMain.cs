@@ -72,12 +72,29 @@ public class TownMain
 	}
 
 	/// <summary>
+	/// 功能开放表中高于领主等级的功能记为未开放 (主界面隐藏它们; 升级时 MainUI.SyncFunc 开放)
+	/// </summary>
+	static void InitFuncOpen()
+	{
+		foreach (G_FunctionOpen row in ScriptInfo.Table<G_FunctionOpen>())
+		{
+			if (row.iOpenGrade > MasterInfo.iGrade)
+			{
+				PlayerData.MyData[PlayerData.FUNC, row.iType] = new CMD_G_FunctionOpen { iGrade = row.iOpenGrade, iType = row.iType };
+				MainUI.SetFunc((MainUI.FUNC)row.iType, false);
+			}
+		}
+		MainUI.UpdateLayout();
+	}
+
+	/// <summary>
 	/// 进入城镇(主界面建好后): 城镇音乐,显示排队的提示和弹窗,检查引导提示
 	/// </summary>
 	public static void OnEnterTown()
 	{
 		AudioMain.PlayMusicAudio(AudioMain.MUSIC_BGM_TOWN, true);
 		MasterData.Status = MasterData.MasterStatus.STAT_TOWN;
+		InitFuncOpen();
 		Toast.Dequeue();
 		PopupWnd.Dequeue();
 		EnterGame.EnterGuide();
