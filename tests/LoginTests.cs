@@ -152,4 +152,108 @@ public class LoginTests : GameTest
 		Click("BindAccount/m_btBind");
 		Assert.True(RunUntil(() => BoxText() == "账户名已存在"));
 	}
+
+	static bool Waiting()
+	{
+		return GameObject.Find("NetWaiting") != null;
+	}
+
+	static void GamePush(CMD_GAME main, CMD_GAME sub, byte[] data)
+	{
+		StandInServers.Game.Push((uint)main, (uint)sub, data);
+	}
+
+	[Fact]
+	public void PlatformLossReconnectsThenAsksForTheNetwork()
+	{
+		StartGame();
+		StandInServers.Platform.Stop();
+		Click("StartLoginPanel/m_btStart");
+		Assert.True(RunUntil(() => Waiting() && GameObject.Find("NetWaiting/lbText").GetComponent<UILabel>().text == "奋力连接中....."));
+		// three reconnects, 3 s apart
+		Assert.True(RunUntil(() => BoxText() == "请确保网络正常后再登录游戏!", 600));
+		Assert.InRange(Time.time, 12, 14);
+		Assert.False(Waiting());
+	}
+
+	[Fact]
+	public void MaintenanceAndRepeatLoginStopTheLogin()
+	{
+		StartGame();
+		PlatformAnswers(MainSubID.ASS_MAIN_LOGON_FAST_ACCOUNTS, MainSubID.UI_MAIN_ID_LOGONPLAZA, MainSubID.ASS_MAIN_SERVER_MAINTAIN);
+		Click("StartLoginPanel/m_btStart");
+		Assert.True(RunUntil(() => ToastText() == "服务器正在维护！"));
+		Assert.Equal(NetState.NSNetClose, PlatformServer.GetNS());
+		Assert.NotNull(GameObject.Find("StartLoginPanel"));
+
+		PlatformAnswers(MainSubID.ASS_MAIN_LOGON_ACCOUNTS, MainSubID.MDM_GR_LONGIN, MainSubID.SUB_SR_LOGON_REPEAT);
+		AccountLogin("tester01", "123456");
+		Assert.True(RunUntil(() => BoxText() == "账号在其他地方登陆"));
+		WaitFor("StartLoginPanel/m_btStart");
+		Assert.Null(GameObject.Find("AccountLoginPanel"));
+	}
+
+	[Fact]
+	public void ServerDrivenSyncAndGameServerLoss()
+	{
+		EnterTown();
+		GamePush(CMD_GAME.MAIN_G_CTRL_UI, CMD_GAME.SUB_G_TOAST_CONTENT, System.Text.Encoding.UTF8.GetBytes("活动开始了"));
+		Assert.True(RunUntil(() => ToastText() == "活动开始了"));
+		// the player's data: user id, then (type, data) entries; resource 1 is gold, 4 food
+		byte[] sync = new[] { 10001, (int)GuideLack.ELackType.ELT_RES, 1, 1500, (int)GuideLack.ELackType.ELT_RES, 4, 20 }.SelectMany(BitConverter.GetBytes).ToArray();
+		GamePush(CMD_GAME.MAIN_G_SYNC_DATA, CMD_GAME.SUB_G_PLAYER_DATA, sync);
+		Assert.True(RunUntil(() => PlayerData.MyData.GetData<CMD_G_MasterData>(MY_DATA.MASTER).iGold == 1500));
+		Assert.Equal(20, PlayerData.MyData.GetData<CMD_G_MasterData>(MY_DATA.MASTER).iFood);
+
+		StandInServers.Game.Stop();
+		Assert.True(RunUntil(() => BoxText() == "与游戏服务器的连接已断开,请重新登录"));
+		Click("MessageBox/btnOK");
+		WaitFor("StartLoginPanel/m_btStart");
+		Assert.Null(PlayerData.MyData);
+		Assert.False(EnterGame.LoginSuc);
+	}
+
+	[Fact]
+	public void SettingsSetTheVolumesAndSwitchAccount()
+	{
+		EnterTown();
+		MasterWnd.Create("WndSetting");
+		Setting setting = WaitFor("WndSetting").GetComponent<Setting>();
+		Assert.True(setting.cbBgm.isChecked && setting.cbSfx.isChecked);
+		// the checkboxes tell the window
+		setting.SendMessage("OnActiveBgm", false);
+		setting.SendMessage("OnActiveSfx", false);
+		Assert.Equal(0f, AudioMain.MusicVolume);
+		Assert.Equal(0f, AudioMain.SoundVolume);
+		setting.SendMessage("OnActiveSfx", true);
+		Assert.Equal(1f, AudioMain.SoundVolume);
+
+		Click("WndSetting/m_btSwitchAccount");
+		WaitFor("AccountLoginPanel/m_btLogin");
+		Assert.Equal(GameLauncher.LOGIN_SCENE, Application.loadedLevelName);
+		Assert.Equal("tester01", GameObject.Find("AccountLoginPanel/m_inputAccount").GetComponent<UIInput>().text);
+		Assert.Null(HandleGameNetMessage.HInstance);
+	}
+
+	[Fact]
+	public void WaitingMarkStaysUntilAnAnswerOfTheRequest()
+	{
+		StartGame();
+		AccountLogin("tester01", "123456");
+		StandInServers.Game.Script.Replies.Clear();
+		Click("ServerListPanel/m_goGrid/Server0");
+		Assert.True(RunUntil(() => StandInServers.Game.Received.Count == 1));
+		Engine.Step();
+		Assert.True(Waiting());
+		// neither a pushed message, nor another answer, nor a first answer of the enter request's success list end it
+		GamePush(CMD_GAME.MAIN_G_HEART_BEAT, 0, new byte[0]);
+		GamePush(CMD_GAME.MAIN_G_ENTER_ENV, CMD_GAME.SUB_G_MASTER_INFO, Converter.StructToBytes(new CMD_G_MasterData { dwUserID = 10001 }));
+		GamePush(CMD_GAME.MAIN_G_CTRL_UI, CMD_GAME.SUB_G_TOAST_CONTENT, System.Text.Encoding.UTF8.GetBytes("hi"));
+		Assert.True(RunUntil(() => ToastText() == "hi"));
+		Assert.True(Waiting());
+		// the end of its failure list does
+		GamePush(CMD_GAME.MAIN_G_ENTER_ENV, CMD_GAME.SUB_G_ENTER_FAIL, new byte[0]);
+		Assert.True(RunUntil(() => !Waiting()));
+		Assert.Equal("无法进入游戏,请重新登录", BoxText());
+	}
 }
