@@ -1,6 +1,7 @@
 // The start: does the Unity player's part. Starts the stand-in servers, loads the first scene (/GameLauncher),
 // runs frames and carries out the commands typed on standard input (see README).
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Threading;
 using Servers;
@@ -53,7 +54,7 @@ public static class Program
 		return go;
 	}
 
-	/// <summary>One command: click, send, type, key, wait, show, quit.</summary>
+	/// <summary>One command: click, send, type, key, push, wait, show, quit.</summary>
 	public static bool Command(string line)
 	{
 		if (line.Length == 0 || line.StartsWith("#")) { return true; }
@@ -82,6 +83,23 @@ public static class Program
 				break;
 			case "key":
 				Engine.KeysThisFrame.Add((KeyCode)Enum.Parse(typeof(KeyCode), arg));
+				break;
+			case "push":
+				// push platform|game MESSAGE: that server stand-in sends one message (as its reply script writes it) to its clients
+				FrameServer server = arg == "platform" ? StandInServers.Platform : StandInServers.Game;
+				if (server == null || parts.Length < 3) { Console.WriteLine("push: no server or message"); break; }
+				try
+				{
+					using (System.Text.Json.JsonDocument doc = System.Text.Json.JsonDocument.Parse(parts[2]))
+					{
+						ReplyScript.Message m = ReplyScript.ToMessage(doc.RootElement);
+						server.Push(m.Main, m.Sub, m.Data);
+					}
+				}
+				catch (Exception e) when (e is FormatException || e is System.Text.Json.JsonException || e is InvalidOperationException || e is KeyNotFoundException)
+				{
+					Console.WriteLine("push: " + e.Message);
+				}
 				break;
 			case "wait":
 				RunFrames(arg == null ? 1 : int.Parse(arg));

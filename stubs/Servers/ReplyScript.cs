@@ -72,7 +72,8 @@ namespace Servers
 			return script;
 		}
 
-		/// <summary>MESSAGE: { "main", "sub", and "struct" with "fields" (one) or "list" (several), or "parts": [{ "struct", "fields"|"list" }...] }.</summary>
+		/// <summary>MESSAGE: { "main", "sub", and "struct" with "fields" (one) or "list" (several), or "text" (UTF-8), or
+		/// "parts": [{ "struct", "fields"|"list" } or { "text" }...] }.</summary>
 		public static Message ToMessage(JsonElement m)
 		{
 			Message msg = new Message { Main = Id(m.GetProperty("main")), Sub = Id(m.GetProperty("sub")) };
@@ -89,6 +90,7 @@ namespace Servers
 
 		static byte[] Part(JsonElement p)
 		{
+			if (p.TryGetProperty("text", out JsonElement text)) { return Encoding.UTF8.GetBytes(text.GetString()); }
 			if (!p.TryGetProperty("struct", out JsonElement name)) { return new byte[0]; }
 			Type t = StructType(name.GetString());
 			if (p.TryGetProperty("list", out JsonElement list))
