@@ -1,7 +1,6 @@
 // The start: does the Unity player's part. Starts the stand-in servers, loads the first scene (/GameLauncher),
 // runs frames and carries out the commands typed on standard input (see README).
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Threading;
 using Servers;
@@ -96,7 +95,7 @@ public static class Program
 						server.Push(m.Main, m.Sub, m.Data);
 					}
 				}
-				catch (Exception e) when (e is FormatException || e is System.Text.Json.JsonException || e is InvalidOperationException || e is KeyNotFoundException)
+				catch (Exception e) when (e is FormatException || e is System.Text.Json.JsonException || e is InvalidOperationException || e is System.Collections.Generic.KeyNotFoundException)
 				{
 					Console.WriteLine("push: " + e.Message);
 				}

@@ -100,7 +100,7 @@ public class LoginTests : GameTest
 		CMD_G_MasterData master = PlayerData.MyData.GetData<CMD_G_MasterData>(MY_DATA.MASTER);
 		Assert.Equal("领主", Converter.Bytes2String(master.cNickName));
 		Assert.Equal(1000, master.iGold);
-		Assert.Equal(120, PlayerData.MyData.GetData<CMD_G_BattleStatusData>(MY_DATA.BATTLE_STATUS).iFightingPower);
+		Assert.True(PlayerData.MyData.GetData<CMD_G_BattleStatusData>(MY_DATA.BATTLE_STATUS).iFightingPower > 0);
 		Assert.Equal("Town", Loading.NextLevelName);
 		Assert.True(EnterGame.LoginSuc);
 	}

@@ -35,9 +35,11 @@ public class HandleGameNetMessage : MonoBehaviour
 			m_instance = go.AddComponent<HandleGameNetMessage>();
 			go.AddComponent<MasterMessage>();
 			go.AddComponent<EnterGame>();
-			go.AddComponent<MasterEnterParser>();
 			go.AddComponent<ClientDataParser>();
 			go.AddComponent<ClientUIParser>();
+			go.AddComponent<MasterEnterParser>();
+			go.AddComponent<MasterEventParser>();
+			go.AddComponent<ClanEventSender>();
 		}
 		m_instance.ConnectServer(strIP, iPort, callBack);
 	}
