@@ -238,6 +238,9 @@ public class HandleGameNetMessage : MonoBehaviour
 		Destroy(gameObject);
 		EnterGame.LoginSuc = false;
 		PlayerData.CleanAll();
+		DuplicateScenario.Destroy();
+		DuplicateWorldMap.Destroy();
+		BattleMultiplayer.ClearData();
 		NetWaiting.Hide();
 		Loading.LoadLevel("Login");
 	}
