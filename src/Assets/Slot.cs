@@ -44,10 +44,9 @@ public abstract class Slot<T, S> : MSlot where T : BaseObj where S : struct
 	//从预制体 path 创建格子 U 并放入数据
 	public static void Create<U>(GameObject parent, S data, string path, DelegateCreated onCreated = null) where U : Slot<T, S>
 	{
-		U slot = BaseSlot.Create(parent, AssetBundleLoader.GetPrefab(path)) as U;
+		U slot = New<U>(parent, path);
 		if (slot == null)
 		{
-			Debug.LogError("创建格子失败: " + path);
 			return;
 		}
 		slot.AddObj(data);
@@ -60,16 +59,29 @@ public abstract class Slot<T, S> : MSlot where T : BaseObj where S : struct
 	//从预制体 path 创建空格子 U
 	public static void Create<U>(GameObject parent, string path, DelegateCreated onCreated = null) where U : Slot<T, S>
 	{
-		U slot = BaseSlot.Create(parent, AssetBundleLoader.GetPrefab(path)) as U;
+		U slot = New<U>(parent, path);
 		if (slot == null)
 		{
-			Debug.LogError("创建格子失败: " + path);
 			return;
 		}
 		if (onCreated != null)
 		{
 			onCreated(slot);
 		}
+	}
+
+	//通用的格子预设 (如 UIUnit/ItemSlot) 不带格子脚本, 由用它的格子类 U 加上
+	static U New<U>(GameObject parent, string path) where U : Slot<T, S>
+	{
+		GameObject prefab = AssetBundleLoader.GetPrefab(path);
+		if (prefab == null)
+		{
+			Debug.LogError("创建格子失败: " + path);
+			return null;
+		}
+		GameObject go = NGUITools.AddChild(parent, prefab);
+		U slot = go.GetComponent<U>();
+		return slot != null ? slot : go.AddComponent<U>();
 	}
 
 	#endregion

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 世界BOSS战斗界面: BOSS血条, 伤害飘字, 排行, 复活与激励, 挑战
+/// 世界BOSS战斗界面: 打开时加入活动; BOSS血条, 伤害飘字, 排行, 挑战, 复活与激励
 /// </summary>
 public class WndWorldBossBattle : WndBase
 {
@@ -12,6 +12,8 @@ public class WndWorldBossBattle : WndBase
 	public UILabel labelRevive;
 	public UILabel labelEncourage;
 	public GameObject btBattle;
+	public GameObject btRevive;
+	public GameObject btEncourage;
 
 	WorldBossData Data
 	{
@@ -21,8 +23,11 @@ public class WndWorldBossBattle : WndBase
 	void Start()
 	{
 		GlobalMethod.RegistObjectMessage(btBattle, gameObject, "ButtonBattle", UIButtonMessage.Trigger.OnClick, true);
+		GlobalMethod.RegistObjectMessage(btRevive, gameObject, "ButtonRevive", UIButtonMessage.Trigger.OnClick, true);
+		GlobalMethod.RegistObjectMessage(btEncourage, gameObject, "ButtonEncourage", UIButtonMessage.Trigger.OnClick, true);
 		Data.bReOpenBattleInterface = true;
 		InterfaceInit();
+		WorldBossMessage.SendJoinBossBattle();
 	}
 
 	void Update()
@@ -33,6 +38,7 @@ public class WndWorldBossBattle : WndBase
 		labelTime.text = "剩余时间：" + WndWorldBossInfo.TimeText(data.sustainedTime.GetRemaingTime());
 		float fRevive = data.reviveTime.GetRemaingTime();
 		labelRevive.text = fRevive > 0 ? "复活倒计时：" + WndWorldBossInfo.TimeText(fRevive) : "可以挑战";
+		btRevive.SetActive(fRevive > 0);
 	}
 
 	//加入活动成功后刷新界面
@@ -79,7 +85,36 @@ public class WndWorldBossBattle : WndBase
 			Toast.Show("未复活");
 			return;
 		}
-		WorldBossMessage.SendJoinBossBattle();
+		BattleMain.m_BattleType = BattleMain.BattleType.WorldBossPVE;
+		Send(CMD_GAME.SUB_G_WORLD_BOSS_BATTLE, 0);
+	}
+
+	//花钻石立即复活
+	void ButtonRevive()
+	{
+		Send(CMD_GAME.SUB_G_WORLD_BOSS_REVIVE, 1);
+	}
+
+	void ButtonEncourage()
+	{
+		if (Data.encourageTime.GetRemaingTime() > 0)
+		{
+			Toast.Show("激励冷却中");
+			return;
+		}
+		CMD_G_WorldBossEncourage send = new CMD_G_WorldBossEncourage();
+		send.dwUserID = PlayerInfo.m_dwGameID;
+		send.iEncourageType = 1;
+		HandleGameNetMessage.SendNetData(Converter.Struct2Bytes(send), CMD_GAME.MAIN_G_WORLD_BOSS, CMD_GAME.SUB_G_WORLD_BOSS_ENCOURAGE);
+	}
+
+	//挑战 (iFlag 0) 或复活 (iFlag 1)
+	static void Send(CMD_GAME sub, int iFlag)
+	{
+		CMD_G_WorldBossBattle send = new CMD_G_WorldBossBattle();
+		send.dwUserID = PlayerInfo.m_dwGameID;
+		send.iFlag = iFlag;
+		HandleGameNetMessage.SendNetData(Converter.Struct2Bytes(send), CMD_GAME.MAIN_G_WORLD_BOSS, sub);
 	}
 
 	public override void OnButtonExit(GameObject go)

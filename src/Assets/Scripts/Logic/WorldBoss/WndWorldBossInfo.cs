@@ -1,12 +1,13 @@
 using UnityEngine;
 
 /// <summary>
-/// 世界BOSS信息窗口: 活动状态, 时间, 伤害排行, 进入战斗
+/// 世界BOSS信息窗口: 活动状态, 时间, BOSS血量, 伤害排行, 进入战斗
 /// </summary>
 public class WndWorldBossInfo : MasterWnd
 {
 	public UILabel labelState;
 	public UILabel labelTime;
+	public BossHPBar hpBar;
 	public BossRankingInfo rankingInfo;
 	public GameObject btEnter;
 
@@ -41,6 +42,21 @@ public class WndWorldBossInfo : MasterWnd
 			labelTime.text = "距离开启：" + TimeText(data.startTime.GetRemaingTime());
 		else
 			labelTime.text = string.Empty;
+		labelState.text = StateText(data);
+	}
+
+	//活动开启或关闭, BOSS被击杀都由服务器随时通知
+	static string StateText(WorldBossData data)
+	{
+		switch (data.activityStae)
+		{
+			case WorldBossActivityState.Open:
+				return data.IsBossDead() ? "BOSS已经被击杀" : "众神之战进行中";
+			case WorldBossActivityState.Waiting:
+				return data.bActivityExit ? "众神之战即将开启" : "暂无活动";
+			default:
+				return "众神之战已结束";
+		}
 	}
 
 	public static string TimeText(float fSeconds)
@@ -55,17 +71,11 @@ public class WndWorldBossInfo : MasterWnd
 		if (data == null)
 			return;
 
-		switch (data.activityStae)
+		labelState.text = StateText(data);
+		hpBar.gameObject.SetActive(data.bossHPmax > 0);
+		if (data.bossHPmax > 0)
 		{
-			case WorldBossActivityState.Open:
-				labelState.text = data.IsBossDead() ? "BOSS已经被击杀" : "众神之战进行中";
-				break;
-			case WorldBossActivityState.Waiting:
-				labelState.text = data.bActivityExit ? "众神之战即将开启" : "暂无活动";
-				break;
-			default:
-				labelState.text = "众神之战已结束";
-				break;
+			hpBar.UpdateHP(data.curBossInfo.iHP);
 		}
 
 		CMD_G_WorldBossInfo info;

@@ -97,6 +97,7 @@ public class TownMain
 		InitFuncOpen();
 		Toast.Dequeue();
 		PopupWnd.Dequeue();
+		WndBossReward.ReShow();
 		EnterGame.EnterGuide();
 	}
 }
