@@ -100,9 +100,9 @@ public class ClientDataParser : EventParser
         bool isElm = itbase.iTID == 9 || itbase.iTID == 10;
         CMD_G_ItemData dit = new CMD_G_ItemData();
         if (isElm)
-            PlayerData.MyData.GetData<CMD_G_ItemData>(22, it.iIndex);
+            dit = PlayerData.MyData.GetData<CMD_G_ItemData>(22, it.iIndex);
         else
-            PlayerData.MyData.GetData<CMD_G_ItemData>(3, it.iIndex);
+            dit = PlayerData.MyData.GetData<CMD_G_ItemData>(3, it.iIndex);
         if (dit.iID == 0 || dit.iID == it.iID)
         {
             int oldnum = 0;
