@@ -220,12 +220,11 @@ public class LoginTests : GameTest
 		MasterWnd.Create("WndSetting");
 		Setting setting = WaitFor("WndSetting").GetComponent<Setting>();
 		Assert.True(setting.cbBgm.isChecked && setting.cbSfx.isChecked);
-		// the checkboxes tell the window
-		setting.SendMessage("OnActiveBgm", false);
-		setting.SendMessage("OnActiveSfx", false);
+		Click("WndSetting/cbBgm");
+		Click("WndSetting/cbSfx");
 		Assert.Equal(0f, AudioMain.MusicVolume);
 		Assert.Equal(0f, AudioMain.SoundVolume);
-		setting.SendMessage("OnActiveSfx", true);
+		Click("WndSetting/cbSfx");
 		Assert.Equal(1f, AudioMain.SoundVolume);
 
 		Click("WndSetting/m_btSwitchAccount");

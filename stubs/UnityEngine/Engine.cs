@@ -367,7 +367,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>FIELD=VALUE on the first component of GO that has that field or property. An object's value names a
-		/// child path of GO or the nearest object of that name above it.</summary>
+		/// child path of GO or the nearest object of that name above it (an instantiated prefab's root is NAME(Clone)).</summary>
 		static void SetValue(GameObject go, string fv)
 		{
 			string name = fv.Substring(0, fv.IndexOf('=')), value = fv.Substring(fv.IndexOf('=') + 1);
@@ -380,7 +380,7 @@ namespace UnityEngine
 				object v;
 				if (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t))
 				{
-					Transform found = go.transform.Find(value) ?? Ancestors(go.transform).FirstOrDefault(a => a.name == value);
+					Transform found = go.transform.Find(value) ?? Ancestors(go.transform).FirstOrDefault(a => a.name == value || a.name == value + "(Clone)");
 					v = found == null ? null : t == typeof(GameObject) ? (object)found.gameObject : found.GetComponent(t);
 				}
 				else { v = t.IsEnum ? Enum.Parse(t, value) : System.Convert.ChangeType(value, t, System.Globalization.CultureInfo.InvariantCulture); }
