@@ -53,4 +53,43 @@ public class TownTests : GameTest
 		Assert.False(MainUI.Singleton.btnArray.gameObject.activeSelf);
 		Assert.False(MainUI.Singleton.btnClan.gameObject.activeSelf);
 	}
+
+	[Fact]
+	public void BagListsItemsByTabSortsShowsTipsAndMovesByDrag()
+	{
+		EnterTown();
+		GameObject.Find(UI + "Button - Bag").SendMessage("OnClick");
+		Engine.Step(3);
+		const string BAG = "/Anchor/PanelUI 1 Window/WndBag/";
+		Func<int, GameObject> cell = i => GameObject.Find(BAG + "pnClip/" + i);
+		Func<int, string> icon = i => cell(i).GetComponentInChildren<Item>()?.spIcon.spriteName;
+		Assert.Equal("it_1001", icon(101));
+		Assert.Equal("it_2001", icon(104));
+		Assert.Equal("it_1002", GameObject.Find(BAG + "slotEquip/12").GetComponentInChildren<Item>().spIcon.spriteName);
+
+		// the gem tab shows the gem only
+		GameObject.Find(BAG + "Tabs/ckGem").SendMessage("OnClick");
+		Assert.Null(cell(101));
+		Assert.Equal("it_3001", icon(106));
+		GameObject.Find(BAG + "Tabs/ckAll").SendMessage("OnClick");
+
+		// sorting asks the server, which answers with the packed bag
+		GameObject.Find(BAG + "btnSort").SendMessage("OnClick");
+		Assert.True(RunUntil(() => icon(102) == "it_2001"));
+		Assert.Equal("it_3001", icon(103));
+		Assert.Null(icon(104));
+
+		// an item's tip
+		cell(101).SendMessage("OnClick");
+		Assert.Equal("[00FF00]铁剑[-]\n普通的铁剑，攻击+20", GameObject.Find(BAG + "pnUnit/ItemTip").GetComponent<BaseTip>().lbText.text);
+
+		// dragging the sword onto the weapon slot asks to move it; the answer equips it
+		GameObject weapon = GameObject.Find(BAG + "slotEquip/11");
+		cell(101).SendMessage("OnDrag", Vector2.one);
+		UICamera.lastHit.collider = weapon.GetComponent<Collider>();
+		cell(101).SendMessage("OnPress", false);
+		Assert.True(RunUntil(() => weapon.GetComponentInChildren<Item>() != null));
+		Assert.Equal(1001, weapon.GetComponentInChildren<Item>().Data.iID);
+		Assert.Null(icon(101));
+	}
 }

@@ -41,10 +41,22 @@ public abstract class Slot<T, S> : MSlot where T : BaseObj where S : struct
 
 	#region Create
 
+	//格子的预制体是通用的 (如包裹也用它): 没有 U 时加上
+	static U New<U>(GameObject parent, string path) where U : Slot<T, S>
+	{
+		GameObject prefab = AssetBundleLoader.GetPrefab(path);
+		if (prefab == null)
+		{
+			return null;
+		}
+		GameObject go = NGUITools.AddChild(parent, prefab);
+		return go.GetComponent<U>() ?? go.AddComponent<U>();
+	}
+
 	//从预制体 path 创建格子 U 并放入数据
 	public static void Create<U>(GameObject parent, S data, string path, DelegateCreated onCreated = null) where U : Slot<T, S>
 	{
-		U slot = BaseSlot.Create(parent, AssetBundleLoader.GetPrefab(path)) as U;
+		U slot = New<U>(parent, path);
 		if (slot == null)
 		{
 			Debug.LogError("创建格子失败: " + path);
@@ -60,7 +72,7 @@ public abstract class Slot<T, S> : MSlot where T : BaseObj where S : struct
 	//从预制体 path 创建空格子 U
 	public static void Create<U>(GameObject parent, string path, DelegateCreated onCreated = null) where U : Slot<T, S>
 	{
-		U slot = BaseSlot.Create(parent, AssetBundleLoader.GetPrefab(path)) as U;
+		U slot = New<U>(parent, path);
 		if (slot == null)
 		{
 			Debug.LogError("创建格子失败: " + path);

@@ -117,12 +117,15 @@ public class UICheckbox : MonoBehaviour
 	public GameObject eventReceiver { get; set; }
 	public string functionName = "OnActivate";
 	public OnStateChange onStateChange;
+	public Transform radioButtonRoot;
+	public bool optionCanBeNone;
 
 	bool mChecked = true;
 	bool mStarted;
 
-	/// <summary>Setting it before Start only sets the starting state; afterwards a change tells eventReceiver.</summary>
-	public bool isChecked { get { return mChecked; } set { Set(value); } }
+	/// <summary>Setting it before Start only sets the starting state; afterwards a change tells eventReceiver.
+	/// In a radio group (radioButtonRoot) checking one unchecks the others, and the checked one stays checked.</summary>
+	public bool isChecked { get { return mChecked; } set { if (radioButtonRoot == null || value || optionCanBeNone || !mStarted) { Set(value); } } }
 
 	void Start()
 	{
@@ -138,6 +141,10 @@ public class UICheckbox : MonoBehaviour
 	{
 		if (!mStarted) { mChecked = state; startsChecked = state; return; }
 		if (mChecked == state) { return; }
+		if (radioButtonRoot != null && state)
+		{
+			foreach (UICheckbox cb in radioButtonRoot.GetComponentsInChildren<UICheckbox>(true)) { if (cb != this && cb.radioButtonRoot == radioButtonRoot) { cb.Set(false); } }
+		}
 		mChecked = state;
 		if (onStateChange != null) { onStateChange(mChecked); }
 		if (eventReceiver != null && !string.IsNullOrEmpty(functionName))

@@ -241,8 +241,9 @@ namespace UnityEngine
 			if (obj is GameObject go)
 			{
 				if (go.m_prefab != null || go.transform == null) { go.m_bDestroyed = true; return; }
-				foreach (Transform child in go.transform.m_children.ToList()) { DestroyNow(child.gameObject); }
+				// the object's own components first, while its children are still there (as Unity does)
 				foreach (Component c in go.m_components.ToList()) { DestroyComponent(c); }
+				foreach (Transform child in go.transform.m_children.ToList()) { DestroyNow(child.gameObject); }
 				if (go.transform.m_parent != null) { go.transform.m_parent.m_children.Remove(go.transform); }
 				s_roots.Remove(go);
 				go.m_bDestroyed = true;
@@ -296,17 +297,19 @@ namespace UnityEngine
 		}
 
 		static readonly Dictionary<string, Type> s_types = new Dictionary<string, Type>();
+		static bool s_bLoaded;
 		public static Type FindType(string name)
 		{
 			if (s_types.TryGetValue(name, out Type t)) { return t; }
 			// the game's assembly may not be loaded yet when the first scene is built from its class names
-			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies().ToList())
+			foreach (Assembly a in s_bLoaded ? new List<Assembly>() : AppDomain.CurrentDomain.GetAssemblies().ToList())
 			{
 				foreach (AssemblyName r in a.GetReferencedAssemblies())
 				{
 					if (!AppDomain.CurrentDomain.GetAssemblies().Any(x => x.GetName().Name == r.Name)) { try { Assembly.Load(r); } catch (Exception) { } }
 				}
 			}
+			s_bLoaded = true;
 			t = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(name, false)).FirstOrDefault(x => x != null);
 			if (t == null)
 			{
@@ -359,15 +362,15 @@ namespace UnityEngine
 				foreach (string cls in sub.m_classes) { added.Add(AddBuilt(t.gameObject, cls)); }
 				valued.Add(new KeyValuePair<GameObject, PrefabDef>(t.gameObject, sub));
 			}
-			foreach (KeyValuePair<GameObject, PrefabDef> v in valued) { foreach (string fv in v.Value.m_values) { SetValue(v.Key, fv); } }
+			foreach (KeyValuePair<GameObject, PrefabDef> v in valued) { foreach (string fv in v.Value.m_values) { SetValue(v.Key, fv, root.transform); } }
 			foreach (Component c in added) { FillFields(c, 0); }
 			root.SetActive(true);
 			return root;
 		}
 
-		/// <summary>FIELD=VALUE on the first component of GO that has that field or property. An object's value names a
-		/// child path of GO or the nearest object of that name above it.</summary>
-		static void SetValue(GameObject go, string fv)
+		/// <summary>FIELD=VALUE on the first component of GO that has that field or property. An object's value is its path
+		/// under GO or else under the prefab's root ("." for the root).</summary>
+		static void SetValue(GameObject go, string fv, Transform root)
 		{
 			string name = fv.Substring(0, fv.IndexOf('=')), value = fv.Substring(fv.IndexOf('=') + 1);
 			foreach (Component c in go.m_components)
@@ -379,7 +382,7 @@ namespace UnityEngine
 				object v;
 				if (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t))
 				{
-					Transform found = go.transform.Find(value) ?? Ancestors(go.transform).FirstOrDefault(a => a.name == value);
+					Transform found = value == "." ? root : go.transform.Find(value) ?? root.Find(value);
 					v = found == null ? null : t == typeof(GameObject) ? (object)found.gameObject : found.GetComponent(t);
 				}
 				else { v = t.IsEnum ? Enum.Parse(t, value) : System.Convert.ChangeType(value, t, System.Globalization.CultureInfo.InvariantCulture); }

@@ -142,6 +142,7 @@ public enum CMD_GAME
 	SUB_G_MASTER_ANOTHER_INFO						= 556,
 	SUB_G_CHEST_ITEM								= 557,
 	SUB_G_CD_DATA									= 558,
+	SUB_G_MOVE_ITEM_REQUEST							= 580,		//移动道具 (包裹与装备栏之间)
 
 	// MAIN_G_BUILDING_EVENT_CITY
 	SUB_G_BUILDING_PRODUCT_FAIL						= 601,

@@ -78,6 +78,14 @@ public class MasterMessage : MonoBehaviour
 	}
 
 	/// <summary>
+	/// 把道具从 iIdx[0] 移到 iIdx[1] (交换): 成功回复 SUB_G_MOVE_ITEM_SUC
+	/// </summary>
+	void SendMoveItem(int[] iIdx)
+	{
+		Request(CMD_GAME.MAIN_G_MASTER_EVENT_CITY, CMD_GAME.SUB_G_MOVE_ITEM_REQUEST, iIdx[0], iIdx[1]);
+	}
+
+	/// <summary>
 	/// 花钻石买体力
 	/// </summary>
 	void SendBuyStamina(int iPrice)

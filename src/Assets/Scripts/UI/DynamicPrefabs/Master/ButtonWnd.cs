@@ -33,7 +33,11 @@ public class ButtonWnd : MonoBehaviour
 			return;
 		}
 
-		if (!string.IsNullOrEmpty(strWnd))
+		if (strWnd == "BattleStatus")
+		{
+			BattleStatus.Show();		// 详细: 属性的来源 (不是领主窗口, 盖在当前窗口上)
+		}
+		else if (!string.IsNullOrEmpty(strWnd))
 		{
 			MasterWnd.CreateNew(strWnd);
 		}
