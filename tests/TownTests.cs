@@ -65,7 +65,7 @@ public class TownTests : GameTest
 		Func<int, string> icon = i => cell(i).GetComponentInChildren<Item>()?.spIcon.spriteName;
 		Assert.Equal("it_1001", icon(101));
 		Assert.Equal("it_2001", icon(104));
-		Assert.Equal("it_1002", GameObject.Find(BAG + "slotEquip/12").GetComponentInChildren<Item>().spIcon.spriteName);
+		Assert.Equal("it_1002", GameObject.Find(BAG + "slotEquip/11").GetComponentInChildren<Item>().spIcon.spriteName);
 
 		// the gem tab shows the gem only
 		GameObject.Find(BAG + "Tabs/ckGem").SendMessage("OnClick");
@@ -84,12 +84,60 @@ public class TownTests : GameTest
 		Assert.Equal("[00FF00]铁剑[-]\n普通的铁剑，攻击+20", GameObject.Find(BAG + "pnUnit/ItemTip").GetComponent<BaseTip>().lbText.text);
 
 		// dragging the sword onto the weapon slot asks to move it; the answer equips it
-		GameObject weapon = GameObject.Find(BAG + "slotEquip/11");
+		GameObject weapon = GameObject.Find(BAG + "slotEquip/15");
 		cell(101).SendMessage("OnDrag", Vector2.one);
 		UICamera.lastHit.collider = weapon.GetComponent<Collider>();
 		cell(101).SendMessage("OnPress", false);
 		Assert.True(RunUntil(() => weapon.GetComponentInChildren<Item>() != null));
 		Assert.Equal(1001, weapon.GetComponentInChildren<Item>().Data.iID);
 		Assert.Null(icon(101));
+	}
+
+	// The server sends a lord event (MAIN_G_MASTER_EVENT_CITY) to the client.
+	static void Push<T>(CMD_GAME sub, T st)
+	{
+		StandInServers.Game.Push((uint)CMD_GAME.MAIN_G_MASTER_EVENT_CITY, (uint)sub, Converter.StructToBytes(st));
+	}
+
+	[Fact]
+	public void LordEventsUpdateTheMainUIAndUpgradingShowsWhatOpens()
+	{
+		EnterTown();
+		Push(CMD_GAME.SUB_G_MASTER_STAMINA_RECOVER, new CMD_G_MasterStamina { dwUserID = 10001, iStamina = 95 });
+		Assert.True(RunUntil(() => Text(UI + "sldStamina") == "95/100"));
+
+		Push(CMD_GAME.SUB_G_MASTER_UPGRADE_FAIL, new CMD_G_LevelUpgradeFail { ucf = ENUM_LevelUpgradeFail.LUF_NO_XP });
+		Assert.True(RunUntil(() => UnityEngine.Object.FindObjectOfType<Toast>()?.lbText.text == "经验值不足"));
+
+		Push(CMD_GAME.SUB_G_MASTER_UPGRADE_SUC, new CMD_G_LevelUpgradeSuc { iLevel = 6, iXp = 20 });
+		Assert.True(RunUntil(() => Text(UI + "m_numGrade") == "6"));
+		Engine.Step();
+		Assert.Equal("6", Text("/WndMasterUpgrade/numGrade"));
+		// grade 6 opens the battle array and the clan
+		Assert.True(MainUI.GetFunc(MainUI.FUNC.Array));
+		Assert.True(MainUI.GetFunc(MainUI.FUNC.Clan));
+		Assert.False(MainUI.GetFunc(MainUI.FUNC.TeamDuplicate));
+	}
+
+	[Fact]
+	public void BattleStatusListsWhereTheLordsAttributesComeFrom()
+	{
+		EnterTown();
+		GameObject.Find(UI + "Button - Bag").SendMessage("OnClick");
+		Engine.Step(3);
+		// the fighting power sums class, grade, rank, talent, the worn armour (+2, a ruby) and the buffs:
+		// ((1350 HP + 100 MP) * 0.2 + 110 + 82 + (21 + 14 + 7 + 10) * 2 + (0.9 + 0.05 * 3) * 1000) * (1 + 0.1 - 0.05)
+		Assert.Equal("1717", Text("/Anchor/PanelUI 1 Window/WndBag/numPower"));
+
+		// the bag's detail tab shows where each attribute comes from
+		GameObject.Find("/Anchor/PanelUI 1 Window/WndBag/MasterFrame/Button1").SendMessage("OnClick");
+		Engine.Step();
+		BattleStatus status = UnityEngine.Object.FindObjectOfType<BattleStatus>();
+		string[] sources = status.lbSlot.text.Split('\n'), str = status.lbStr.text.Split('\n'), def = status.lbDefence.text.Split('\n');
+		Assert.Equal(new[] { "战士", "Lv 5", "士兵", "中军", "E:[衣服]", "+2" }, sources[2..8]);
+		Assert.Equal("力量神器[1]->1", sources[sources.Length - 1]);
+		Assert.Equal(new[] { "10", "5", "1" }, str[2..5]);
+		Assert.Equal("5", str[str.Length - 1]);
+		Assert.Equal(new[] { "15", "2" }, def[6..8]);
 	}
 }
