@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using Servers;
 using UnityEngine;
@@ -139,5 +140,36 @@ public class TownTests : GameTest
 		Assert.Equal(new[] { "10", "5", "1" }, str[2..5]);
 		Assert.Equal("5", str[str.Length - 1]);
 		Assert.Equal(new[] { "15", "2" }, def[6..8]);
+	}
+
+	[Fact]
+	public void BuffsTalentsAndSkillsShowTheirState()
+	{
+		EnterTown();
+		const string WND = "/Anchor/PanelUI 1 Window/";
+		GameObject.Find(UI + "Button - BuffList").SendMessage("OnClick");
+		Engine.Step(3);
+		Assert.Equal("1小时内攻击+10%", Text(WND + "WndBuffList/pnClip/1/lbEffect"));
+		Assert.StartsWith("00:59:5", Text(WND + "WndBuffList/pnClip/1/lbTime"));
+		Assert.Equal("win_jiantou2", GameObject.Find(WND + "WndBuffList/pnClip/2/spArrow").GetComponent<UISprite>().spriteName);
+
+		// a buff the server adds joins the list and leaves it when it runs out
+		Push(CMD_GAME.SUB_G_USE_ITEM_BUFF, new CMD_G_UserItemBuff { iID = 4002, iGroup = 3, leftTime = 2 });
+		Assert.True(RunUntil(() => GameObject.Find(WND + "WndBuffList/pnClip/3") != null));
+		Engine.Step(70);
+		Assert.Null(GameObject.Find(WND + "WndBuffList/pnClip/3"));
+		Assert.NotNull(GameObject.Find(WND + "WndBuffList/pnClip/2"));
+
+		// artefacts (talents): active, open to activate (its previous one is active), locked
+		GameObject.Find(UI + "Button - Bag").SendMessage("OnClick");
+		Engine.Step(3);
+		GameObject.Find(WND + "WndBag/MasterFrame/Button3").SendMessage("OnClick");
+		Engine.Step(3);
+		Assert.Equal(new[] { "已激活", "可激活", "未激活" }, new[] { 1, 2, 3 }.Select(i => Text(WND + "WndTalent/pnTalent/" + i + "/lbState")));
+
+		GameObject.Find(UI + "Button - Skill").SendMessage("OnClick");
+		Engine.Step(3);
+		Assert.Equal("sk_2", GameObject.Find(WND + "WndSkill/pnSkill/102/spIcon").GetComponent<UISprite>().spriteName);
+		Assert.Equal("冲锋 Lv2 [1]\n旋风斩 Lv1\n", Text(WND + "WndSkill/lbSkills"));
 	}
 }

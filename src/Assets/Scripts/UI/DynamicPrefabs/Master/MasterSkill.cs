@@ -10,6 +10,7 @@ public class MasterSkill : MasterWnd
 {
 	public static int newSkillID;		// 新学会的技能 (提示用)
 
+	public UIPanel pnSkill;			// 技能图标 (Skill), 名字为技能ID
 	public UILabel lbSkills;
 	public UILabel lbSkillSoul;
 
@@ -23,8 +24,15 @@ public class MasterSkill : MasterWnd
 	public override void UpdateDisplay(object obj)
 	{
 		StringBuilder sb = new StringBuilder();
+		int n = 0;
 		foreach (CMD_G_SkillData skill in PlayerData.MyData.GetDict(PlayerData.SKILL).Values)
 		{
+			Transform t = pnSkill.transform.Find(skill.iID.ToString());
+			GameObject go = t != null ? t.gameObject : AssetBundleLoader.AddChild(Skill.Prefab, pnSkill.gameObject);
+			go.name = skill.iID.ToString();
+			go.transform.localPosition = new Vector3(n++ * (Skill.Width + 10), 0, 0);
+			go.GetComponent<Skill>().Init(skill);
+
 			G_SkillMain sm = new G_SkillMain();
 			ScriptInfo.GetSkillMain(skill.iID, ref sm);
 			sb.Append(skill.iID == newSkillID ? "[00FF00]" : string.Empty);
