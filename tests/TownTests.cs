@@ -172,4 +172,35 @@ public class TownTests : GameTest
 		Assert.Equal("sk_2", GameObject.Find(WND + "WndSkill/pnSkill/102/spIcon").GetComponent<UISprite>().spriteName);
 		Assert.Equal("冲锋 Lv2 [1]\n旋风斩 Lv1\n", Text(WND + "WndSkill/lbSkills"));
 	}
+
+	[Fact]
+	public void RewardWindowsPayTheRankSalaryAndPageThePushedRewards()
+	{
+		EnterTown();
+		const string WND = "/Anchor/PanelUI 1 Window/";
+		// the rank salary is not drawn today: the reward button opens it; the salary grows with the grade
+		GameObject.Find(UI + "btnVIP").SendMessage("OnClick");
+		Engine.Step(3);
+		Assert.Equal("士兵", Text(WND + "WndRewardRank/lbRankName"));
+		Assert.Equal("100", Text(WND + "WndRewardRank/lbSalaryGold"));
+		Assert.Equal("50", Text(WND + "WndRewardRank/lbSalaryFood"));
+		Assert.Null(GameObject.Find(WND + "WndRewardRank/GOCheck/ckVIP"));
+		GameObject.Find(WND + "WndRewardRank/btnGet").SendMessage("OnClick");
+		Assert.True(RunUntil(() => Text(UI + "m_lbGold") == "1100"));
+		Assert.Equal("550", Text(UI + "m_lbFood"));
+
+		// the pushed rewards, a page a slot of presents
+		GameObject.Find(WND + "WndRewardRank/GOCheck/ckPush").SendMessage("OnClick");
+		Engine.Step(3);
+		const string PUSH = WND + "WndRewardPush/";
+		Assert.Equal("[633100]新手礼包：体力药水和红宝石", Text(PUSH + "m_lbTip"));
+		Assert.Equal(new[] { "it_2001", "it_3001" }, GameObject.Find(PUSH + "slotRoot").GetComponentsInChildren<Item>().Select(it => it.spIcon.spriteName));
+		Assert.Null(GameObject.Find(PUSH + "m_btLeft"));
+		GameObject.Find(PUSH + "m_btRight").SendMessage("OnClick");
+		Engine.Step();
+		Assert.Equal("[633100]七日礼包：攻击卷轴", Text(PUSH + "m_lbTip"));
+		Assert.Equal(new[] { "it_4001" }, GameObject.Find(PUSH + "slotRoot").GetComponentsInChildren<Item>().Select(it => it.spIcon.spriteName));
+		Assert.Null(GameObject.Find(PUSH + "m_btRight"));
+		Assert.True(GameObject.Find(PUSH + "m_boxControl/2").GetComponent<UICheckbox>().isChecked);
+	}
 }

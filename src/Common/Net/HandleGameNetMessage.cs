@@ -40,6 +40,7 @@ public class HandleGameNetMessage : MonoBehaviour
 			go.AddComponent<MasterEnterParser>();
 			go.AddComponent<MasterEventParser>();
 			go.AddComponent<ClanEventSender>();
+			go.AddComponent<ActivitiesNetMsg>();
 		}
 		m_instance.ConnectServer(strIP, iPort, callBack);
 	}
