@@ -2,6 +2,7 @@
 // runs frames and carries out the commands typed on standard input (see README).
 using System;
 using System.IO;
+using System.Text.Json;
 using System.Threading;
 using Servers;
 using UnityEngine;
@@ -23,7 +24,7 @@ public static class Program
 			if (args[i] == "--game-port") { gamePort = int.Parse(args[i + 1]); }
 			if (args[i] == "--patch-port") { patchPort = int.Parse(args[i + 1]); }
 		}
-		if (serve != null) { StandInServers.Start(serve, platformPort, gamePort, patchPort); }
+		if (serve != null) { StandInServers.Start(serve, platformPort, gamePort, patchPort); SignInAnswer(serve, MetaData.getString("SDKAPP", string.Empty)); }
 		Application.LoadLevel(scene);
 		RunFrames(1);
 		string line;
@@ -34,6 +35,24 @@ public static class Program
 		}
 		StandInServers.Stop();
 		return 0;
+	}
+
+	/// <summary>The vendor SDK's sign-in answer of the run: in the serve folder's "phone" part, the entry named by the
+	/// vendor (the settings' SDKAPP) is the login JSON that the phone's plug-in gives (for UC, the SDK's session id).</summary>
+	public static void SignInAnswer(string dir, string vendor)
+	{
+		foreach (string file in Directory.GetFiles(dir, "*.json"))
+		{
+			using (JsonDocument doc = JsonDocument.Parse(File.ReadAllText(file)))
+			{
+				if (doc.RootElement.TryGetProperty("phone", out JsonElement phone) && phone.TryGetProperty(vendor, out JsonElement login))
+				{
+					string answer = login.ValueKind == JsonValueKind.String ? login.GetString() : login.GetRawText();
+					Phone.Answers["StartLogin"] = answer;
+					if (vendor == "UC") { UCGameSdk.Sid = answer; }
+				}
+			}
+		}
 	}
 
 	/// <summary>Runs frames at the game's pace, so that sockets and downloads have their time.</summary>

@@ -77,6 +77,7 @@ namespace UnityEngine
 			s_keys.Clear();
 			s_keys.UnionWith(KeysThisFrame);
 			KeysThisFrame.Clear();
+			Phone.Deliver();
 			foreach (MonoBehaviour mb in Running().ToList())
 			{
 				if (!mb.m_bStarted && Runs(mb)) { mb.m_bStarted = true; Call(mb, "Start"); }

@@ -604,7 +604,6 @@ public struct CMD_PS_XMLogin
 	public long								iXMId;					//小米用户Id
 	[MarshalAs(UnmanagedType.ByValArray, SizeConst = 64)]
 	public byte[]							cErrcode;				
-	[MarshalAs(UnmanagedType.ByValArray, SizeConst = 16)]
     public LoginInfo                        loginInfo;
 };
 

@@ -1,0 +1,104 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Servers;
+using UnityEngine;
+using Xunit;
+
+// Jobs of the sdk area: sign-in through each vendor's SDK control, charging, quitting, Yeepay's card payment.
+public class SdkTests : GameTest
+{
+	readonly List<string> m_log = new List<string>();
+
+	public SdkTests()
+	{
+		Debug.s_onLog = m_log.Add;
+	}
+
+	public override void Dispose()
+	{
+		Debug.s_onLog = null;
+		SdkControl.singleton = null;
+		StandInServers.Stop();
+		base.Dispose();
+	}
+
+	static string Serve
+	{
+		get
+		{
+			string dir = AppContext.BaseDirectory;
+			while (!Directory.Exists(Path.Combine(dir, "samples", "serve"))) { dir = Path.GetDirectoryName(dir); }
+			return Path.Combine(dir, "samples", "serve");
+		}
+	}
+
+	static bool RunUntil(Func<bool> done)
+	{
+		for (int i = 0; i < 300 && !done(); i++) { Engine.Step(); Thread.Sleep(10); }
+		return done();
+	}
+
+	// The vendor's control as the settings would pick it (SdkControl.Get<T>), the sample's sign-in answer on the
+	// phone as the host gives it, then the first scene (the patch check) and the login scene, which signs in through the SDK.
+	static void SignIn(Type control, string vendor)
+	{
+		SdkControl.singleton = (SdkControl)Activator.CreateInstance(control);
+		Program.SignInAnswer(Serve, vendor);
+		StandInServers.Start(Serve);
+		SdkControl.Init();
+		Application.LoadLevel(Program.FirstScene);
+	}
+
+	static void EnterGame()
+	{
+		SignIn(typeof(MIControl), "MI");
+		Assert.True(RunUntil(() => GameObject.Find("Server0") != null));
+		Engine.Step();
+		GameObject.Find("Server0").SendMessage("OnClick");
+		Assert.True(RunUntil(() => Application.loadedLevelName == "Town"));
+	}
+
+	[Theory]
+	[InlineData(typeof(UCLoginControl), "UC", 70u, "uc_20001")]
+	[InlineData(typeof(TtdtControl), "TTDT", 106u, "ab_20001")]
+	[InlineData(typeof(VGControl), "VG", 92u, "vg_20001")]
+	[InlineData(typeof(WDJControl), "WDJ", 94u, "wdj_20001")]
+	[InlineData(typeof(WugwanControl), "Fgwan", 102u, "5g_20001")]
+	[InlineData(typeof(CommonControl), "Common", 72u, "sdk_10004")]
+	[InlineData(typeof(MIControl), "MI", 82u, "mi_20001")]
+	[InlineData(typeof(QiHooControl), "QiHoo", 75u, "qh_20001")]
+	[InlineData(typeof(CooguoControl), "Cooguo", 96u, "cg_20001")]
+	[InlineData(typeof(DianJinControl), "DianJin", 98u, "dj_20001")]
+	[InlineData(typeof(DownJoyControl), "DownJoy", 90u, "dl_20001")]
+	[InlineData(typeof(IFengControl), "IFeng", 100u, "if_20001")]
+	[InlineData(typeof(JiuYiControl), "JiuYi", 80u, "91_20001")]
+	[InlineData(typeof(PipawControl), "PipaW", 104u, "pp_20001")]
+	[InlineData(typeof(BaiduControl), "DU", 108u, "bd_20001")]
+	[InlineData(typeof(BaifubaoControl), "Baifu", 110u, "bfb_20001")]
+	[InlineData(typeof(BaoruanControl), "BR", 112u, "br_20001")]
+	public void SdkSignInReachesThePlatformAndTheServerList(Type control, string vendor, uint sub, string account)
+	{
+		SignIn(control, vendor);
+		Assert.True(RunUntil(() => GameObject.Find("Server0") != null), "no server list");
+		Assert.Contains(StandInServers.Platform.Received, f => f.Main == 20001 && f.Sub == sub);
+		Assert.Contains("Login Return: " + account, m_log);
+	}
+
+	[Theory]
+	[InlineData("{\"err\":\"-104\",\"uid\":\"0\",\"session\":\"\"}", "小米账号登出成功！")]
+	[InlineData("{\"err\":\"-18006\",\"uid\":\"0\",\"session\":\"\"}", "小米账号正在登陆，请稍后···")]
+	[InlineData("not json", null)]
+	public void SignInErrorsEndInTheVendorsMessage(string answer, string toast)
+	{
+		SignIn(typeof(MIControl), "MI");
+		Phone.Answers["StartLogin"] = answer;
+		Assert.True(RunUntil(() => Phone.Calls.Contains("currentActivity.StartLogin()")));
+		Engine.Step(30);
+		Assert.Null(GameObject.Find("NetLogin"));
+		if (toast != null) { Assert.Equal(toast, UnityEngine.Object.FindObjectOfType<Toast>().lbText.text); }
+		else { Assert.Contains(m_log, l => l.StartsWith("[error] LitJson.JsonException")); }
+	}
+}
