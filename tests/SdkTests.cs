@@ -101,4 +101,51 @@ public class SdkTests : GameTest
 		if (toast != null) { Assert.Equal(toast, UnityEngine.Object.FindObjectOfType<Toast>().lbText.text); }
 		else { Assert.Contains(m_log, l => l.StartsWith("[error] LitJson.JsonException")); }
 	}
+
+	[Fact]
+	public void ChargeListsTheEntriesAndTheOrderIsAnsweredUnpaid()
+	{
+		EnterGame();
+		ChargeWnd.Create();
+		Assert.True(RunUntil(() => UnityEngine.Object.FindObjectsOfType(typeof(ChargeEntry)).Length == 3));
+		ChargeWnd wnd = UnityEngine.Object.FindObjectOfType<ChargeWnd>();
+		ChargeEntry first = wnd.pnClip.GetComponentsInChildren<ChargeEntry>()[0];
+		Assert.Equal("100 + 0", first.lbDiamond.text);
+		Assert.Equal("10 元", first.lbRMB.text);
+		Assert.Equal("50", wnd.lbDiamond.text);
+
+		first.gameObject.SendMessage("OnBtnBuy");
+		Assert.True(RunUntil(() => m_log.Contains("SDK Pay Ret: " + Phone.Unpaid)));
+		Assert.Contains(StandInServers.Game.Received, f => f.Main == (uint)CMD_GAME.MAIN_G_MASTER_EVENT_CITY && f.Sub == (uint)CMD_GAME.SUB_G_MASTER_CHARGE_ORDER);
+		Assert.Contains("currentActivity.StartPay(10, ORDER0001, )", Phone.Calls);
+		Engine.Step(30);
+		Assert.Equal(50, TownMain.MasterInfo.iDiamond);
+		Assert.Equal("50", wnd.lbDiamond.text);
+	}
+
+	[Fact]
+	public void EscapeAsksThePhoneThenLogsOutAndQuits()
+	{
+		EnterGame();
+		NetWaiting.Show();
+		Assert.NotNull(GameObject.Find("/NetWaiting"));
+		Engine.KeysThisFrame.Add(KeyCode.Escape);
+		Engine.Step();
+		Assert.Null(GameObject.Find("/NetWaiting"));
+		Assert.Contains("currentActivity.ShowDialog(退出游戏, 确认要退出游戏吗？, 确认, 取消)", Phone.Calls);
+		Assert.False(Engine.QuitRequested);
+
+		GameObject.Find("/AndroidDialog").SendMessage("OnDialogResult", "1");
+		Assert.Null(HandleGameNetMessage.HInstance);
+		Assert.True(Engine.QuitRequested);
+	}
+
+	[Fact]
+	public void YeepayCardPaymentIsRefusedAndLogged()
+	{
+		Application.LoadLevel("Yeepay");
+		Engine.Step(3);
+		Assert.Contains("非银行卡支付请求提交失败 [8002]卡号密码为空或者数量不相等", m_log);
+		Assert.Contains("-卡号密码为空或者数量不相等（使用组合支付时）", m_log);
+	}
 }
