@@ -52,12 +52,27 @@ public class SdkTests : GameTest
 		Application.LoadLevel(Program.FirstScene);
 	}
 
-	static void EnterGame()
+	static GameObject WaitFor(string name)
 	{
-		SignIn(typeof(MIControl), "MI");
-		Assert.True(RunUntil(() => GameObject.Find("Server0") != null));
+		Assert.True(RunUntil(() => GameObject.Find(name) != null), "no " + name);
 		Engine.Step();
-		GameObject.Find("Server0").SendMessage("OnClick");
+		return GameObject.Find(name);
+	}
+
+	// Signs in through the MI SDK, or with the game's own account screens, and enters the game as the sample's lord.
+	static void EnterGame(bool bSdk)
+	{
+		if (bSdk) { SignIn(typeof(MIControl), "MI"); }
+		else
+		{
+			StandInServers.Start(Serve);
+			Application.LoadLevel(Program.FirstScene);
+			WaitFor("m_btAccount").SendMessage("OnClick");
+			WaitFor("m_inputAccount").GetComponent<UIInput>().text = "tester01";
+			GameObject.Find("m_inputPassword").GetComponent<UIInput>().text = "123456";
+			GameObject.Find("m_btLogin").SendMessage("OnClick");
+		}
+		WaitFor("Server0").SendMessage("OnClick");
 		Assert.True(RunUntil(() => Application.loadedLevelName == "Town"));
 	}
 
@@ -102,10 +117,12 @@ public class SdkTests : GameTest
 		else { Assert.Contains(m_log, l => l.StartsWith("[error] LitJson.JsonException")); }
 	}
 
-	[Fact]
-	public void ChargeListsTheEntriesAndTheOrderIsAnsweredUnpaid()
+	[Theory]
+	[InlineData(true, "currentActivity.StartPay(10, ORDER0001, )")]
+	[InlineData(false, "currentActivity.StartSMSPay(10, ORDER0001)")]
+	public void ChargeListsTheEntriesAndTheOrderIsAnsweredUnpaid(bool bSdk, string pay)
 	{
-		EnterGame();
+		EnterGame(bSdk);
 		ChargeWnd.Create();
 		Assert.True(RunUntil(() => UnityEngine.Object.FindObjectsOfType(typeof(ChargeEntry)).Length == 3));
 		ChargeWnd wnd = UnityEngine.Object.FindObjectOfType<ChargeWnd>();
@@ -115,9 +132,10 @@ public class SdkTests : GameTest
 		Assert.Equal("50", wnd.lbDiamond.text);
 
 		first.gameObject.SendMessage("OnBtnBuy");
+		if (!bSdk) { WaitFor("m_btSMS").SendMessage("OnClick"); }	// without a vendor SDK: the pay-way dialog
 		Assert.True(RunUntil(() => m_log.Contains("SDK Pay Ret: " + Phone.Unpaid)));
 		Assert.Contains(StandInServers.Game.Received, f => f.Main == (uint)CMD_GAME.MAIN_G_MASTER_EVENT_CITY && f.Sub == (uint)CMD_GAME.SUB_G_MASTER_CHARGE_ORDER);
-		Assert.Contains("currentActivity.StartPay(10, ORDER0001, )", Phone.Calls);
+		Assert.Contains(pay, Phone.Calls);
 		Engine.Step(30);
 		Assert.Equal(50, TownMain.MasterInfo.iDiamond);
 		Assert.Equal("50", wnd.lbDiamond.text);
@@ -126,7 +144,7 @@ public class SdkTests : GameTest
 	[Fact]
 	public void EscapeAsksThePhoneThenLogsOutAndQuits()
 	{
-		EnterGame();
+		EnterGame(true);
 		NetWaiting.Show();
 		Assert.NotNull(GameObject.Find("/NetWaiting"));
 		Engine.KeysThisFrame.Add(KeyCode.Escape);

@@ -40,7 +40,9 @@ namespace UnityEngine
 
 		internal static object Answer(string className, string method, object[] args, Type type)
 		{
-			Calls.Add(className + "." + method + "(" + string.Join(", ", args ?? new object[0]) + ")");
+			string call = className + "." + method + "(" + string.Join(", ", args ?? new object[0]) + ")";
+			Calls.Add(call);
+			if (type == null) { Console.WriteLine("[phone] " + call); }	// an action of the phone (a query is not shown)
 			if (method == "currentActivity") { return new AndroidJavaObject("currentActivity"); }
 			if (method == "StartLogin" && Answers.TryGetValue(method, out object login) && login is string)
 			{
