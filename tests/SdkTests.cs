@@ -1,8 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
-using System.Linq;
-using System.Threading;
 using Servers;
 using UnityEngine;
 using Xunit;
@@ -25,54 +22,23 @@ public class SdkTests : GameTest
 		base.Dispose();
 	}
 
-	static string Serve
-	{
-		get
-		{
-			string dir = AppContext.BaseDirectory;
-			while (!Directory.Exists(Path.Combine(dir, "samples", "serve"))) { dir = Path.GetDirectoryName(dir); }
-			return Path.Combine(dir, "samples", "serve");
-		}
-	}
-
-	static bool RunUntil(Func<bool> done)
-	{
-		for (int i = 0; i < 300 && !done(); i++) { Engine.Step(); Thread.Sleep(10); }
-		return done();
-	}
-
 	// The vendor's control as the settings would pick it (SdkControl.Get<T>), the sample's sign-in answer on the
 	// phone as the host gives it, then the first scene (the patch check) and the login scene, which signs in through the SDK.
 	static void SignIn(Type control, string vendor)
 	{
 		SdkControl.singleton = (SdkControl)Activator.CreateInstance(control);
-		Program.SignInAnswer(Serve, vendor);
-		StandInServers.Start(Serve);
+		Program.SignInAnswer(SampleServe, vendor);
+		StandInServers.Start(SampleServe);
 		SdkControl.Init();
 		Application.LoadLevel(Program.FirstScene);
 	}
 
-	static GameObject WaitFor(string name)
-	{
-		Assert.True(RunUntil(() => GameObject.Find(name) != null), "no " + name);
-		Engine.Step();
-		return GameObject.Find(name);
-	}
-
-	// Signs in through the MI SDK, or with the game's own account screens, and enters the game as the sample's lord.
+	// Signs in through the MI SDK (or with the game's own account screens) and enters the town as the sample's lord.
 	static void EnterGame(bool bSdk)
 	{
-		if (bSdk) { SignIn(typeof(MIControl), "MI"); }
-		else
-		{
-			StandInServers.Start(Serve);
-			Application.LoadLevel(Program.FirstScene);
-			WaitFor("m_btAccount").SendMessage("OnClick");
-			WaitFor("m_inputAccount").GetComponent<UIInput>().text = "tester01";
-			GameObject.Find("m_inputPassword").GetComponent<UIInput>().text = "123456";
-			GameObject.Find("m_btLogin").SendMessage("OnClick");
-		}
-		WaitFor("Server0").SendMessage("OnClick");
+		if (!bSdk) { EnterTown(); return; }
+		SignIn(typeof(MIControl), "MI");
+		Click("Server0");
 		Assert.True(RunUntil(() => Application.loadedLevelName == "Town"));
 	}
 
@@ -123,7 +89,7 @@ public class SdkTests : GameTest
 	public void ChargeListsTheEntriesAndTheOrderIsAnsweredUnpaid(bool bSdk, string pay)
 	{
 		EnterGame(bSdk);
-		ChargeWnd.Create();
+		Click("btnCharge");
 		Assert.True(RunUntil(() => UnityEngine.Object.FindObjectsOfType(typeof(ChargeEntry)).Length == 3));
 		ChargeWnd wnd = UnityEngine.Object.FindObjectOfType<ChargeWnd>();
 		ChargeEntry first = wnd.pnClip.GetComponentsInChildren<ChargeEntry>()[0];
@@ -131,8 +97,8 @@ public class SdkTests : GameTest
 		Assert.Equal("10 元", first.lbRMB.text);
 		Assert.Equal("50", wnd.lbDiamond.text);
 
-		first.gameObject.SendMessage("OnBtnBuy");
-		if (!bSdk) { WaitFor("m_btSMS").SendMessage("OnClick"); }	// without a vendor SDK: the pay-way dialog
+		first.btnBuy.SendMessage("OnClick");
+		if (!bSdk) { Click("m_btSMS"); }	// without a vendor SDK: the pay-way dialog
 		Assert.True(RunUntil(() => m_log.Contains("SDK Pay Ret: " + Phone.Unpaid)));
 		Assert.Contains(StandInServers.Game.Received, f => f.Main == (uint)CMD_GAME.MAIN_G_MASTER_EVENT_CITY && f.Sub == (uint)CMD_GAME.SUB_G_MASTER_CHARGE_ORDER);
 		Assert.Contains(pay, Phone.Calls);

@@ -39,6 +39,7 @@ public class HandleGameNetMessage : MonoBehaviour
 			go.AddComponent<ClientUIParser>();
 			go.AddComponent<MasterEnterParser>();
 			go.AddComponent<MasterEventParser>();
+			go.AddComponent<ClanEventSender>();
 		}
 		m_instance.ConnectServer(strIP, iPort, callBack);
 	}
