@@ -375,6 +375,7 @@ namespace UnityEngine
 					if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) { continue; }
 					if (f.GetCustomAttribute<HideInInspector>() != null || f.GetCustomAttribute<NonSerializedAttribute>() != null) { continue; }
 					Type ft = f.FieldType;
+					if (ft.IsArray && f.GetValue(c) == null) { FillArray(c, f, depth); continue; }
 					bool isGo = ft == typeof(GameObject);
 					if (!isGo && (!typeof(Component).IsAssignableFrom(ft) || ft.IsAbstract)) { continue; }
 					object cur = f.GetValue(c);
@@ -391,6 +392,25 @@ namespace UnityEngine
 					FillFields(comp, depth + 1);
 				}
 			}
+		}
+
+		/// <summary>An array field of a Component or GameObject type holds the children of the object named after the field, in order.</summary>
+		static void FillArray(Component c, FieldInfo f, int depth)
+		{
+			Type et = f.FieldType.GetElementType();
+			if (et != typeof(GameObject) && (!typeof(Component).IsAssignableFrom(et) || et.IsAbstract)) { return; }
+			Transform holder = c.transform.Walk().Skip(1).FirstOrDefault(t => t.name == f.Name);
+			if (holder == null) { return; }
+			List<Transform> items = holder.m_children.ToList();
+			Array arr = Array.CreateInstance(et, items.Count);
+			for (int i = 0; i < items.Count; i++)
+			{
+				if (et == typeof(GameObject)) { arr.SetValue(items[i].gameObject, i); continue; }
+				Component comp = items[i].gameObject.GetComponent(et) ?? items[i].gameObject.AddComponent(et);
+				arr.SetValue(comp, i);
+				FillFields(comp, depth + 1);
+			}
+			f.SetValue(c, arr);
 		}
 
 		static IEnumerable<Transform> Ancestors(Transform t)
