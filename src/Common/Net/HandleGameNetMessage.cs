@@ -37,6 +37,9 @@ public class HandleGameNetMessage : MonoBehaviour
 			go.AddComponent<EnterGame>();
 			go.AddComponent<ClientDataParser>();
 			go.AddComponent<ClientUIParser>();
+			go.AddComponent<DailyEventParser>();
+			go.AddComponent<MarketEventParser>();
+			go.AddComponent<VIPNetMsg>();
 		}
 		m_instance.ConnectServer(strIP, iPort, callBack);
 	}

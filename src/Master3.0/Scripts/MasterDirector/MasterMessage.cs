@@ -92,5 +92,40 @@ public class MasterMessage : MonoBehaviour
 	{
 		Request(CMD_GAME.MAIN_G_MASTER_EVENT_CITY, CMD_GAME.SUB_G_RANK_SALARY_PUSH);
 	}
+
+	/// <summary>
+	/// 领取今天的签到奖励
+	/// </summary>
+	void SendRequestSignInReward(int nShowReward)
+	{
+		Request(CMD_GAME.MAIN_G_DAILY_EVENT, CMD_GAME.SUB_G_SIGN_REWARD_REQUEST, nShowReward);
+	}
+
+	/// <summary>
+	/// 领取活跃度等级 iLevel 的奖励
+	/// </summary>
+	void SendRequestDailyReward(int iLevel)
+	{
+		Request(CMD_GAME.MAIN_G_DAILY_EVENT, CMD_GAME.SUB_G_DAILY_REWARD_REQUEST, iLevel);
+	}
+
+	/// <summary>
+	/// 使用包裹中的道具 (如合成图纸)
+	/// </summary>
+	void SendUseItem(CMD_G_ItemData item)
+	{
+		Request(CMD_GAME.MAIN_G_MASTER_EVENT_CITY, CMD_GAME.SUB_G_USE_ITEM_REQUEST, item.iIndex, item.iID);
+	}
+
+	/// <summary>
+	/// 离开洗练窗口: 放弃没有替换的洗练结果
+	/// </summary>
+	void SendForgeEquipConfirm(GameObject go)
+	{
+		foreach (long key in PlayerData.MyData.GetDict((int)MasterData.ClassType.CLASS_FORGE).Keys)
+		{
+			Request(CMD_GAME.MAIN_G_MASTER_EVENT_CITY, CMD_GAME.SUB_G_FORGE_EQUIP_CONFIRM, (int)key, (int)ENUM_ForgeEquipConfirm.EFEC_CANCLE);
+		}
+	}
 	#endregion
 }

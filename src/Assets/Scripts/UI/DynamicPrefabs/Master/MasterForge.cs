@@ -2,10 +2,12 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// 铁匠铺 - 洗练: 装备的洗练属性, 以及待确认的洗练结果
+/// 铁匠铺 - 洗练: 包裹中的装备 (ForgeWnd 的列表), 选中装备的洗练属性, 以及待确认的洗练结果
 /// </summary>
-public class MasterForge : MasterWnd
+public class MasterForge : ForgeWnd
 {
+	const int TID_EQUIP = 4;		//道具类别: 装备
+
 	public UILabel lbForge;
 	public UILabel lbTempForge;
 
@@ -13,6 +15,15 @@ public class MasterForge : MasterWnd
 	{
 		yield return null;
 		CheckSmithyFunc();
+		InitEquipments(TID_EQUIP);
+	}
+
+	//列表中点选的装备
+	public override void ShowItemTip(object obj)
+	{
+		ItemSlot slot = obj as ItemSlot;
+		if (slot != null && slot.Obj != null)
+			UpdateDisplay(PlayerData.MyData.GetData<CMD_G_EquipData>(CLT_DataIndex.MASTER_EQUIP, slot.Obj.Data.key));
 	}
 
 	public override void UpdateDisplay(object obj)
