@@ -184,6 +184,7 @@ public enum CMD_GAME
 	SUB_G_TASK_UPDATE								= 1001,		//更新单个任务进度
 	SUB_G_TASK_RECEIVE								= 1002,
 	SUB_G_TASK_INQUIRY								= 1003,		//查询任务 (未建造建筑的开放任务)
+	SUB_G_TASK_REWARD								= 1004,		//领取完成的任务的奖励 (请求与回复)
 
 	// MAIN_G_MARKET_EVENT_CITY
 	SUB_G_MARKET_PUSH_MALL							= 1101,

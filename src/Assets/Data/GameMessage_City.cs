@@ -10,6 +10,17 @@ public struct CMD_G_TaskRequest
 }
 
 /// <summary>
+/// Task Update: 子任务完成的次数
+/// </summary>
+[StructLayout(LayoutKind.Sequential, Pack = 4)]
+public struct CMD_G_TaskUpdate
+{
+	public int								iTaskID;					//任务ID
+	public int								iSubID;						//子任务ID
+	public int								iDoneTime;					//已完成次数
+}
+
+/// <summary>
 /// Task Reward
 /// </summary>
 [StructLayout(LayoutKind.Sequential, Pack = 4)]

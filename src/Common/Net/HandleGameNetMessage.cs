@@ -40,6 +40,7 @@ public class HandleGameNetMessage : MonoBehaviour
 			go.AddComponent<DailyEventParser>();
 			go.AddComponent<MarketEventParser>();
 			go.AddComponent<VIPNetMsg>();
+			go.AddComponent<TaskNetMsg>();
 		}
 		m_instance.ConnectServer(strIP, iPort, callBack);
 	}

@@ -2,13 +2,16 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// 任务详情窗口: 任务名, 图标与完成状态
+/// 任务详情窗口: 任务名, 图标, 子任务进度与完成状态; 前往引导到未完成的子任务, 完成后领取奖励
 /// </summary>
 public class TaskPanel : MasterWnd
 {
 	public UILabel lbName;
+	public UILabel lbProgress;
 	public UISprite spIcon;
 	public GameObject goDone;
+	public GameObject btnGo;
+	public GameObject btnReward;
 
 	TaskData m_taskData;
 
@@ -19,6 +22,12 @@ public class TaskPanel : MasterWnd
 			if (onCreated != null)
 				onCreated(go);
 		});
+	}
+
+	void Start()
+	{
+		GlobalMethod.RegistObjectMessage(btnGo, gameObject, "OnButtonGo", UIButtonMessage.Trigger.OnClick, true);
+		GlobalMethod.RegistObjectMessage(btnReward, gameObject, "OnButtonReward", UIButtonMessage.Trigger.OnClick, true);
 	}
 
 	protected override IEnumerator InitDisplay()
@@ -33,9 +42,33 @@ public class TaskPanel : MasterWnd
 			return;
 
 		lbName.text = m_taskData.strMainTaskName;
+		lbProgress.text = string.Empty;
+		foreach (SubTaskInfo sub in m_taskData.subTaskList)
+			lbProgress.text += sub.iDoneTime + "/" + sub.iTotalTime + "\n";
 		goDone.SetActive(m_taskData.bIsDone);
+		btnGo.SetActive(!m_taskData.bIsDone);
+		btnReward.SetActive(m_taskData.bIsDone);
 		AssetBundleLoader.LoadAtlas("DynamicPrefabs/Icon/TaskIcon", spIcon, delegate(UIAtlas atlas, UISprite sp) {
 			sp.spriteName = m_taskData.strMainTaskIcon;
 		});
+	}
+
+	//引导到第一个未完成的子任务
+	void OnButtonGo()
+	{
+		foreach (SubTaskInfo sub in m_taskData.subTaskList)
+		{
+			if (sub.iDoneTime < sub.iTotalTime)
+			{
+				SubTaskItem.FindDestination(sub.iType, sub.iSubID);
+				return;
+			}
+		}
+	}
+
+	void OnButtonReward()
+	{
+		TaskNetMsg.SendTaskReward(m_taskData.iMainTaskID);
+		OnButtonExit(null);
 	}
 }

@@ -80,6 +80,10 @@ public class TownMain
 		MasterData.Status = MasterData.MasterStatus.STAT_TOWN;
 		Toast.Dequeue();
 		PopupWnd.Dequeue();
+		// 任务列表: 进入前收到的任务
+		TaskListPanel.Create(MainUI.Singleton.goTask);
+		if (TaskListPanel.m_hinstance != null)
+			TaskListPanel.m_hinstance.DuplicateTaskLoad();
 		EnterGame.EnterGuide();
 	}
 }
