@@ -7,6 +7,8 @@ public class TaskNetMsg : GameMsgHandler
 {
 	void Awake()
 	{
+		// 新的连接: 进行中的任务由服务器重新发来
+		TASKS.m_taskData.Clear();
 		RegisterNetEvent(CMD_GAME.MAIN_G_TASK_EVENT_CITY, CMD_GAME.SUB_G_TASK_RECEIVE);
 		RegisterNetEvent(CMD_GAME.MAIN_G_TASK_EVENT_CITY, CMD_GAME.SUB_G_TASK_UPDATE);
 		RegisterNetEvent(CMD_GAME.MAIN_G_TASK_EVENT_CITY, CMD_GAME.SUB_G_TASK_REWARD);
