@@ -22,8 +22,11 @@ public class MasterForge : ForgeWnd
 	public override void ShowItemTip(object obj)
 	{
 		ItemSlot slot = obj as ItemSlot;
-		if (slot != null && slot.Obj != null)
-			UpdateDisplay(PlayerData.MyData.GetData<CMD_G_EquipData>(CLT_DataIndex.MASTER_EQUIP, slot.Obj.Data.key));
+		if (slot == null || slot.Obj == null)
+			return;
+		CMD_G_EquipData equip = PlayerData.MyData.GetData<CMD_G_EquipData>(CLT_DataIndex.MASTER_EQUIP, slot.Obj.Data.key);
+		equip.key = slot.Obj.Data.key;
+		UpdateDisplay(equip);
 	}
 
 	public override void UpdateDisplay(object obj)
