@@ -57,7 +57,8 @@ namespace UnityEngine
 		/// <summary>Throws away every object and resets time; the tests start from here.</summary>
 		public static void Reset()
 		{
-			foreach (GameObject go in s_roots.ToList()) { DestroyNow(go); }
+			// objects that OnDestroy handlers create on the way go too
+			for (int i = 0; i < 100 && s_roots.Count > 0; i++) { foreach (GameObject go in s_roots.ToList()) { DestroyNow(go); } }
 			s_roots.Clear();
 			s_behaviours.Clear();
 			s_destroyQueue.Clear();

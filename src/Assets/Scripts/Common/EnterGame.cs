@@ -28,6 +28,7 @@ public class EnterGame : GameMsgHandler
 		uint dwUserID = PlayerInfo.m_validate.iUserID;
 		PlayerInfo.m_dwGameID = dwUserID;
 		MasterData.InitClientPlayer(dwUserID);
+		bGuideInit = false;		//新进入游戏: 进入城镇后检查引导提示
 
 		HandleGameNetMessage.SendNetData(Converter.Struct2Bytes(PlayerInfo.m_validate), CMD_GAME.MAIN_G_ENTER_ENV, 0);
 	}
