@@ -143,6 +143,8 @@ public enum CMD_GAME
 	SUB_G_CHEST_ITEM								= 557,
 	SUB_G_CD_DATA									= 558,
 	SUB_G_MOVE_ITEM_REQUEST							= 580,		//移动道具 (包裹与装备栏之间)
+	SUB_G_USE_ITEM_REQUEST							= 570,		//使用道具
+	SUB_G_FORGE_EQUIP_CONFIRM						= 571,		//确认洗练结果 (替换/取消)
 
 	// MAIN_G_BUILDING_EVENT_CITY
 	SUB_G_BUILDING_PRODUCT_FAIL						= 601,
@@ -183,6 +185,7 @@ public enum CMD_GAME
 	SUB_G_TASK_UPDATE								= 1001,		//更新单个任务进度
 	SUB_G_TASK_RECEIVE								= 1002,
 	SUB_G_TASK_INQUIRY								= 1003,		//查询任务 (未建造建筑的开放任务)
+	SUB_G_TASK_REWARD								= 1004,		//领取完成的任务的奖励 (请求与回复)
 
 	// MAIN_G_MARKET_EVENT_CITY
 	SUB_G_MARKET_PUSH_MALL							= 1101,
@@ -259,6 +262,8 @@ public enum CMD_GAME
 	SUB_G_DAILY_QUEST_INFO							= 1605,
 	SUB_G_DAILY_QUEST_FINISH						= 1606,
 	SUB_G_ACTIVE_UPGRADE_SUC						= 1607,
+	SUB_G_SIGN_REWARD_REQUEST						= 1608,		//领取签到奖励
+	SUB_G_DAILY_REWARD_REQUEST						= 1609,		//领取活跃度奖励
 
 	// MAIN_G_CHAT_CITY
 	SUB_G_GM_MESSAGE								= 1701,

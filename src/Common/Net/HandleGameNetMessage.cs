@@ -41,6 +41,10 @@ public class HandleGameNetMessage : MonoBehaviour
 			go.AddComponent<MasterEventParser>();
 			go.AddComponent<ClanEventSender>();
 			go.AddComponent<ActivitiesNetMsg>();
+			go.AddComponent<DailyEventParser>();
+			go.AddComponent<MarketEventParser>();
+			go.AddComponent<VIPNetMsg>();
+			go.AddComponent<TaskNetMsg>();
 		}
 		m_instance.ConnectServer(strIP, iPort, callBack);
 	}
