@@ -280,7 +280,10 @@ namespace UnityEngine
 			{
 				foreach (string line in File.ReadAllLines(file))
 				{
-					string[] parts = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+					// a path holding spaces is quoted: "Scenes/Town/Anchor/PanelUI 1 Window" UIPanel
+					int q = line.StartsWith("\"") ? line.IndexOf('"', 1) : -1;
+					string[] parts = (q > 0 ? line.Substring(q + 1) : line).Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+					if (q > 0) { parts = new[] { line.Substring(1, q - 1) }.Concat(parts).ToArray(); }
 					if (parts.Length == 0 || parts[0].StartsWith("#")) { continue; }
 					PrefabDef def = new PrefabDef { m_path = parts[0] };
 					def.m_classes.AddRange(parts.Skip(1));
@@ -338,7 +341,7 @@ namespace UnityEngine
 			root.m_bActive = false;
 			if (parent != null) { root.transform.SetParent(parent); }
 			List<Component> added = new List<Component>();
-			foreach (string cls in def.m_classes) { added.Add(AddBuilt(root, cls)); }
+			foreach (string cls in def.m_classes) { AddBuilt(root, cls, added); }
 			string prefix = def.m_path + "/";
 			foreach (PrefabDef sub in Prefabs().Values.Where(p => p.m_path.StartsWith(prefix, StringComparison.OrdinalIgnoreCase)).OrderBy(p => p.m_path.Length))
 			{
@@ -349,18 +352,48 @@ namespace UnityEngine
 					if (next == null) { next = new GameObject(part).transform; next.SetParent(t); }
 					t = next;
 				}
-				foreach (string cls in sub.m_classes) { added.Add(AddBuilt(t.gameObject, cls)); }
+				foreach (string cls in sub.m_classes) { AddBuilt(t.gameObject, cls, added); }
 			}
 			foreach (Component c in added) { FillFields(c, 0); }
 			root.SetActive(true);
 			return root;
 		}
 
-		static Component AddBuilt(GameObject go, string cls)
+		static void AddBuilt(GameObject go, string cls, List<Component> added)
 		{
+			int eq = cls.IndexOf('=');
+			if (eq > 0) { SetValue(go, cls.Substring(0, eq), cls.Substring(eq + 1), added); return; }
 			Type t = FindType(cls);
 			if (t == null) { throw new InvalidOperationException("Prefabs.txt names an unknown class: " + cls); }
-			return go.GetComponent(t) ?? go.AddComponent(t);
+			added.Add(go.GetComponent(t) ?? go.AddComponent(t));
+		}
+
+		/// <summary>A word "field=value" is a value that the prefab holds in a serialized field of a class named before it;
+		/// an array of components lists the children (paths from the object) that hold them: "m_items=Item0,Item1".</summary>
+		static void SetValue(GameObject go, string field, string value, List<Component> added)
+		{
+			const BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+			Component owner = go.m_components.LastOrDefault(c => c.GetType().GetField(field, all) != null);
+			if (owner == null) { throw new InvalidOperationException("Prefabs.txt names an unknown field: " + field + " of " + go.name); }
+			FieldInfo f = owner.GetType().GetField(field, all);
+			Type el = f.FieldType.GetElementType();
+			if (el == null || !typeof(Component).IsAssignableFrom(el)) { f.SetValue(owner, Convert(value, f.FieldType)); return; }
+			string[] paths = value.Split(',');
+			Array a = Array.CreateInstance(el, paths.Length);
+			for (int i = 0; i < paths.Length; i++)
+			{
+				Transform t = go.transform;
+				foreach (string part in paths[i].Split('/'))
+				{
+					Transform next = t.Find(part);
+					if (next == null) { next = new GameObject(part).transform; next.SetParent(t); }
+					t = next;
+				}
+				Component c = t.gameObject.GetComponent(el) ?? t.gameObject.AddComponent(el);
+				added.Add(c);
+				a.SetValue(c, i);
+			}
+			f.SetValue(owner, a);
 		}
 
 		/// <summary>Every null public or [SerializeField] field of a Component or GameObject type gets a child named after the field.</summary>

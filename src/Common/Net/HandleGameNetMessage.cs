@@ -37,6 +37,8 @@ public class HandleGameNetMessage : MonoBehaviour
 			go.AddComponent<EnterGame>();
 			go.AddComponent<ClientDataParser>();
 			go.AddComponent<ClientUIParser>();
+			go.AddComponent<BuildingManager>();
+			BuildingManager.InitAllBuilding();
 		}
 		m_instance.ConnectServer(strIP, iPort, callBack);
 	}

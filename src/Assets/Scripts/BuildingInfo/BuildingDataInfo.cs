@@ -273,10 +273,16 @@ public class BuildingDataInfo
 		m_iProductType = iProductType;
 	}
 
+	//iProductType 为 0 时是请求生产时设的产品 (SetProductType); iNeedTime 是剩余时间, 为 0 时是产品的整个生产时间
 	public void SetBuildingProduct(int iProductType, int iNeedTime = 0)
 	{
-		m_iProductType = iProductType;
-		m_iProductTime = iNeedTime;
+		if (iProductType != 0)
+			m_iProductType = iProductType;
+		G_BuildingProductInfo product = new G_BuildingProductInfo();
+		ScriptInfo.GetProductInfo(m_iProductType, ref product);
+		if (iNeedTime == 0)
+			iNeedTime = product.iNeedTime;
+		m_iProductTime = Mathf.Max(product.iNeedTime, iNeedTime);
 		m_fProductEnd = Time.time + iNeedTime;
 		SetState(BuildingMainState.eProducting);
 	}

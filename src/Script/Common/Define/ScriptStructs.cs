@@ -627,6 +627,7 @@ public struct G_BuildingProductInfo
 {
 	public int								iID;					//产品ID
 	public int								iItemID;				//道具
+	public int								iNeedTime;				//生产时间(秒)
 }
 
 /// <summary>
