@@ -370,15 +370,15 @@ namespace UnityEngine
 		}
 
 		/// <summary>A word "field=value" is a value that the prefab holds in a serialized field of a class named before it;
-		/// an array of components lists the children (paths from the object) that hold them: "m_items=Item0,Item1".</summary>
+		/// a component (or an array of them) is named by the child (paths from the object) that holds it: "m_items=Item0,Item1".</summary>
 		static void SetValue(GameObject go, string field, string value, List<Component> added)
 		{
 			const BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 			Component owner = go.m_components.LastOrDefault(c => c.GetType().GetField(field, all) != null);
 			if (owner == null) { throw new InvalidOperationException("Prefabs.txt names an unknown field: " + field + " of " + go.name); }
 			FieldInfo f = owner.GetType().GetField(field, all);
-			Type el = f.FieldType.GetElementType();
-			if (el == null || !typeof(Component).IsAssignableFrom(el)) { f.SetValue(owner, Convert(value, f.FieldType)); return; }
+			Type el = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
+			if (!typeof(Component).IsAssignableFrom(el)) { f.SetValue(owner, Convert(value, f.FieldType)); return; }
 			string[] paths = value.Split(',');
 			Array a = Array.CreateInstance(el, paths.Length);
 			for (int i = 0; i < paths.Length; i++)
@@ -394,7 +394,7 @@ namespace UnityEngine
 				added.Add(c);
 				a.SetValue(c, i);
 			}
-			f.SetValue(owner, a);
+			f.SetValue(owner, f.FieldType.IsArray ? a : a.GetValue(0));
 		}
 
 		/// <summary>Every null public or [SerializeField] field of a Component or GameObject type gets a child named after the field.</summary>

@@ -12,6 +12,7 @@ public class Worker : CityObject
 
 	E_WorkerMainState m_eState;
 	int m_iBuildingID;								//工作的建筑, 0 为没有
+	bool m_bBack = false;							//收工: 走回营地后消失
 
 	public E_WorkerMainState eState
 	{
@@ -37,9 +38,18 @@ public class Worker : CityObject
 			RunTo(CityMap.BuildIdToMapId(iBuildingID));
 	}
 
+	//收工, 走回营地
+	public void GoBack(int iCampMapID)
+	{
+		m_bBack = true;
+		WalkTo(iCampMapID);
+	}
+
 	protected override void MoveEnd()
 	{
-		if (m_iBuildingID == 0)
+		if (m_bBack)
+			Destroy(gameObject);
+		else if (m_iBuildingID == 0)
 			BaseAI();
 		else
 			Stay(0);		//在建筑旁工作

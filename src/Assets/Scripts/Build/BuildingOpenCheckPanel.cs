@@ -19,7 +19,7 @@ public class BuildingOpenCheckPanel : MasterWnd
         }
         Create("BuildingPanel/BuildingOpenCheckPanel", null,(GameObject go)=>
         {
-          
+            go.GetComponent<BuildingOpenCheckPanel>().Check(iBuildingID);
         });
     }
 

@@ -57,21 +57,21 @@ public class WorkerMain
 		}
 	}
 
-	//收回建筑的工人
+	//收回建筑的工人 (走回营地)
 	public static void RecoverWorker(int iBuildingID)
 	{
-		RemoveWorkers(delegate(Worker wk) { return wk.iBuildingID == iBuildingID; }, int.MaxValue);
+		RemoveWorkers(delegate(Worker wk) { return wk.iBuildingID == iBuildingID; }, int.MaxValue, true);
 	}
 
 	//删除 iCount 个红包工人
 	public static void DeleteRedBag(int iCount)
 	{
-		RemoveWorkers(delegate(Worker wk) { return wk.eState == E_WorkerMainState.eRedBag; }, iCount);
+		RemoveWorkers(delegate(Worker wk) { return wk.eState == E_WorkerMainState.eRedBag; }, iCount, false);
 	}
 
 	public static void AllStopWork()
 	{
-		RemoveWorkers(delegate(Worker wk) { return true; }, int.MaxValue);
+		RemoveWorkers(delegate(Worker wk) { return true; }, int.MaxValue, false);
 	}
 
 	//不在升级或生产中的建筑收回工人
@@ -81,10 +81,10 @@ public class WorkerMain
 		{
 			BuildingDataInfo info = BuildingManager.GetBuildingData(wk.iBuildingID);
 			return info != null && info.mainState != BuildingMainState.eUpGrading && info.mainState != BuildingMainState.eProducting;
-		}, int.MaxValue);
+		}, int.MaxValue, true);
 	}
 
-	static void RemoveWorkers(System.Predicate<Worker> match, int iCount)
+	static void RemoveWorkers(System.Predicate<Worker> match, int iCount, bool bWalkBack)
 	{
 		m_createdWorker.RemoveAll(delegate(Worker wk) { return wk == null; });
 		foreach (Worker wk in m_createdWorker.FindAll(match))
@@ -92,7 +92,10 @@ public class WorkerMain
 			if (iCount-- <= 0)
 				break;
 			m_createdWorker.Remove(wk);
-			Object.Destroy(wk.gameObject);
+			if (bWalkBack && CityMap.GetNodeByID(m_iCampMapID) != null)
+				wk.GoBack(m_iCampMapID);
+			else
+				Object.Destroy(wk.gameObject);
 		}
 	}
 }

@@ -28,6 +28,7 @@ public class ActivityButtonList : MonoBehaviour
 
 	public static void UpdateDisplay()
 	{
+		CityActivityFace.SetFace(ActivitiesData.HasActivity());		//活动期间城市换上活动的外观
 		if (Singleton == null)
 			return;
 

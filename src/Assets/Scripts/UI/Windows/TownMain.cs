@@ -72,7 +72,7 @@ public class TownMain
 	}
 
 	/// <summary>
-	/// 进入城镇(主界面建好后): 城镇音乐,显示排队的提示和弹窗,检查引导提示
+	/// 进入城镇(主界面建好后): 城镇音乐,显示排队的提示和弹窗,检查引导提示,城市的昼夜与活动外观
 	/// </summary>
 	public static void OnEnterTown()
 	{
@@ -81,5 +81,7 @@ public class TownMain
 		Toast.Dequeue();
 		PopupWnd.Dequeue();
 		EnterGame.EnterGuide();
+		CityDayAndLight.Create();
+		CityActivityFace.SetFace(ActivitiesData.HasActivity());
 	}
 }
