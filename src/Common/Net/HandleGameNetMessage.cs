@@ -45,6 +45,8 @@ public class HandleGameNetMessage : MonoBehaviour
 			go.AddComponent<MarketEventParser>();
 			go.AddComponent<VIPNetMsg>();
 			go.AddComponent<TaskNetMsg>();
+			go.AddComponent<BuildingManager>();
+			BuildingManager.InitAllBuilding();
 		}
 		m_instance.ConnectServer(strIP, iPort, callBack);
 	}
