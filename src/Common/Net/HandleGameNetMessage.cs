@@ -37,6 +37,9 @@ public class HandleGameNetMessage : MonoBehaviour
 			go.AddComponent<EnterGame>();
 			go.AddComponent<ClientDataParser>();
 			go.AddComponent<ClientUIParser>();
+			go.AddComponent<ClanEventParser>();
+			go.AddComponent<ClanEventSender>();
+			go.AddComponent<SocialMessage>();
 		}
 		m_instance.ConnectServer(strIP, iPort, callBack);
 	}
