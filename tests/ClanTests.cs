@@ -1,0 +1,108 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Jobs of the clan area, from the town against the sample game server: seeking, joining and creating a clan,
+// invitations, the clan's views (info, management, science, crusade, event log) and the server's pushes.
+public class ClanTests : GameTest
+{
+	// Enters the town; until the town's city is there, its buildings' data as the city keeps it (the clan's door, 105)
+	static void Enter()
+	{
+		EnterTown();
+		if (BuildingManager.GetBuildingData(105) == null) { BuildingManager.InitAllBuilding(); }
+	}
+
+	// The main UI's clan button: the clan's info when in a clan, else the recruit list
+	static void OpenClan()
+	{
+		if (GameObject.Find(MasterWnd.strRoot) == null) { new GameObject(MasterWnd.strRoot); }
+		if (ClanData.MyData != null) { MasterWnd.Create("WndClanInfo"); } else { MasterWnd.Create("WndClanRecruit"); }
+	}
+
+	static void OpenTab(string strWnd)
+	{
+		MasterWnd.CreateNew(strWnd);
+		WaitFor(strWnd);
+	}
+
+	static string Text(string path)
+	{
+		return WaitFor(path).GetComponent<UILabel>().text;
+	}
+
+	static bool Toasted(string text)
+	{
+		return RunUntil(() => UnityEngine.Object.FindObjectsOfType(typeof(Toast)).Any(t => ((Toast)t).lbText.text.Contains(text)));
+	}
+
+	// A message from the game server, as the network object hands it on
+	static void Receive(CMD_GAME sub, object st)
+	{
+		byte[] data = st == null ? new byte[0] : Converter.StructToBytes(st);
+		HandleGameNetMessage.HInstance.Dispatch(new CMD_Net_Mes { dwMainID = (uint)CMD_GAME.MAIN_G_FIGHTTEAM_EVENT, dwSubID = (uint)sub, dwDataSize = (uint)data.Length, byteData = data });
+		Engine.Step();
+	}
+
+	static void CreateClan()
+	{
+		Enter();
+		OpenClan();
+		OpenTab("WndClanList");
+		Type("WndClanList/inCreate", "晨曦之翼");
+		Click("WndClanList/btnCreate");
+		Assert.True(RunUntil(() => ClanData.MyData != null && ClanData.MyData.hasData(ClanData.Key.REQ_LIST) && GameObject.Find("WndClanInfo/pnClip/20003") != null));
+	}
+
+	[Fact]
+	public void WithoutAClanSeekJoinOrCreate()
+	{
+		Enter();
+		OpenClan();
+		WaitFor("WndClanRecruit/pnClip/503");
+		OpenTab("WndClanList");
+		WaitFor("WndClanList/pnClip/501");
+		Assert.Null(GameObject.Find("WndClanList/pnClip/502"));		// full: not offered
+		Type("WndClanList/inSeek", "星辰");
+		Click("WndClanList/btnSeek");
+		Assert.True(RunUntil(() => GameObject.Find("WndClanList/pnClip/501") == null));
+		Click("WndClanList/pnClip/503/btnJoin");
+		Assert.True(Toasted("申请已发送"));
+		Assert.Equal("已申请", Text("WndClanList/pnClip/503/btnJoin/Label"));
+		Type("WndClanList/inCreate", "晨曦之翼");
+		Click("WndClanList/btnCreate");
+		Assert.Equal("晨曦之翼", Text("WndClanInfo/lbName"));
+	}
+
+	[Fact]
+	public void CreateAndJoinFailuresShowTheirMessages()
+	{
+		Enter();
+		Receive(CMD_GAME.SUB_G_FIGHTTEAM_CREATE_FAIL, new CMD_G_FightTeam_RetCode { iCode = (int)ENUM_FightTeamFail.FT_HAS_EXIST });
+		Assert.True(Toasted("战队已存在"));
+		Receive(CMD_GAME.SUB_G_FIGHTTEAM_REQUEST_FAIL, new CMD_G_FightTeam_RetCode { iCode = (int)ENUM_FightTeamFail.FT_FULL });
+		Assert.True(Toasted("战队已满员"));
+		// leaving a clan gives a cooldown before creating or joining another, shown in hours, minutes, seconds
+		PlayerData.MyData[PlayerData.Key.COOLDOWN, (int)GSTR.LeaveTime.LEAVE_FIGHT_TEAM] = new CMD_G_CooldownData { leftTime = GlobalMethod.CalcTotalSeconds(DateTime.Now) + 3725 };
+		Receive(CMD_GAME.SUB_G_FIGHTTEAM_ACCEPT_FAIL, new CMD_G_FightTeam_RetCode { iCode = (int)ENUM_FightTeamFail.FT_LEAVE_TIME });
+		Assert.True(Toasted("剩余冷却时间：1小时2分"));
+	}
+
+	[Fact]
+	public void InvitationsRefuseOrAccept()
+	{
+		Enter();
+		OpenClan();
+		OpenTab("WndClanInvite");
+		Assert.Contains("雷霆", Text("WndClanInvite/pnClip/501/lbLeader"));
+		Click("WndClanInvite/pnClip/501/btnRefuse");
+		Assert.True(RunUntil(() => GameObject.Find("WndClanInvite/pnClip/501") == null));
+		// an invitation pushed by the server asks at once
+		Receive(CMD_GAME.SUB_G_FIGHTTEAM_INVITE, new CMD_G_FightTeamInfo { dwFTID = 501, cFightTeamName = BaseDlg.ToBytes("晨曦之翼", 32), cMember = new[] { new CMD_MemberName { cName = BaseDlg.ToBytes("雷霆", 32) }, new CMD_MemberName(), new CMD_MemberName(), new CMD_MemberName() } });
+		Assert.Contains("雷霆", Text("MessageBox/lbContent"));
+		Click("MessageBox/btnOK");
+		Assert.True(Toasted("你加入了战队[00FF00]晨曦之翼"));
+		Assert.Equal(20002u, ClanData.MyData.GetData<CMD_G_FightTeamBase>(ClanData.Key.BASE).dwBossUID);
+	}
+}
