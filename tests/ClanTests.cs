@@ -105,4 +105,109 @@ public class ClanTests : GameTest
 		Assert.True(Toasted("你加入了战队[00FF00]晨曦之翼"));
 		Assert.Equal(20002u, ClanData.MyData.GetData<CMD_G_FightTeamBase>(ClanData.Key.BASE).dwBossUID);
 	}
+
+	[Fact]
+	public void InfoShowsTheClanUpgradeAndQuit()
+	{
+		CreateClan();
+		Assert.Equal("[692A00]成员: [-][0E7300]3/5[-]", Text("WndClanInfo/lbMember"));
+		Assert.Equal("新的战队，欢迎加入", Text("WndClanInfo/lbAnnounce"));
+		Click("WndClanInfo/btnUpGrade");
+		Click("WndClanInfo/pnDialog/ClanDlgFightTeamUpgrade/btnUpgrade");
+		Assert.True(Toasted("道具不足"));
+		// the leader cannot quit
+		Click("WndClanInfo/btnQuitClan");
+		Assert.Equal("队长不能退出战队。", Text("MessageBox/lbContent"));
+	}
+
+	[Fact]
+	public void AMemberQuits()
+	{
+		Enter();
+		OpenClan();
+		OpenTab("WndClanInvite");
+		Click("WndClanInvite/pnClip/501/btnAccept");
+		Assert.True(RunUntil(() => GameObject.Find("WndClanInfo/pnClip/20002") != null));
+		Click("WndClanInfo/btnQuitClan");
+		Click("MessageBox/btnOK");
+		Assert.True(Toasted("你退出了战队"));
+		Assert.Null(ClanData.MyData);
+	}
+
+	[Fact]
+	public void ManagementInviteRecruitRequestsAnnounceFireTransfer()
+	{
+		CreateClan();
+		OpenTab("WndClanManage");
+		Click("WndClanManage/btnInvite");
+		Click("WndClanManage/pnDialog/ClanDlgInvite/pnList/20005/OnButtonInvite");
+		Assert.True(Toasted("已成功发出邀请"));
+		Assert.Contains("已邀请", Text("WndClanManage/pnDialog/ClanDlgInvite/pnList/20005/lbText"));
+		Click("WndClanManage/btnRecruit");
+		Click("WndClanManage/pnDialog/ClanDlgRecruit/btnOK");
+		Assert.True(Toasted("发布招募成功!"));
+		Assert.Equal(40, TownMain.GetMasterInfo().iDiamond);
+		Click("WndClanManage/btnRequests");
+		Click("WndClanManage/pnDialog/ClanDlgRequest/pnList/20004/OnButtonAgree");
+		Assert.True(Toasted("新的战队成员[00FF00]风行者"));
+		Assert.True(RunUntil(() => GameObject.Find("WndClanManage/pnDialog/ClanDlgRequest/pnList/20004") == null));
+		Click("WndClanManage/btnAnnounce");
+		Type("WndClanManage/pnDialog/ClanDlgAnnounce/inAnnounce", "每晚八点集合");
+		Click("WndClanManage/pnDialog/ClanDlgAnnounce/btnOK");
+		Assert.True(Toasted("设置成功"));
+		Click("WndClanManage/pnClip/20003");
+		Click("UIFloatMenu/OnMenuFire");
+		Click("MessageBox/btnOK");
+		Assert.True(Toasted("[00FF00]月影[-]离开了战队"));
+		Click("WndClanManage/pnClip/20002");
+		Click("UIFloatMenu/OnMenuTransfer");
+		Click("MessageBox/btnOK");
+		Assert.True(Toasted("[00FF00]雷霆[-]成为了战队队长"));
+		Assert.False(ClanData.MyData.IsClanLeader(PlayerInfo.m_dwGameID));
+	}
+
+	[Fact]
+	public void TheLeaderDismissesTheClan()
+	{
+		CreateClan();
+		OpenTab("WndClanManage");
+		Click("WndClanManage/btnDismiss");
+		Click("MessageBox/btnOK");
+		Assert.True(Toasted("已经解散了"));
+		Assert.Null(ClanData.MyData);
+		Assert.Null(GameObject.Find("WndClanManage"));
+	}
+
+	[Fact]
+	public void ScienceListsTheBlessingsAndUpgradesOne()
+	{
+		CreateClan();
+		OpenTab("WndClanScience");
+		Assert.Equal("领主力量祝福", Text("WndClanScience/pnSci/1/bless/lbName"));
+		Assert.Equal("Lv.0", Text("WndClanScience/pnSci/1/lbLevel"));
+		Click("WndClanScience/pnSci/1");
+		Click("ClanDlgBless/btnUpgrade");
+		Assert.True(RunUntil(() => Text("WndClanScience/pnSci/1/lbLevel") == "Lv.1"));
+		Assert.Contains("10", Text("WndClanScience/lbDonate"));		// the contribution it cost
+	}
+
+	[Fact]
+	public void ServerPushesUpdateTheClanAndItsView()
+	{
+		CreateClan();
+		Receive(CMD_GAME.SUB_G_FIGHTTEAM_MEMBER_ADD, new CMD_G_FightTeamMember { dwFTID = 501, dwUserID = 20009, cNickName = BaseDlg.ToBytes("新人", 32), iGrade = 5 });
+		Assert.Equal("[692A00]成员: [-][0E7300]4/5[-]", Text("WndClanInfo/lbMember"));
+		WaitFor("WndClanInfo/pnClip/20009");
+		Receive(CMD_GAME.SUB_G_FIGHTTEAM_MEMBER_LINE, new CMD_G_FightTeam_Line { dwUserID = 20003, iLine = 1 });
+		Assert.Equal("[692A00]在线[-]", Text("WndClanInfo/pnClip/20003/lbStatus"));
+		Receive(CMD_GAME.SUB_G_FIGHTTEAM_MEMBER_DEL, new CMD_G_FightTeam_Browse { dwUserID = 20009 });
+		Assert.Equal("[692A00]成员: [-][0E7300]3/5[-]", Text("WndClanInfo/lbMember"));
+		Receive(CMD_GAME.SUB_G_FIGHTTEAM_SET_DESC, new CMD_G_FightTeam_Announce_Suc { cAnnounce = BaseDlg.ToBytes("新宣言", ExportFile.DESCR_LENEX) });
+		Assert.Equal("新宣言", Text("WndClanInfo/lbAnnounce"));
+		CMD_G_FightTeamBase up = ClanData.MyData.GetData<CMD_G_FightTeamBase>(ClanData.Key.BASE);
+		up.iGrade = 2;
+		Receive(CMD_GAME.SUB_G_FIGHTTEAM_UP_GRADE, up);
+		Assert.Equal("[692A00]成员: [-][0E7300]3/10[-]", Text("WndClanInfo/lbMember"));
+		Assert.True(Toasted("你的战队升到了2级"));
+	}
 }
