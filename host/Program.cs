@@ -2,6 +2,7 @@
 // runs frames and carries out the commands typed on standard input (see README).
 using System;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using Servers;
 using UnityEngine;
@@ -53,11 +54,19 @@ public static class Program
 		return go;
 	}
 
-	/// <summary>One command: click, send, type, key, wait, show, quit.</summary>
+	/// <summary>One command: click, send, type, key, push, wait, show, quit.</summary>
 	public static bool Command(string line)
 	{
 		if (line.Length == 0 || line.StartsWith("#")) { return true; }
 		string[] parts = line.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+		// a path holding spaces is quoted ("/Anchor/PanelUI/MainUI/Button - Bag"); click and show take the rest of the line
+		int q = line.IndexOf(" \"");
+		if (q > 0 && line.IndexOf('"', q + 2) > 0)
+		{
+			int e = line.IndexOf('"', q + 2);
+			parts = new[] { parts[0], line.Substring(q + 2, e - q - 2), line.Substring(e + 1).Trim() }.Where(p => p.Length > 0).ToArray();
+		}
+		else if ((parts[0] == "click" || parts[0] == "show") && parts.Length > 2) { parts = new[] { parts[0], parts[1] + " " + parts[2] }; }
 		string arg = parts.Length > 1 ? parts[1] : null;
 		GameObject go;
 		switch (parts[0])
@@ -82,6 +91,23 @@ public static class Program
 				break;
 			case "key":
 				Engine.KeysThisFrame.Add((KeyCode)Enum.Parse(typeof(KeyCode), arg));
+				break;
+			case "push":
+				// push platform|game MESSAGE: that server stand-in sends one message (as its reply script writes it) to its clients
+				FrameServer server = arg == "platform" ? StandInServers.Platform : StandInServers.Game;
+				if (server == null || parts.Length < 3) { Console.WriteLine("push: no server or message"); break; }
+				try
+				{
+					using (System.Text.Json.JsonDocument doc = System.Text.Json.JsonDocument.Parse(parts[2]))
+					{
+						ReplyScript.Message m = ReplyScript.ToMessage(doc.RootElement);
+						server.Push(m.Main, m.Sub, m.Data);
+					}
+				}
+				catch (Exception e) when (e is FormatException || e is System.Text.Json.JsonException || e is InvalidOperationException || e is System.Collections.Generic.KeyNotFoundException)
+				{
+					Console.WriteLine("push: " + e.Message);
+				}
 				break;
 			case "wait":
 				RunFrames(arg == null ? 1 : int.Parse(arg));

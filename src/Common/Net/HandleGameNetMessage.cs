@@ -37,8 +37,10 @@ public class HandleGameNetMessage : MonoBehaviour
 			go.AddComponent<EnterGame>();
 			go.AddComponent<ClientDataParser>();
 			go.AddComponent<ClientUIParser>();
-			go.AddComponent<ClanEventParser>();
+			go.AddComponent<MasterEnterParser>();
+			go.AddComponent<MasterEventParser>();
 			go.AddComponent<ClanEventSender>();
+			go.AddComponent<ClanEventParser>();
 			go.AddComponent<SocialMessage>();
 		}
 		m_instance.ConnectServer(strIP, iPort, callBack);
