@@ -47,6 +47,8 @@ public class HandleGameNetMessage : MonoBehaviour
 			go.AddComponent<TaskNetMsg>();
 			go.AddComponent<BuildingManager>();
 			BuildingManager.InitAllBuilding();
+			go.AddComponent<ClanEventParser>();
+			go.AddComponent<SocialMessage>();
 		}
 		m_instance.ConnectServer(strIP, iPort, callBack);
 	}
