@@ -248,6 +248,12 @@ public class UIPopupList : MonoBehaviour
 			if (onSelectionChange != null) { onSelectionChange(mSelectedItem); }
 		}
 	}
+
+	/// <summary>With nothing chosen yet, the first item is chosen at the start.</summary>
+	void Start()
+	{
+		if (string.IsNullOrEmpty(mSelectedItem) && items.Count > 0) { selection = items[0]; }
+	}
 }
 
 public class UICamera : MonoBehaviour

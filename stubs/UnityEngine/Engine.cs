@@ -374,6 +374,7 @@ namespace UnityEngine
 					if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) { continue; }
 					if (f.GetCustomAttribute<HideInInspector>() != null || f.GetCustomAttribute<NonSerializedAttribute>() != null) { continue; }
 					Type ft = f.FieldType;
+					if (FillList(c, f)) { continue; }
 					bool isGo = ft == typeof(GameObject);
 					if (!isGo && (!typeof(Component).IsAssignableFrom(ft) || ft.IsAbstract)) { continue; }
 					object cur = f.GetValue(c);
@@ -390,6 +391,27 @@ namespace UnityEngine
 					FillFields(comp, depth + 1);
 				}
 			}
+		}
+
+		/// <summary>An array or list field of GameObjects or components holds the children of the child named after the field, in order.</summary>
+		static bool FillList(Component c, FieldInfo f)
+		{
+			Type ft = f.FieldType;
+			Type et = ft.IsArray ? ft.GetElementType() : ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) ? ft.GetGenericArguments()[0] : null;
+			if (et == null || (et != typeof(GameObject) && !typeof(Component).IsAssignableFrom(et))) { return false; }
+			IList cur = (IList)f.GetValue(c);
+			Transform holder = c.transform.Walk().Skip(1).FirstOrDefault(t => t.name == f.Name);
+			if (holder == null || (cur != null && cur.Count > 0 && cur.Cast<object>().All(x => x is Object o && o != null))) { return true; }
+			IList list = ft.IsArray ? Array.CreateInstance(et, holder.m_children.Count) : (IList)Activator.CreateInstance(ft);
+			for (int i = 0; i < holder.m_children.Count; i++)
+			{
+				GameObject go = holder.m_children[i].gameObject;
+				object item = go;
+				if (et != typeof(GameObject)) { Component e = go.GetComponent(et) ?? go.AddComponent(et); FillFields(e, 1); item = e; }
+				if (ft.IsArray) { list[i] = item; } else { list.Add(item); }
+			}
+			f.SetValue(c, list);
+			return true;
 		}
 
 		static IEnumerable<Transform> Ancestors(Transform t)

@@ -37,6 +37,9 @@ public class HandleGameNetMessage : MonoBehaviour
 			go.AddComponent<EnterGame>();
 			go.AddComponent<ClientDataParser>();
 			go.AddComponent<ClientUIParser>();
+			go.AddComponent<TeamDuplicateMessage>();
+			go.AddComponent<CustomerServerNet>();
+			new GameObject("ChatEvent").AddComponent<ChatMessage>();
 		}
 		m_instance.ConnectServer(strIP, iPort, callBack);
 	}

@@ -628,7 +628,7 @@ public class SortRoom : MonoBehaviour
 		Dictionary<int, List<CMD_G_TeamDuplicateRoom>> dicRooms = new Dictionary<int, List<CMD_G_TeamDuplicateRoom>>();
 		foreach (KeyValuePair<int, CMD_G_TeamDuplicateRoom> room in infoRooms)
 		{
-			int sortKey = room.Value.iSceneID + (room.Value.iCount <= 3 ? 0 : mSortKey);
+			int sortKey = room.Value.iSceneID + (room.Value.iCount < 3 ? 0 : mSortKey);
 			if (!dicRooms.ContainsKey(sortKey))
 			{
 				dicRooms.Add(sortKey, new List<CMD_G_TeamDuplicateRoom>());

@@ -5,7 +5,7 @@ public enum TeamRoomEnum
 {
 	NULL,				//无操作
 	NOMALL,				//点击场景: 创建房间
-	CREATE,				//创建房间
+	CREATE = NOMALL,	//创建房间 (选场景的窗口打开中, 点场景即创建)
 	JOIN,				//加入房间
 	POSITION,			//调整阵位
 	SCENE_CHANGE,		//房主更换场景

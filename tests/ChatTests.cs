@@ -1,0 +1,53 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Servers;
+using UnityEngine;
+using Xunit;
+using Xunit.Abstractions;
+
+// Jobs of the chat area: chat lines, broadcasts and tips, customer service, against the sample reply script.
+public class ChatTests : GameTest
+{
+	readonly ITestOutputHelper m_out;
+	public ChatTests(ITestOutputHelper o) { m_out = o; }
+
+	public override void Dispose()
+	{
+		StandInServers.Stop();
+		base.Dispose();
+	}
+
+	static string Samples()
+	{
+		string dir = AppContext.BaseDirectory;
+		while (!Directory.Exists(Path.Combine(dir, "samples/serve"))) { dir = Path.GetDirectoryName(dir); }
+		return Path.Combine(dir, "samples/serve");
+	}
+
+	static bool RunUntil(Func<bool> done)
+	{
+		for (int i = 0; i < 300 && !done(); i++) { Engine.Step(); Thread.Sleep(10); }
+		return done();
+	}
+
+	static void Enter()
+	{
+		StandInServers.Start(Samples(), 0, 0, 0);
+		PlayerInfo.m_validate.iUserID = 10001;
+		HandleGameNetMessage.Connect("127.0.0.1", StandInServers.Game.Port, EnterGame.SendEnter);
+		Assert.True(RunUntil(() => EnterGame.LoginSuc));
+		Engine.Step(5);
+	}
+
+	[Fact]
+	public void Scratch()
+	{
+		Enter();
+		new GameObject("PanelUI 1 Window");
+		MasterWnd2.Create("WndChat");
+		Engine.Step(3);
+		m_out.WriteLine(Engine.Show());
+	}
+}
