@@ -237,6 +237,7 @@ public class HandleGameNetMessage : MonoBehaviour
 		Destroy(gameObject);
 		EnterGame.LoginSuc = false;
 		PlayerData.CleanAll();
+		ChatInput.Destroy();
 		NetWaiting.Hide();
 		Loading.LoadLevel("Login");
 	}

@@ -49,7 +49,7 @@ public class NoticeShow : MonoBehaviour
 		{
 			mCur = mQueue[0];
 			mQueue.RemoveAt(0);
-			lbNotice.text = mCur.txt;
+			lbNotice.text = UITextListEx.ShowKeyword(mCur.txt);
 			mLeft = SHOW_TIME;
 		}
 	}

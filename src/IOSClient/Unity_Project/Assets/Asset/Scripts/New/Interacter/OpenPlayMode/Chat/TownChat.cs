@@ -31,7 +31,7 @@ public class TownChat : MonoBehaviour
 
 	void Refresh()
 	{
-		lbChat.text = string.Join("\n", mLines.ToArray());
+		lbChat.text = UITextListEx.ShowKeyword(string.Join("\n", mLines.ToArray()));
 	}
 
 	public static void UpdateTownChat(string txt)

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 using UnityEngine;
 
 /// <summary>
@@ -37,6 +38,12 @@ public class UITextListEx : MonoBehaviour
 	public void UpdateVisibleText()
 	{
 		if (textLabel != null)
-			textLabel.text = string.Join("\n", mList.ToArray());
+			textLabel.text = ShowKeyword(string.Join("\n", mList.ToArray()));
+	}
+
+	/// 链接词 "<keyword><类型,ID>名字<->" 显示为名字
+	public static string ShowKeyword(string txt)
+	{
+		return Regex.Replace(txt, "<keyword><[^>]*>(.*?)<->", "$1");
 	}
 }
