@@ -414,7 +414,7 @@ namespace UnityEngine
 					if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) { continue; }
 					if (f.GetCustomAttribute<HideInInspector>() != null || f.GetCustomAttribute<NonSerializedAttribute>() != null) { continue; }
 					Type ft = f.FieldType;
-					if (ft.IsArray && f.GetValue(c) == null) { FillArray(c, f, depth); continue; }
+					if ((ft.IsArray || (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))) && !((f.GetValue(c) as IList)?.Cast<object>().Any(x => x != null) ?? false)) { FillArray(c, f, depth); continue; }
 					bool isGo = ft == typeof(GameObject);
 					if (!isGo && (!typeof(Component).IsAssignableFrom(ft) || ft.IsAbstract)) { continue; }
 					object cur = f.GetValue(c);
@@ -433,23 +433,23 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>An array field of a Component or GameObject type holds the children of the object named after the field, in order.</summary>
+		/// <summary>An array (or list) field of a Component or GameObject type, unset, holds the children of the object named after the field, in order.</summary>
 		static void FillArray(Component c, FieldInfo f, int depth)
 		{
-			Type et = f.FieldType.GetElementType();
+			Type et = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType.GetGenericArguments()[0];
 			if (et != typeof(GameObject) && (!typeof(Component).IsAssignableFrom(et) || et.IsAbstract)) { return; }
 			Transform holder = c.transform.Walk().Skip(1).FirstOrDefault(t => t.name == f.Name);
 			if (holder == null) { return; }
 			List<Transform> items = holder.m_children.ToList();
-			Array arr = Array.CreateInstance(et, items.Count);
+			IList arr = Array.CreateInstance(et, items.Count);
 			for (int i = 0; i < items.Count; i++)
 			{
-				if (et == typeof(GameObject)) { arr.SetValue(items[i].gameObject, i); continue; }
+				if (et == typeof(GameObject)) { arr[i] = items[i].gameObject; continue; }
 				Component comp = items[i].gameObject.GetComponent(et) ?? items[i].gameObject.AddComponent(et);
-				arr.SetValue(comp, i);
+				arr[i] = comp;
 				FillFields(comp, depth + 1);
 			}
-			f.SetValue(c, arr);
+			f.SetValue(c, f.FieldType.IsArray ? arr : Activator.CreateInstance(f.FieldType, arr));
 		}
 
 		static IEnumerable<Transform> Ancestors(Transform t)

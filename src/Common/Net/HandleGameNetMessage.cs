@@ -49,6 +49,9 @@ public class HandleGameNetMessage : MonoBehaviour
 			BuildingManager.InitAllBuilding();
 			go.AddComponent<ClanEventParser>();
 			go.AddComponent<SocialMessage>();
+			go.AddComponent<TeamDuplicateMessage>();
+			go.AddComponent<CustomerServerNet>();
+			new GameObject("ChatEvent").AddComponent<ChatMessage>();
 		}
 		m_instance.ConnectServer(strIP, iPort, callBack);
 	}
@@ -243,6 +246,7 @@ public class HandleGameNetMessage : MonoBehaviour
 		Destroy(gameObject);
 		EnterGame.LoginSuc = false;
 		PlayerData.CleanAll();
+		ChatInput.Destroy();
 		NetWaiting.Hide();
 		Loading.LoadLevel("Login");
 	}
