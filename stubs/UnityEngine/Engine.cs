@@ -384,7 +384,21 @@ namespace UnityEngine
 				Type t = f?.FieldType ?? p?.PropertyType;
 				if (t == null || (p != null && !p.CanWrite)) { continue; }
 				object v;
-				if (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t))
+				Type et = t.IsArray ? t.GetElementType() : t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) ? t.GetGenericArguments()[0] : null;
+				if (et != null)
+				{
+					// an array or list of objects: their child paths, comma-separated
+					string[] paths = value.Split(',');
+					IList list = t.IsArray ? Array.CreateInstance(et, paths.Length) : (IList)Activator.CreateInstance(t);
+					for (int i = 0; i < paths.Length; i++)
+					{
+						Transform found = go.transform.Find(paths[i]);
+						object o = found == null ? null : et == typeof(GameObject) ? (object)found.gameObject : found.GetComponent(et);
+						if (t.IsArray) { list[i] = o; } else { list.Add(o); }
+					}
+					v = list;
+				}
+				else if (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t))
 				{
 					Transform found = value == "." ? root : go.transform.Find(value) ?? root.Find(value) ?? Ancestors(go.transform).FirstOrDefault(a => a.name == value || a.name == value + "(Clone)");
 					v = found == null ? null : t == typeof(GameObject) ? (object)found.gameObject : found.GetComponent(t);

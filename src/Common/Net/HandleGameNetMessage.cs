@@ -52,6 +52,10 @@ public class HandleGameNetMessage : MonoBehaviour
 			go.AddComponent<TeamDuplicateMessage>();
 			go.AddComponent<CustomerServerNet>();
 			new GameObject("ChatEvent").AddComponent<ChatMessage>();
+			go.AddComponent<FightingEventParser>();
+			go.AddComponent<DuplicateMessage>();
+			go.AddComponent<DuplicateData>();
+			go.AddComponent<WorldBossMessage>();
 		}
 		m_instance.ConnectServer(strIP, iPort, callBack);
 	}
@@ -247,6 +251,9 @@ public class HandleGameNetMessage : MonoBehaviour
 		EnterGame.LoginSuc = false;
 		PlayerData.CleanAll();
 		ChatInput.Destroy();
+		DuplicateScenario.Destroy();
+		DuplicateWorldMap.Destroy();
+		BattleMultiplayer.ClearData();
 		NetWaiting.Hide();
 		Loading.LoadLevel("Login");
 	}
