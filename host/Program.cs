@@ -54,7 +54,7 @@ public static class Program
 		return go;
 	}
 
-	/// <summary>One command: click, send, type, key, push, wait, show, quit.</summary>
+	/// <summary>One command: click, send, drag, type, key, push, wait, show, quit.</summary>
 	public static bool Command(string line)
 	{
 		if (line.Length == 0 || line.StartsWith("#")) { return true; }
@@ -80,6 +80,11 @@ public static class Program
 					string[] m = parts[2].Split(new[] { ' ' }, 2);
 					go.SendMessage(m[0], m.Length > 1 ? m[1] : null, SendMessageOptions.DontRequireReceiver);
 				}
+				break;
+			case "drag":
+				// drag FROM TO: a touch pressed on FROM, dragged and released on TO
+				GameObject to;
+				if ((go = Target(arg)) != null && parts.Length > 2 && (to = Target(parts[2])) != null) { UICamera.Drag(go, to); }
 				break;
 			case "type":
 				if ((go = Target(arg)) != null)

@@ -108,10 +108,16 @@ public class Item : BaseObj
 		Init(Val);
 	}
 
-	//纹章吞噬: 能否吃掉另一枚纹章 (本纹章可以升级, 对方可被吞噬)
+	//纹章吞噬: 能否吃掉另一枚纹章或微粒 (本纹章可以升级; 微粒 (类型 10) 都可吞噬, 纹章 (类型 9) 品质不高于本纹章)
 	public bool TryEat(Item other)
 	{
-		if (other == null || other == this || other.Base.iTID != 9)
+		if (other == null || other == this)
+		{
+			return false;
+		}
+
+		G_ItemBase otherBase = other.Base;
+		if ((otherBase.iTID != 9 && otherBase.iTID != 10) || otherBase.iQuality > Base.iQuality)
 		{
 			return false;
 		}

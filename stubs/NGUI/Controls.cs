@@ -261,6 +261,17 @@ public class UICamera : MonoBehaviour
 	public static RaycastHit lastHit;
 	public static MouseOrTouch currentTouch = new MouseOrTouch();
 	public static Camera currentCamera;
+
+	/// <summary>A touch pressed on FROM, dragged and released on TO, as NGUI sends it: OnPress(true) and OnDrag to FROM;
+	/// on release TO is the last hit, gets OnDrop(FROM), and FROM gets OnPress(false).</summary>
+	public static void Drag(GameObject from, GameObject to)
+	{
+		from.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+		from.SendMessage("OnDrag", new Vector2(1, 1), SendMessageOptions.DontRequireReceiver);
+		lastHit = new RaycastHit { collider = to.GetComponent<Collider>(), point = to.transform.position };
+		to.SendMessage("OnDrop", from, SendMessageOptions.DontRequireReceiver);
+		from.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+	}
 }
 
 public class UIDragObject : MonoBehaviour

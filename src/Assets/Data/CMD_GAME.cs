@@ -1,5 +1,6 @@
 // 游戏服务器消息ID: 主消息(MAIN_G_*)与子消息(SUB_G_*)同在一个枚举里.
-// 子消息值全局唯一(按主消息分段: 主消息值*100+序号), 因为消息分发按子消息名调用解析函数, 数据也按子消息ID存放.
+// 子消息值全局唯一(按主消息分段: 主消息值*100+序号), 因为消息分发按子消息名调用解析函数.
+// 界面按子消息ID取数据的 (SUB_G_ARMY_INFO, SUB_G_ELM, SUB_G_POWER_ATTR, SUB_G_FLAG) 取 PlayerData 中数据的位置.
 public enum CMD_GAME
 {
 	MAIN_G_ENTER_ENV								= 1,
@@ -84,7 +85,7 @@ public enum CMD_GAME
 	SUB_G_TOAST_CONTENT								= 402,
 
 	// MAIN_G_MASTER_EVENT_CITY
-	SUB_G_ARMY_INFO									= 501,
+	SUB_G_ARMY_INFO									= PlayerData.ARMY,
 	SUB_G_BUTTLE_STATUS_INFO						= 502,
 	SUB_G_USE_ITEM_LOSE_BUFF						= 503,
 	SUB_G_USE_ITEM_BROADCAST						= 504,
@@ -425,9 +426,9 @@ public enum CMD_GAME
 	SUB_G_EAT_ALLELM								= 2415,
 	SUB_G_EQUIP_ELM									= 2416,
 	SUB_G_INC_ELMSLOT								= 2417,
-	SUB_G_ELM										= 2418,
-	SUB_G_POWER_ATTR								= 2419,
-	SUB_G_FLAG										= 2420,
+	SUB_G_ELM										= PlayerData.ELM,
+	SUB_G_POWER_ATTR								= PlayerData.ELMATTR,
+	SUB_G_FLAG										= PlayerData.FLAG,
 	SUB_G_SORT_BAG									= 2421,
 
 	// MAIN_G_ELEMENT_TOWER

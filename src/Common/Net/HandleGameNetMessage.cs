@@ -40,6 +40,9 @@ public class HandleGameNetMessage : MonoBehaviour
 			go.AddComponent<MasterEnterParser>();
 			go.AddComponent<MasterEventParser>();
 			go.AddComponent<ClanEventSender>();
+			go.AddComponent<ActivitiesNetMsg>();
+			go.AddComponent<ElmPowerEventParser>();
+			go.AddComponent<ElmPowerEventSender>();
 		}
 		m_instance.ConnectServer(strIP, iPort, callBack);
 	}
@@ -119,7 +122,7 @@ public class HandleGameNetMessage : MonoBehaviour
 			{
 				if ((uint)sub == nm.dwSubID)
 				{
-					Call(parser, sub.ToString(), nm);
+					Call(parser, SubName(sub), nm);
 					break;
 				}
 			}
@@ -143,6 +146,19 @@ public class HandleGameNetMessage : MonoBehaviour
 				}
 			}
 		}
+	}
+
+	// 子消息名: 有的子消息值同时是 PlayerData 的数据位置 (如 SUB_G_ARMY_INFO), 可能与主消息同值, 取 SUB_ 开头的名字
+	static string SubName(CMD_GAME sub)
+	{
+		foreach (string str in Enum.GetNames(typeof(CMD_GAME)))
+		{
+			if (str.StartsWith("SUB_") && (CMD_GAME)Enum.Parse(typeof(CMD_GAME), str) == sub)
+			{
+				return str;
+			}
+		}
+		return sub.ToString();
 	}
 
 	static void Call(EventParser parser, string strMethod, CMD_Net_Mes nm)

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// 活动主界面: 左边是所有活动, 右边是选中活动的说明, 状态, 进度, 剩余时间和奖励; 完成后点击领取
+/// (转盘活动点击进入转盘); 礼包按钮进入补偿礼包与 CDKEY 兑换
 /// </summary>
 public class ActivitiesMainPanel : MasterWnd
 {
@@ -16,6 +17,9 @@ public class ActivitiesMainPanel : MasterWnd
 	public UILabel lbTime;				// 剩余时间
 	public GameObject goReward;			// 奖励
 	public UIImageButton btnGet;		// 领取
+	public GameObject btnPresent;		// 补偿礼包 / CDKEY
+
+	const int TURNTABLE_ACTIVITY = 0x16;	// 转盘活动
 
 	static readonly string[] s_strComplete = { "[FF0000]未完成[-]", "[00FF00]可领取[-]", "[7F7F7F]已领取[-]" };
 
@@ -31,6 +35,7 @@ public class ActivitiesMainPanel : MasterWnd
 	void Start()
 	{
 		GlobalMethod.RegistObjectMessage(btnGet.gameObject, gameObject, "OnButtonGet", UIButtonMessage.Trigger.OnClick, true);
+		GlobalMethod.RegistObjectMessage(btnPresent, gameObject, "OnButtonPresent", UIButtonMessage.Trigger.OnClick, true);
 	}
 
 	void Update()
@@ -130,7 +135,18 @@ public class ActivitiesMainPanel : MasterWnd
 
 	void OnButtonGet()
 	{
-		ActivitiesNetMsg.SendActiveRequest(ActivitiesData.GetByID(m_iCurID));
+		ActivitiesData data = ActivitiesData.GetByID(m_iCurID);
+		if (data != null && data.GetActivityType() == TURNTABLE_ACTIVITY)
+		{
+			MasterWnd.CreateNew("Activities/TurntablePanel");
+			return;
+		}
+		ActivitiesNetMsg.SendActiveRequest(data);
+	}
+
+	void OnButtonPresent()
+	{
+		MasterWnd.CreateNew("Activities/CompensationPanel");
 	}
 
 	// 活动说明 (服务器按类型下发, 没有就显示编号)

@@ -83,6 +83,14 @@ public class DlgElmEatPreview : MonoBehaviour
 		{
 			ElmPowerEventSender.Sender.SendEatAllElement((CMD_G_EatAllElm)m_cmdSend);
 		}
+		else if (CountDst() == 1)
+		{
+			// 只吞噬一个: 单个吞噬的请求
+			CMD_G_EatElm cmd = new CMD_G_EatElm();
+			cmd.iIdxSrc = m_cmdPreview.iIdxSrc;
+			cmd.iIdxDst = System.Array.Find(m_cmdPreview.arrayDst, i => i != 0);
+			ElmPowerEventSender.Sender.SendEatElement(cmd);
+		}
 		else
 		{
 			CMD_G_EatSomeElm cmd = m_cmdPreview;
@@ -91,6 +99,11 @@ public class DlgElmEatPreview : MonoBehaviour
 		}
 
 		Close();
+	}
+
+	int CountDst()
+	{
+		return System.Array.FindAll(m_cmdPreview.arrayDst, i => i != 0).Length;
 	}
 
 	void OnButtonCancel()

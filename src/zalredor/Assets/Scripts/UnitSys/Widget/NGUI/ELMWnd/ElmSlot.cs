@@ -71,6 +71,16 @@ public class ElmSlot : ItemSlot
 		spLock.gameObject.SetActive(m_bLock && Obj != null);
 	}
 
+	void Awake()
+	{
+		// 纹章可以拖到别的槽上
+		dragObj = GetComponent<UIDragObject>();
+		if (dragObj == null)
+		{
+			dragObj = gameObject.AddComponent<UIDragObject>();
+		}
+	}
+
 	void Start()
 	{
 		UpdateMark();
@@ -111,6 +121,13 @@ public class ElmSlot : ItemSlot
 
 	protected override void OnClick()
 	{
+		if (elmIndex == 0)
+		{
+			// 未开启的纹章槽: 询问是否开启
+			MessageBox.Show(MessageBox.MB.CONFIRM, "开启纹章槽\0是否花费钻石开启4个纹章槽？", gameObject, "OnOpenSlots");
+			return;
+		}
+
 		if (m_bCheckable)
 		{
 			isChecked = !isChecked;
@@ -126,6 +143,11 @@ public class ElmSlot : ItemSlot
 		{
 			MasterWnd.ShowItemTip<ElmWndPower>(Obj);
 		}
+	}
+
+	void OnOpenSlots()
+	{
+		ElmPowerEventSender.Sender.SendIncElmSlot();
 	}
 
 	void OnDoubleClick()
