@@ -117,12 +117,15 @@ public class UICheckbox : MonoBehaviour
 	public GameObject eventReceiver { get; set; }
 	public string functionName = "OnActivate";
 	public OnStateChange onStateChange;
+	public Transform radioButtonRoot;
+	public bool optionCanBeNone;
 
 	bool mChecked = true;
 	bool mStarted;
 
-	/// <summary>Setting it before Start only sets the starting state; afterwards a change tells eventReceiver.</summary>
-	public bool isChecked { get { return mChecked; } set { Set(value); } }
+	/// <summary>Setting it before Start only sets the starting state; afterwards a change tells eventReceiver.
+	/// In a radio group (radioButtonRoot) checking one unchecks the others, and the checked one stays checked.</summary>
+	public bool isChecked { get { return mChecked; } set { if (radioButtonRoot == null || value || optionCanBeNone || !mStarted) { Set(value); } } }
 
 	void Start()
 	{
@@ -138,6 +141,10 @@ public class UICheckbox : MonoBehaviour
 	{
 		if (!mStarted) { mChecked = state; startsChecked = state; return; }
 		if (mChecked == state) { return; }
+		if (radioButtonRoot != null && state)
+		{
+			foreach (UICheckbox cb in radioButtonRoot.GetComponentsInChildren<UICheckbox>(true)) { if (cb != this && cb.radioButtonRoot == radioButtonRoot) { cb.Set(false); } }
+		}
 		mChecked = state;
 		if (onStateChange != null) { onStateChange(mChecked); }
 		if (eventReceiver != null && !string.IsNullOrEmpty(functionName))
@@ -248,6 +255,12 @@ public class UIPopupList : MonoBehaviour
 			if (onSelectionChange != null) { onSelectionChange(mSelectedItem); }
 		}
 	}
+
+	/// <summary>With nothing chosen yet, the first item is chosen at the start.</summary>
+	void Start()
+	{
+		if (string.IsNullOrEmpty(mSelectedItem) && items.Count > 0) { selection = items[0]; }
+	}
 }
 
 public class UICamera : MonoBehaviour
@@ -261,6 +274,17 @@ public class UICamera : MonoBehaviour
 	public static RaycastHit lastHit;
 	public static MouseOrTouch currentTouch = new MouseOrTouch();
 	public static Camera currentCamera;
+
+	/// <summary>A touch pressed on FROM, dragged and released on TO, as NGUI sends it: OnPress(true) and OnDrag to FROM;
+	/// on release TO is the last hit, gets OnDrop(FROM), and FROM gets OnPress(false).</summary>
+	public static void Drag(GameObject from, GameObject to)
+	{
+		from.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+		from.SendMessage("OnDrag", new Vector2(1, 1), SendMessageOptions.DontRequireReceiver);
+		lastHit = new RaycastHit { collider = to.GetComponent<Collider>(), point = to.transform.position };
+		to.SendMessage("OnDrop", from, SendMessageOptions.DontRequireReceiver);
+		from.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+	}
 }
 
 public class UIDragObject : MonoBehaviour

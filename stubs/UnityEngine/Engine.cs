@@ -57,7 +57,8 @@ namespace UnityEngine
 		/// <summary>Throws away every object and resets time; the tests start from here.</summary>
 		public static void Reset()
 		{
-			foreach (GameObject go in s_roots.ToList()) { DestroyNow(go); }
+			// objects that OnDestroy handlers create on the way go too
+			for (int i = 0; i < 100 && s_roots.Count > 0; i++) { foreach (GameObject go in s_roots.ToList()) { DestroyNow(go); } }
 			s_roots.Clear();
 			s_behaviours.Clear();
 			s_destroyQueue.Clear();
@@ -78,6 +79,7 @@ namespace UnityEngine
 			s_keys.Clear();
 			s_keys.UnionWith(KeysThisFrame);
 			KeysThisFrame.Clear();
+			Phone.Deliver();
 			foreach (MonoBehaviour mb in Running().ToList())
 			{
 				if (!mb.m_bStarted && Runs(mb)) { mb.m_bStarted = true; Call(mb, "Start"); }
@@ -242,8 +244,9 @@ namespace UnityEngine
 			if (obj is GameObject go)
 			{
 				if (go.m_prefab != null || go.transform == null) { go.m_bDestroyed = true; return; }
-				foreach (Transform child in go.transform.m_children.ToList()) { DestroyNow(child.gameObject); }
+				// the object's own components first, while its children are still there (as Unity does)
 				foreach (Component c in go.m_components.ToList()) { DestroyComponent(c); }
+				foreach (Transform child in go.transform.m_children.ToList()) { DestroyNow(child.gameObject); }
 				if (go.transform.m_parent != null) { go.transform.m_parent.m_children.Remove(go.transform); }
 				s_roots.Remove(go);
 				go.m_bDestroyed = true;
@@ -297,17 +300,19 @@ namespace UnityEngine
 		}
 
 		static readonly Dictionary<string, Type> s_types = new Dictionary<string, Type>();
+		static bool s_bLoaded;
 		public static Type FindType(string name)
 		{
 			if (s_types.TryGetValue(name, out Type t)) { return t; }
 			// the game's assembly may not be loaded yet when the first scene is built from its class names
-			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies().ToList())
+			foreach (Assembly a in s_bLoaded ? new List<Assembly>() : AppDomain.CurrentDomain.GetAssemblies().ToList())
 			{
 				foreach (AssemblyName r in a.GetReferencedAssemblies())
 				{
 					if (!AppDomain.CurrentDomain.GetAssemblies().Any(x => x.GetName().Name == r.Name)) { try { Assembly.Load(r); } catch (Exception) { } }
 				}
 			}
+			s_bLoaded = true;
 			t = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(name, false)).FirstOrDefault(x => x != null);
 			if (t == null)
 			{
@@ -360,15 +365,16 @@ namespace UnityEngine
 				foreach (string cls in sub.m_classes) { added.Add(AddBuilt(t.gameObject, cls)); }
 				valued.Add(new KeyValuePair<GameObject, PrefabDef>(t.gameObject, sub));
 			}
-			foreach (KeyValuePair<GameObject, PrefabDef> v in valued) { foreach (string fv in v.Value.m_values) { SetValue(v.Key, fv); } }
+			foreach (KeyValuePair<GameObject, PrefabDef> v in valued) { foreach (string fv in v.Value.m_values) { SetValue(v.Key, fv, root.transform); } }
 			foreach (Component c in added) { FillFields(c, 0); }
 			root.SetActive(true);
 			return root;
 		}
 
-		/// <summary>FIELD=VALUE on the first component of GO that has that field or property. An object's value names a
-		/// child path of GO or the nearest object of that name above it.</summary>
-		static void SetValue(GameObject go, string fv)
+		/// <summary>FIELD=VALUE on the first component of GO that has that field or property. An object's value is its path
+		/// under GO or else under the prefab's root ("." for the root), or the nearest object of that name above GO (an
+		/// instantiated prefab's root is NAME(Clone)).</summary>
+		static void SetValue(GameObject go, string fv, Transform root)
 		{
 			string name = fv.Substring(0, fv.IndexOf('=')), value = fv.Substring(fv.IndexOf('=') + 1);
 			foreach (Component c in go.m_components)
@@ -394,7 +400,7 @@ namespace UnityEngine
 				}
 				else if (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t))
 				{
-					Transform found = go.transform.Find(value) ?? Ancestors(go.transform).FirstOrDefault(a => a.name == value);
+					Transform found = value == "." ? root : go.transform.Find(value) ?? root.Find(value) ?? Ancestors(go.transform).FirstOrDefault(a => a.name == value || a.name == value + "(Clone)");
 					v = found == null ? null : t == typeof(GameObject) ? (object)found.gameObject : found.GetComponent(t);
 				}
 				else { v = t.IsEnum ? Enum.Parse(t, value) : System.Convert.ChangeType(value, t, System.Globalization.CultureInfo.InvariantCulture); }
@@ -422,7 +428,7 @@ namespace UnityEngine
 					if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) { continue; }
 					if (f.GetCustomAttribute<HideInInspector>() != null || f.GetCustomAttribute<NonSerializedAttribute>() != null) { continue; }
 					Type ft = f.FieldType;
-					if (ft.IsArray && f.GetValue(c) == null) { FillArray(c, f, depth); continue; }
+					if ((ft.IsArray || (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))) && !((f.GetValue(c) as IList)?.Cast<object>().Any(x => x != null) ?? false)) { FillArray(c, f, depth); continue; }
 					bool isGo = ft == typeof(GameObject);
 					if (!isGo && (!typeof(Component).IsAssignableFrom(ft) || ft.IsAbstract)) { continue; }
 					object cur = f.GetValue(c);
@@ -441,23 +447,23 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>An array field of a Component or GameObject type holds the children of the object named after the field, in order.</summary>
+		/// <summary>An array (or list) field of a Component or GameObject type, unset, holds the children of the object named after the field, in order.</summary>
 		static void FillArray(Component c, FieldInfo f, int depth)
 		{
-			Type et = f.FieldType.GetElementType();
+			Type et = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType.GetGenericArguments()[0];
 			if (et != typeof(GameObject) && (!typeof(Component).IsAssignableFrom(et) || et.IsAbstract)) { return; }
 			Transform holder = c.transform.Walk().Skip(1).FirstOrDefault(t => t.name == f.Name);
 			if (holder == null) { return; }
 			List<Transform> items = holder.m_children.ToList();
-			Array arr = Array.CreateInstance(et, items.Count);
+			IList arr = Array.CreateInstance(et, items.Count);
 			for (int i = 0; i < items.Count; i++)
 			{
-				if (et == typeof(GameObject)) { arr.SetValue(items[i].gameObject, i); continue; }
+				if (et == typeof(GameObject)) { arr[i] = items[i].gameObject; continue; }
 				Component comp = items[i].gameObject.GetComponent(et) ?? items[i].gameObject.AddComponent(et);
-				arr.SetValue(comp, i);
+				arr[i] = comp;
 				FillFields(comp, depth + 1);
 			}
-			f.SetValue(c, arr);
+			f.SetValue(c, f.FieldType.IsArray ? arr : Activator.CreateInstance(f.FieldType, arr));
 		}
 
 		static IEnumerable<Transform> Ancestors(Transform t)
