@@ -59,6 +59,7 @@ public abstract class Slot<T, S> : MSlot where T : BaseObj where S : struct
 		U slot = New<U>(parent, path);
 		if (slot == null)
 		{
+			Debug.LogError("创建格子失败: " + path);
 			return;
 		}
 		slot.AddObj(data);
@@ -74,26 +75,13 @@ public abstract class Slot<T, S> : MSlot where T : BaseObj where S : struct
 		U slot = New<U>(parent, path);
 		if (slot == null)
 		{
+			Debug.LogError("创建格子失败: " + path);
 			return;
 		}
 		if (onCreated != null)
 		{
 			onCreated(slot);
 		}
-	}
-
-	//通用的格子预设 (如 UIUnit/ItemSlot) 不带格子脚本, 由用它的格子类 U 加上
-	static U New<U>(GameObject parent, string path) where U : Slot<T, S>
-	{
-		GameObject prefab = AssetBundleLoader.GetPrefab(path);
-		if (prefab == null)
-		{
-			Debug.LogError("创建格子失败: " + path);
-			return null;
-		}
-		GameObject go = NGUITools.AddChild(parent, prefab);
-		U slot = go.GetComponent<U>();
-		return slot != null ? slot : go.AddComponent<U>();
 	}
 
 	#endregion
