@@ -42,11 +42,12 @@ public class BossTests : GameTest
 		return new CMD_G_WorldBossUserInfo { dwUserID = dwUserID, cNickName = Name(strName), iRanking = iRanking, iHurtValue = iHurt, fHurtPercent = iHurt / 5000000f };
 	}
 
-	// the boss window, as the enchant temple's world boss button and the boss prompt open it
+	// the enchant temple's function panel has the world boss button while there is an activity
 	static void OpenBossWindow()
 	{
 		EnterTown();
-		GuideConfig.GuideBossWnd(null, false);
+		Click("108Fumoshendian");
+		Click("BuildingFunctionPanel/m_btList/" + ((int)E_BuildingFunctionType.eWorldBoss).ToString("00"));
 		Assert.True(RunUntil(() => GameObject.Find("WndWorldBossInfo/rankingInfo/goUserList/1") != null));
 	}
 
@@ -60,12 +61,8 @@ public class BossTests : GameTest
 	[Fact]
 	public void ActivityOpensAndClosesFromTheServer()
 	{
-		EnterTown();
-		NoticeShow bar = new GameObject("Notice").AddComponent<NoticeShow>();
-		bar.lbNotice = bar.gameObject.AddComponent<UILabel>();
-		Assert.True(RunUntil(() => bar.lbNotice.text == "[ff0000]神明已下界，请大家赶紧出击！[-]"));
-
-		GuideConfig.GuideBossWnd(null, false);
+		OpenBossWindow();
+		Assert.True(RunUntil(() => Label("MainUI/NoticeShow/lbNotice").Contains("神明已下界，请大家赶紧出击！")));
 		Assert.Equal("众神之战进行中", Label("WndWorldBossInfo/labelState"));
 		Assert.StartsWith("剩余时间：29:", Label("WndWorldBossInfo/labelTime"));
 		Assert.Equal("4200000/5000000", Label("WndWorldBossInfo/hpBar/labelHp"));

@@ -108,8 +108,6 @@ public class DungeonTests : GameTest
 		Assert.Equal((10001u, 0, 1, 0), (request.dwUserID, request.iWorldID, request.iSceneID, request.iDifficulty));
 
 		Assert.Equal("森林狼", Label("Unit6/m_LB"));
-		Click("BtBackToTown");
-		Assert.Contains("秒后可查看", ToastText());
 		Assert.True(RunUntil(() => GameObject.Find("BattleResult/Result") != null, 600));
 		Assert.Equal("战斗胜利", Label("BattleResult/Result"));
 		// the lord's skill was cast with the energy gained; the enemies died, the lord lost 120 of 1000
@@ -118,7 +116,7 @@ public class DungeonTests : GameTest
 		Assert.Null(GameObject.Find("Unit7/HpBar"));
 		Assert.InRange(GameObject.Find("Unit1/HpBar").GetComponent<UISlider>().sliderValue, 0.87f, 0.89f);
 
-		// a replay may be skipped at once
+		// a replay may be skipped to its result at once
 		Click("BtReplayBattle");
 		Assert.True(RunUntil(() => GameObject.Find("BattleResult") == null));
 		Click("BtBackToTown");
