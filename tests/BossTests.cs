@@ -4,10 +4,17 @@ using Servers;
 using UnityEngine;
 using Xunit;
 
-// Jobs of the world boss area, against the sample game server (samples/serve/boss.json: the activity is open at login
-// with the boss at 4200000 of 5000000; joining reports 4100000 and the ranking; a challenge is one fight).
+// Jobs of the world boss area, against the sample game server (samples/serve/boss.json: joining reports the boss at
+// 4100000 of 5000000 and the ranking; a challenge is one fight). The server opens the activity when the test says.
 public class BossTests : GameTest
 {
+	public override void Dispose()
+	{
+		// the activity's broadcasts still queued for the notice bar would come before the next test's
+		((System.Collections.IList)typeof(NoticeShow).GetField("mQueue", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
+		base.Dispose();
+	}
+
 	static string Label(string path)
 	{
 		return WaitFor(path).GetComponent<UILabel>().text;
@@ -46,6 +53,9 @@ public class BossTests : GameTest
 	static void OpenBossWindow()
 	{
 		EnterTown();
+		// the activity opens: the boss at 4200000 of 5000000, for 30 minutes
+		Push(CMD_GAME.MAIN_G_WORLD_BOSS, CMD_GAME.SUB_G_WORLD_BOSS_ACTIVE_OPEN, new CMD_G_BossActive { iAEID = 1, iHPMax = 5000000, iHP = 4200000, iBossGrade = 30, iTime = 1800 });
+		Assert.True(RunUntil(() => PlayerData.GlobalData[CityGlobalData.E_WorldBoss] is WorldBossData data && data.isActivityOpen));
 		Click("108Fumoshendian");
 		Click("BuildingFunctionPanel/m_btList/" + ((int)E_BuildingFunctionType.eWorldBoss).ToString("00"));
 		Assert.True(RunUntil(() => GameObject.Find("WndWorldBossInfo/rankingInfo/goUserList/1") != null));
@@ -62,7 +72,7 @@ public class BossTests : GameTest
 	public void ActivityOpensAndClosesFromTheServer()
 	{
 		OpenBossWindow();
-		Assert.True(RunUntil(() => Label("MainUI/NoticeShow/lbNotice").Contains("神明已下界，请大家赶紧出击！")));
+		Assert.True(RunUntil(() => Label("MainUI/NoticeShow/lbNotice").Contains("神明已下界，请大家赶紧出击！"), 400));
 		Assert.Equal("众神之战进行中", Label("WndWorldBossInfo/labelState"));
 		Assert.StartsWith("剩余时间：29:", Label("WndWorldBossInfo/labelTime"));
 		Assert.Equal("4200000/5000000", Label("WndWorldBossInfo/hpBar/labelHp"));
