@@ -117,7 +117,7 @@ public class UICheckbox : MonoBehaviour
 	public GameObject eventReceiver { get; set; }
 	public string functionName = "OnActivate";
 	public OnStateChange onStateChange;
-	public Transform radioButtonRoot;
+	public Transform radioButtonRoot { get; set; }	// a reference NGUI leaves empty on purpose: not a child of its own
 	public bool optionCanBeNone;
 
 	bool mChecked = true;
