@@ -1,7 +1,5 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Threading;
 using Servers;
 using UnityEngine;
 using Xunit;
@@ -11,36 +9,20 @@ public class TownTests : GameTest
 {
 	const string UI = "/Anchor/PanelUI/MainUI/";
 
-	public override void Dispose()
-	{
-		StandInServers.Stop();
-		base.Dispose();
-	}
-
-	static bool RunUntil(Func<bool> done)
-	{
-		for (int i = 0; i < 300 && !done(); i++) { Engine.Step(); Thread.Sleep(10); }
-		return done();
-	}
-
 	static string Text(string path) { return GameObject.Find(path).GetComponentInChildren<UILabel>().text; }
 
-	// Enters the game against the sample servers as the server list does, and runs until the town is up.
-	void EnterTown()
+	// Logs in and enters the town (GameTest), then waits for the main UI's start.
+	static void InTown()
 	{
-		string dir = AppContext.BaseDirectory;
-		while (!Directory.Exists(Path.Combine(dir, "samples"))) { dir = Path.GetDirectoryName(dir); }
-		StandInServers.Start(Path.Combine(dir, "samples", "serve"), 0, 0, 0);
-		PlayerInfo.m_validate.iUserID = 10001;
-		HandleGameNetMessage.Connect("127.0.0.1", StandInServers.Game.Port, EnterGame.SendEnter);
-		Assert.True(RunUntil(() => MainUI.Singleton != null));
-		Engine.Step(2);
+		EnterTown();
+		WaitFor(UI + "m_lbName");
+		Engine.Step();
 	}
 
 	[Fact]
 	public void EnteringShowsTheLordAndTheFunctionsHisGradeOpens()
 	{
-		EnterTown();
+		InTown();
 		Assert.Equal("Town", Application.loadedLevelName);
 		Assert.Equal("领主", Text(UI + "m_lbName"));
 		Assert.Equal("5", Text(UI + "m_numGrade"));
@@ -58,8 +40,8 @@ public class TownTests : GameTest
 	[Fact]
 	public void BagListsItemsByTabSortsShowsTipsAndMovesByDrag()
 	{
-		EnterTown();
-		GameObject.Find(UI + "Button - Bag").SendMessage("OnClick");
+		InTown();
+		Click(UI + "Button - Bag");
 		Engine.Step(3);
 		const string BAG = "/Anchor/PanelUI 1 Window/WndBag/";
 		Func<int, GameObject> cell = i => GameObject.Find(BAG + "pnClip/" + i);
@@ -69,13 +51,13 @@ public class TownTests : GameTest
 		Assert.Equal("it_1002", GameObject.Find(BAG + "slotEquip/11").GetComponentInChildren<Item>().spIcon.spriteName);
 
 		// the gem tab shows the gem only
-		GameObject.Find(BAG + "Tabs/ckGem").SendMessage("OnClick");
+		Click(BAG + "Tabs/ckGem");
 		Assert.Null(cell(101));
 		Assert.Equal("it_3001", icon(106));
-		GameObject.Find(BAG + "Tabs/ckAll").SendMessage("OnClick");
+		Click(BAG + "Tabs/ckAll");
 
 		// sorting asks the server, which answers with the packed bag
-		GameObject.Find(BAG + "btnSort").SendMessage("OnClick");
+		Click(BAG + "btnSort");
 		Assert.True(RunUntil(() => icon(102) == "it_2001"));
 		Assert.Equal("it_3001", icon(103));
 		Assert.Null(icon(104));
@@ -103,7 +85,7 @@ public class TownTests : GameTest
 	[Fact]
 	public void LordEventsUpdateTheMainUIAndUpgradingShowsWhatOpens()
 	{
-		EnterTown();
+		InTown();
 		Push(CMD_GAME.SUB_G_MASTER_STAMINA_RECOVER, new CMD_G_MasterStamina { dwUserID = 10001, iStamina = 95 });
 		Assert.True(RunUntil(() => Text(UI + "sldStamina") == "95/100"));
 
@@ -123,15 +105,15 @@ public class TownTests : GameTest
 	[Fact]
 	public void BattleStatusListsWhereTheLordsAttributesComeFrom()
 	{
-		EnterTown();
-		GameObject.Find(UI + "Button - Bag").SendMessage("OnClick");
+		InTown();
+		Click(UI + "Button - Bag");
 		Engine.Step(3);
 		// the fighting power sums class, grade, rank, talent, the worn armour (+2, a ruby) and the buffs:
 		// ((1350 HP + 100 MP) * 0.2 + 110 + 82 + (21 + 14 + 7 + 10) * 2 + (0.9 + 0.05 * 3) * 1000) * (1 + 0.1 - 0.05)
 		Assert.Equal("1717", Text("/Anchor/PanelUI 1 Window/WndBag/numPower"));
 
 		// the bag's detail tab shows where each attribute comes from
-		GameObject.Find("/Anchor/PanelUI 1 Window/WndBag/MasterFrame/Button1").SendMessage("OnClick");
+		Click("/Anchor/PanelUI 1 Window/WndBag/MasterFrame/Button1");
 		Engine.Step();
 		BattleStatus status = UnityEngine.Object.FindObjectOfType<BattleStatus>();
 		string[] sources = status.lbSlot.text.Split('\n'), str = status.lbStr.text.Split('\n'), def = status.lbDefence.text.Split('\n');
@@ -145,9 +127,9 @@ public class TownTests : GameTest
 	[Fact]
 	public void BuffsTalentsAndSkillsShowTheirState()
 	{
-		EnterTown();
+		InTown();
 		const string WND = "/Anchor/PanelUI 1 Window/";
-		GameObject.Find(UI + "Button - BuffList").SendMessage("OnClick");
+		Click(UI + "Button - BuffList");
 		Engine.Step(3);
 		Assert.Equal("1小时内攻击+10%", Text(WND + "WndBuffList/pnClip/1/lbEffect"));
 		Assert.StartsWith("00:59:5", Text(WND + "WndBuffList/pnClip/1/lbTime"));
@@ -161,13 +143,13 @@ public class TownTests : GameTest
 		Assert.NotNull(GameObject.Find(WND + "WndBuffList/pnClip/2"));
 
 		// artefacts (talents): active, open to activate (its previous one is active), locked
-		GameObject.Find(UI + "Button - Bag").SendMessage("OnClick");
+		Click(UI + "Button - Bag");
 		Engine.Step(3);
-		GameObject.Find(WND + "WndBag/MasterFrame/Button3").SendMessage("OnClick");
+		Click(WND + "WndBag/MasterFrame/Button3");
 		Engine.Step(3);
 		Assert.Equal(new[] { "已激活", "可激活", "未激活" }, new[] { 1, 2, 3 }.Select(i => Text(WND + "WndTalent/pnTalent/" + i + "/lbState")));
 
-		GameObject.Find(UI + "Button - Skill").SendMessage("OnClick");
+		Click(UI + "Button - Skill");
 		Engine.Step(3);
 		Assert.Equal("sk_2", GameObject.Find(WND + "WndSkill/pnSkill/102/spIcon").GetComponent<UISprite>().spriteName);
 		Assert.Equal("冲锋 Lv2 [1]\n旋风斩 Lv1\n", Text(WND + "WndSkill/lbSkills"));
@@ -176,27 +158,27 @@ public class TownTests : GameTest
 	[Fact]
 	public void RewardWindowsPayTheRankSalaryAndPageThePushedRewards()
 	{
-		EnterTown();
+		InTown();
 		const string WND = "/Anchor/PanelUI 1 Window/";
 		// the rank salary is not drawn today: the reward button opens it; the salary grows with the grade
-		GameObject.Find(UI + "btnVIP").SendMessage("OnClick");
+		Click(UI + "btnVIP");
 		Engine.Step(3);
 		Assert.Equal("士兵", Text(WND + "WndRewardRank/lbRankName"));
 		Assert.Equal("100", Text(WND + "WndRewardRank/lbSalaryGold"));
 		Assert.Equal("50", Text(WND + "WndRewardRank/lbSalaryFood"));
 		Assert.Null(GameObject.Find(WND + "WndRewardRank/GOCheck/ckVIP"));
-		GameObject.Find(WND + "WndRewardRank/btnGet").SendMessage("OnClick");
+		Click(WND + "WndRewardRank/btnGet");
 		Assert.True(RunUntil(() => Text(UI + "m_lbGold") == "1100"));
 		Assert.Equal("550", Text(UI + "m_lbFood"));
 
 		// the pushed rewards, a page a slot of presents
-		GameObject.Find(WND + "WndRewardRank/GOCheck/ckPush").SendMessage("OnClick");
+		Click(WND + "WndRewardRank/GOCheck/ckPush");
 		Engine.Step(3);
 		const string PUSH = WND + "WndRewardPush/";
 		Assert.Equal("[633100]新手礼包：体力药水和红宝石", Text(PUSH + "m_lbTip"));
 		Assert.Equal(new[] { "it_2001", "it_3001" }, GameObject.Find(PUSH + "slotRoot").GetComponentsInChildren<Item>().Select(it => it.spIcon.spriteName));
 		Assert.Null(GameObject.Find(PUSH + "m_btLeft"));
-		GameObject.Find(PUSH + "m_btRight").SendMessage("OnClick");
+		Click(PUSH + "m_btRight");
 		Engine.Step();
 		Assert.Equal("[633100]七日礼包：攻击卷轴", Text(PUSH + "m_lbTip"));
 		Assert.Equal(new[] { "it_4001" }, GameObject.Find(PUSH + "slotRoot").GetComponentsInChildren<Item>().Select(it => it.spIcon.spriteName));

@@ -225,9 +225,10 @@ namespace UnityEngine
 				Transform t = parts.Length > 1 ? root.transform.Find(parts[1]) : root.transform;
 				if (t != null && t.gameObject.activeInHierarchy) { return t.gameObject; }
 			}
-			if (path.StartsWith("/") || path.Contains("/")) { return null; }
-			return s_roots.Where(r => !r.m_bDestroyed).SelectMany(r => r.transform.Walk())
-				.Select(t => t.gameObject).FirstOrDefault(g => g.name == path && g.activeInHierarchy);
+			if (path.StartsWith("/")) { return null; }
+			// a relative path ("Panel/Button") is found under any object of its first name, as Unity does
+			return s_roots.Where(r => !r.m_bDestroyed).SelectMany(r => r.transform.Walk()).Where(t => t.name == parts[0])
+				.Select(t => parts.Length > 1 ? t.Find(parts[1]) : t).FirstOrDefault(t => t != null && t.gameObject.activeInHierarchy)?.gameObject;
 		}
 
 		public static void Destroy(Object obj, float t)
@@ -362,15 +363,15 @@ namespace UnityEngine
 				foreach (string cls in sub.m_classes) { added.Add(AddBuilt(t.gameObject, cls)); }
 				valued.Add(new KeyValuePair<GameObject, PrefabDef>(t.gameObject, sub));
 			}
-			foreach (KeyValuePair<GameObject, PrefabDef> v in valued) { foreach (string fv in v.Value.m_values) { SetValue(v.Key, fv, root.transform); } }
+			foreach (KeyValuePair<GameObject, PrefabDef> v in valued) { foreach (string fv in v.Value.m_values) { SetValue(v.Key, fv); } }
 			foreach (Component c in added) { FillFields(c, 0); }
 			root.SetActive(true);
 			return root;
 		}
 
-		/// <summary>FIELD=VALUE on the first component of GO that has that field or property. An object's value is its path
-		/// under GO or else under the prefab's root ("." for the root).</summary>
-		static void SetValue(GameObject go, string fv, Transform root)
+		/// <summary>FIELD=VALUE on the first component of GO that has that field or property. An object's value names a
+		/// child path of GO or the nearest object of that name above it (an instantiated prefab's root is NAME(Clone)).</summary>
+		static void SetValue(GameObject go, string fv)
 		{
 			string name = fv.Substring(0, fv.IndexOf('=')), value = fv.Substring(fv.IndexOf('=') + 1);
 			foreach (Component c in go.m_components)
@@ -382,7 +383,7 @@ namespace UnityEngine
 				object v;
 				if (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t))
 				{
-					Transform found = value == "." ? root : go.transform.Find(value) ?? root.Find(value);
+					Transform found = go.transform.Find(value) ?? Ancestors(go.transform).FirstOrDefault(a => a.name == value || a.name == value + "(Clone)");
 					v = found == null ? null : t == typeof(GameObject) ? (object)found.gameObject : found.GetComponent(t);
 				}
 				else { v = t.IsEnum ? Enum.Parse(t, value) : System.Convert.ChangeType(value, t, System.Globalization.CultureInfo.InvariantCulture); }
