@@ -185,4 +185,18 @@ public class TownTests : GameTest
 		Assert.Null(GameObject.Find(PUSH + "m_btRight"));
 		Assert.True(GameObject.Find(PUSH + "m_boxControl/2").GetComponent<UICheckbox>().isChecked);
 	}
+
+	[Fact]
+	public void FailureCodesShowTheirMessagesInTurn()
+	{
+		InTown();
+		Push(CMD_GAME.SUB_G_LEARN_TALENT_FAIL, new CMD_G_LearnTalentFail { enFail = ENUM_LearnTalentFail.ELT_NO_POINT });
+		Push(CMD_GAME.SUB_G_SELL_ITEM_FAIL, new CMD_G_SellItemFail { enFail = ENUM_UseItemFail.EUI_NO_EXIST });
+		Func<string> toast = () => UnityEngine.Object.FindObjectOfType<Toast>()?.lbText.text;
+		Assert.True(RunUntil(() => toast() == "潜能点数不足"));
+		// the next one waits until the first has been shown for two seconds
+		Engine.Step(30);
+		Assert.Equal("潜能点数不足", toast());
+		Assert.True(RunUntil(() => toast() == "物品不存在", 60));
+	}
 }
