@@ -117,7 +117,7 @@ public class UICheckbox : MonoBehaviour
 	public GameObject eventReceiver { get; set; }
 	public string functionName = "OnActivate";
 	public OnStateChange onStateChange;
-	public Transform radioButtonRoot { get; set; }
+	public Transform radioButtonRoot { get; set; }	// a reference NGUI leaves empty on purpose: not a child of its own
 	public bool optionCanBeNone;
 
 	bool mChecked = true;
@@ -255,6 +255,12 @@ public class UIPopupList : MonoBehaviour
 			if (onSelectionChange != null) { onSelectionChange(mSelectedItem); }
 		}
 	}
+
+	/// <summary>With nothing chosen yet, the first item is chosen at the start.</summary>
+	void Start()
+	{
+		if (string.IsNullOrEmpty(mSelectedItem) && items.Count > 0) { selection = items[0]; }
+	}
 }
 
 public class UICamera : MonoBehaviour
@@ -268,6 +274,17 @@ public class UICamera : MonoBehaviour
 	public static RaycastHit lastHit;
 	public static MouseOrTouch currentTouch = new MouseOrTouch();
 	public static Camera currentCamera;
+
+	/// <summary>A touch pressed on FROM, dragged and released on TO, as NGUI sends it: OnPress(true) and OnDrag to FROM;
+	/// on release TO is the last hit, gets OnDrop(FROM), and FROM gets OnPress(false).</summary>
+	public static void Drag(GameObject from, GameObject to)
+	{
+		from.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+		from.SendMessage("OnDrag", new Vector2(1, 1), SendMessageOptions.DontRequireReceiver);
+		lastHit = new RaycastHit { collider = to.GetComponent<Collider>(), point = to.transform.position };
+		to.SendMessage("OnDrop", from, SendMessageOptions.DontRequireReceiver);
+		from.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+	}
 }
 
 public class UIDragObject : MonoBehaviour
