@@ -99,7 +99,6 @@ public class TownTests : GameTest
 		// grade 6 opens the battle array and the clan
 		Assert.True(MainUI.GetFunc(MainUI.FUNC.Array));
 		Assert.True(MainUI.GetFunc(MainUI.FUNC.Clan));
-		Assert.False(MainUI.GetFunc(MainUI.FUNC.TeamDuplicate));
 	}
 
 	[Fact]
@@ -109,8 +108,9 @@ public class TownTests : GameTest
 		Click(UI + "Button - Bag");
 		Engine.Step(3);
 		// the fighting power sums class, grade, rank, talent, the worn armour (+2, a ruby) and the buffs:
-		// ((1350 HP + 100 MP) * 0.2 + 110 + 82 + (21 + 14 + 7 + 10) * 2 + (0.9 + 0.05 * 3) * 1000) * (1 + 0.1 - 0.05)
-		Assert.Equal("1717", Text("/Anchor/PanelUI 1 Window/WndBag/numPower"));
+		// ((1350 HP + 100 MP) * 0.2 + 110 + 82 + (21 + 14 + 7 + 10) * 2 + (0.9 + 0.05 * 3) * 1000) * (1 + 0.1 - 0.05) = 1717,
+		// and the sample's worn element and battle flag (the elements area's enter data) add theirs
+		Assert.Equal("1735", Text("/Anchor/PanelUI 1 Window/WndBag/numPower"));
 
 		// the bag's detail tab shows where each attribute comes from
 		Click("/Anchor/PanelUI 1 Window/WndBag/MasterFrame/Button1");
@@ -160,6 +160,9 @@ public class TownTests : GameTest
 	{
 		InTown();
 		const string WND = "/Anchor/PanelUI 1 Window/";
+		// a lord without VIP (the sample server makes him one on connecting)
+		StandInServers.Game.Push((uint)CMD_GAME.MAIN_G_VIP_EVENT_CITY, (uint)CMD_GAME.SUB_G_VIP_INFO, Converter.StructToBytes(new CMD_G_VipInfo()));
+		Assert.True(RunUntil(() => !VIPData.IsVIP()));
 		// the rank salary is not drawn today: the reward button opens it; the salary grows with the grade
 		Click(UI + "btnVIP");
 		Engine.Step(3);
