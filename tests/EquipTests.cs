@@ -3,16 +3,133 @@ using UnityEngine;
 using Xunit;
 
 // Jobs of the equip area: daily activity rewards, equipment design and forging, market, VIP, from the town.
-public class EquipTests : GameTest
+public class EquipTests : AreaTest
 {
-	static void Push(CMD_GAME main, CMD_GAME sub, params object[] st)
+	[Fact]
+	public void ActivityPageShowsTheLevelQuestsAndRewardsAndClaimsAReachedOne()
 	{
-		Servers.StandInServers.Game.Push((uint)main, (uint)sub, st.SelectMany(s => Converter.StructToBytes(s)).ToArray());
+		EnterTown();
+		Click("Anchor/PanelUI/MainUI/Button - Daily");
+		Click(W + "WndDaily/GOCheck/Button1");
+		MasterActive wnd = Window<MasterActive>("WndActive");
+		Assert.True(RunUntil(() => wnd.pnClip.transform.childCount == 3));
+		Assert.Equal("45/100", wnd.lbActive.text);
+		Assert.Equal("1/2", wnd.pnClip.transform.Find("2").GetComponent<QuestEntry>().lbProgress.text);
+		// level 2's reward: food, gold, stamina and an iron ore
+		Assert.Equal(4, wnd.goLevels[1].GetComponentsInChildren<IconEntry>().Length);
+		// level 1 claimed, level 2 reached, level 3 not reached: not offered
+		Assert.True(wnd.goMarks[0].activeSelf);
+		Assert.False(wnd.btnGets[0].gameObject.activeSelf);
+		Assert.Equal("bt_lv", wnd.btnGets[1].target.spriteName);
+		Assert.Equal("bt_hui", wnd.btnGets[2].target.spriteName);
+		Assert.False(wnd.btnGets[2].GetComponent<BoxCollider>().enabled);
+
+		wnd.btnGets[1].SendMessage("OnClick");
+		Assert.Equal(new[] { 10001, 2 }, Sent(CMD_GAME.MAIN_G_DAILY_EVENT, CMD_GAME.SUB_G_DAILY_REWARD_REQUEST));
+		Assert.True(RunUntil(() => wnd.goMarks[1].activeSelf));
+		Assert.False(wnd.btnGets[1].gameObject.activeSelf);
+		Assert.Equal(1300, TownMain.GetMasterInfo().iGold);
 	}
 
-	static bool Toasted(string text)
+	static void OpenSmithy(int iTab)
 	{
-		return RunUntil(() => Object.FindObjectsOfType(typeof(Toast)).Any(t => ((Toast)t).lbText.text == text), 900);
+		Click("PanelGame/City/Blacksmith");
+		Click(W + "WndSmithing/SmithyFrame/Button" + iTab);
+	}
+
+	static string[] Names(Component list)
+	{
+		return list.transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.name).OrderBy(n => n).ToArray();
+	}
+
+	[Fact]
+	public void DesignsFromTheBagShowTheirMaterialsAndDesigningUsesTheDesign()
+	{
+		EnterTown();
+		OpenSmithy(2);
+		EquipDesignWnd wnd = Window<EquipDesignWnd>("WndDesign");
+		// the lord's designs (not the mage's staff) and chips
+		Assert.True(RunUntil(() => Names(wnd.pnDesion).Length == 2));
+		Assert.Equal(new[] { "6101", "6102" }, Names(wnd.pnDesion));
+		Assert.Equal(new[] { "6301" }, Names(wnd.pnChip));
+
+		Click(W + "WndDesign/pnDesion/6102");
+		Assert.Equal("2/1", wnd.slotMaterials[0].lbCount.text);
+		Assert.False(wnd.slotMaterials[0].goMark.activeSelf);
+		Assert.Equal("1/3", wnd.slotMaterials[1].lbCount.text);
+		Assert.True(wnd.slotMaterials[1].goMark.activeSelf);
+		Assert.Equal("300", wnd.ivGold.lbValue.text);
+		Click(W + "WndDesign/btnDesign");
+		Assert.Equal("[FFFFFF]木材[-] 还差[FF0000]2[-]", WaitFor("MessageBox").GetComponent<MessageBox>().lbContent.text);
+		Assert.True(NotSent(CMD_GAME.MAIN_G_MASTER_EVENT_CITY, CMD_GAME.SUB_G_USE_ITEM_REQUEST));
+		Click("MessageBox/btnOK");
+
+		Click(W + "WndDesign/pnDesion/6101");
+		Click(W + "WndDesign/btnDesign");
+		Assert.Equal(new[] { 10001, 104, 6101 }, Sent(CMD_GAME.MAIN_G_MASTER_EVENT_CITY, CMD_GAME.SUB_G_USE_ITEM_REQUEST));
+		Assert.True(RunUntil(() => Names(wnd.pnDesion).Length == 1));
+		Assert.True(RunUntil(() => MasterItem.GetItemCount(6401) == 1));
+		Assert.Equal(0, MasterItem.GetItemCount(6201));
+	}
+
+	[Fact]
+	public void ForgingListsTheEquipmentAndLeavingDropsTheUnsavedResult()
+	{
+		EnterTown();
+		OpenSmithy(3);
+		MasterForge wnd = Window<MasterForge>("WndForge");
+		Assert.True(RunUntil(() => Names(wnd.pnChip).Length == 3));
+		Assert.Equal(new[] { "101", "110", "12" }, Names(wnd.pnChip));
+		Click(W + "WndForge/pnChip/110");
+		Assert.Equal("", wnd.lbForge.text);
+		Assert.Equal("攻击 +12\n力量 +8\n", wnd.lbTempForge.text);
+
+		// the result replaces the sword's attributes
+		Push(CMD_GAME.MAIN_G_MASTER_EVENT_CITY, CMD_GAME.SUB_G_FORGE_EQUIP_SUC, new CMD_G_ForgeEquipSuc { key = 7001, confirmFlag = ENUM_ForgeEquipConfirm.EFEC_REPLACE,
+			Forge = new[] { new CMD_G_Forge { iAID = 16, fValue = 12 }, new CMD_G_Forge { iAID = 18, fValue = 8 } } });
+		Assert.True(RunUntil(() => wnd.lbForge.text == "攻击 +12\n力量 +8\n"));
+		Assert.Equal("", wnd.lbTempForge.text);
+		// a new result not replaced: leaving asks, and confirming drops it
+		Push(CMD_GAME.MAIN_G_MASTER_EVENT_CITY, CMD_GAME.SUB_G_FORGE_EQUIP_SUC, new CMD_G_ForgeEquipSuc { key = 7001, confirmFlag = ENUM_ForgeEquipConfirm.EFEC_TEMP_SUCCESS,
+			Forge = new[] { new CMD_G_Forge { iAID = 17, fValue = 5 }, new CMD_G_Forge() } });
+		Assert.True(RunUntil(() => wnd.lbTempForge.text == "防御 +5\n"));
+		Click(W + "WndForge/btnExit");
+		Assert.StartsWith("[FF0000]装备洗练的属性并没有替换", WaitFor("MessageBox").GetComponent<MessageBox>().lbContent.text);
+		Click("MessageBox/btnOK");
+		Assert.Equal(new[] { 10001, 7001, (int)ENUM_ForgeEquipConfirm.EFEC_CANCLE }, Sent(CMD_GAME.MAIN_G_MASTER_EVENT_CITY, CMD_GAME.SUB_G_FORGE_EQUIP_CONFIRM));
+		Assert.True(RunUntil(() => !PlayerData.MyData.hasData(CLT_DataIndex.MASTER_TEMPFORGE)));
+		Assert.True(wnd == null);
+	}
+
+	[Fact]
+	public void VipShowsGradeTimeAndPrivilegesRenewsAndBuysThroughCharging()
+	{
+		EnterTown();
+		Click("Anchor/PanelUI/MainUI/btnVIP");
+		Click(W + "WndRewardVIP/btnVipInfo");
+		VIPTimePanel wnd = Window<VIPTimePanel>("VIPTimePanel");
+		Assert.Contains("[c0c0c0]白银VIP[-]", wnd.m_lbVipName.text);
+		Assert.StartsWith("719:", wnd.m_cLeftTime.m_lbTime.text);
+		Assert.Equal("1. 每日领取白银VIP礼包\n2. 直接查看战斗结果", wnd.m_lbPrivilege.text);
+		Assert.Equal(6501, wnd.m_itemSlot.Obj.Data.iID);
+
+		// renew: pick the grade, pay 50 of the lord's 50 diamonds
+		Click(W + "VIPTimePanel/m_btRenew");
+		Click(W + "VIPCheckPanel/m_btSelect");
+		Assert.Equal("续费VIP", Window<VIPPayPanel>("VIPPayPanel").m_lbTitle.text);
+		Click(W + "VIPPayPanel/m_btOK");
+		Assert.Equal(new[] { 1 }, Sent(CMD_GAME.MAIN_G_VIP_EVENT_CITY, (CMD_GAME)1211));
+		Assert.True(RunUntil(() => TownMain.GetMasterInfo().iDiamond == 0));
+
+		// buy the next grade: 300 diamonds more than the lord has go to the charge window
+		Click(W + "VIPTimePanel/btnUpgrade");
+		VIPUpgradePanel up = Window<VIPUpgradePanel>("VIPUpgradePanel");
+		Assert.Equal("黄金VIP特权:", up.m_lbVipName.text);
+		Click(W + "VIPUpgradePanel/m_btOpen");
+		Assert.Equal("300", Window<VIPPayPanel>("VIPPayPanel").m_lbPrice.text);
+		Click(W + "VIPPayPanel/m_btOK");
+		Assert.NotNull(WaitFor(W + "WndCharge"));
+		lock (Servers.StandInServers.Game.Received) { Assert.Single(Servers.StandInServers.Game.Received, f => f.Sub == 1211); }
 	}
 
 	[Fact]
