@@ -154,6 +154,16 @@ public class DailyTests : AreaTest
 	}
 
 	[Fact]
+	public void LocalTaskMessagesGuideToWhereTheTaskIsDone()
+	{
+		EnterTown();
+		TaskLocalMsg.SendLocalMsg(E_TaskMsgType.eFightSkill, new LocalTaskFight());
+		Assert.NotNull(WaitFor("Anchor/PanelUI/MainUI/Button - Skill/GuideArrow"));
+		TaskLocalMsg.SendLocalMsg(E_TaskMsgType.eMasterUpgrade, new LocalTaskUpgrade());
+		Assert.StartsWith("[00FF00]完成任务、升级建筑", WaitFor("MessageBox").GetComponent<MessageBox>().lbContent.text);
+	}
+
+	[Fact]
 	public void TasksLoadProgressFinishAndGuide()
 	{
 		EnterTown();
