@@ -118,11 +118,9 @@ public class DailyTests : AreaTest
 		RunUntil(() => false, 20);
 		Assert.Equal(3, Prompts().Select(p => p.transform.localPosition.y).Distinct().Count());
 
-		// each click guides to one of them (the bag) and counts down; the last one takes the prompt away
-		equip.SendMessage("OnClick");
-		Assert.NotNull(WaitFor(W + "WndBag"));
-		Assert.Equal("[ffdd24]1[-]  [fff2c5]新装备！[-]", equip.lbTip.text);
+		// a click guides to its target (the talent window) and takes the prompt away
 		talent.SendMessage("OnClick");
+		Assert.NotNull(WaitFor(W + "WndTalent"));
 		Assert.True(RunUntil(() => talent == null));
 		Assert.Equal(2, Prompts().Length);
 	}

@@ -243,8 +243,9 @@ namespace UnityEngine
 			if (obj is GameObject go)
 			{
 				if (go.m_prefab != null || go.transform == null) { go.m_bDestroyed = true; return; }
-				foreach (Transform child in go.transform.m_children.ToList()) { DestroyNow(child.gameObject); }
+				// as Unity: a parent's OnDestroy still finds its children
 				foreach (Component c in go.m_components.ToList()) { DestroyComponent(c); }
+				foreach (Transform child in go.transform.m_children.ToList()) { DestroyNow(child.gameObject); }
 				if (go.transform.m_parent != null) { go.transform.m_parent.m_children.Remove(go.transform); }
 				s_roots.Remove(go);
 				go.m_bDestroyed = true;
