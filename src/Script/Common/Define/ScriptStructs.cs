@@ -627,6 +627,7 @@ public struct G_BuildingProductInfo
 {
 	public int								iID;					//产品ID
 	public int								iItemID;				//道具
+	public int								iNeedTime;				//生产时间(秒)
 }
 
 /// <summary>
@@ -807,6 +808,7 @@ public struct G_FightingScene
 	public int								iOpenCondition;			//开启条件 (-1 未开放)
 	public int								iPphysical;				//体力 (负数为消耗)
 	public int								iFood;					//食物
+	public int								iGoodsID;				//掉落物品组
 }
 
 /// <summary>
