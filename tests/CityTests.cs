@@ -1,0 +1,221 @@
+using System;
+using System.Linq;
+using Servers;
+using UnityEngine;
+using Xunit;
+
+// Jobs of the city area in the town entered against the sample game server (samples/serve/city.json sends the
+// buildings on connect and answers the building and region requests): buildings, their panels, workers, region locks.
+public class CityTests : GameTest
+{
+	const string CITY = "/PanelGame/City/";
+	const string WND = "PanelUI 1 Window/";
+
+	// Enters the game as the server list does (on free ports) and runs until the town is up.
+	static void EnterCity()
+	{
+		StandInServers.Start(SampleServe, 0, 0, 0);
+		PlayerInfo.m_validate.iUserID = 10001;
+		HandleGameNetMessage.Connect("127.0.0.1", StandInServers.Game.Port, EnterGame.SendEnter);
+		Assert.True(RunUntil(() => MainUI.Singleton != null && GameObject.Find(CITY + "BuildingList") != null));
+		Engine.Step(2);
+	}
+
+	static void Push<T>(CMD_GAME main, CMD_GAME sub, params T[] data)
+	{
+		StandInServers.Game.Push((uint)main, (uint)sub, data.SelectMany(d => Converter.Struct2Bytes(d)).ToArray());
+	}
+
+	// The request (main, sub) that the game server received last, once it is there.
+	static T Sent<T>(CMD_GAME main, CMD_GAME sub)
+	{
+		Func<Frame> last = () => StandInServers.Game.Received.ToList().LastOrDefault(f => f.Main == (uint)main && f.Sub == (uint)sub);
+		Assert.True(RunUntil(() => last() != null), "not sent: " + sub);
+		return last().As<T>();
+	}
+
+	static BuildingDataInfo Building(int iID) { return BuildingManager.GetBuildingData(iID); }
+	static string Text(string path) { return WaitFor(path).GetComponent<UILabel>().text; }
+	static string HeadIcon(string building) { return WaitFor(CITY + "PanelUI Building/" + building + "/Head/BuildingHeadState/m_spIcon").GetComponent<UISprite>().spriteName; }
+	static string ToastText() { Toast t = UnityEngine.Object.FindObjectOfType<Toast>(); return t != null ? t.lbText.text : null; }
+	static CMD_G_MasterData Master { get { return TownMain.GetMasterInfo(); } }
+
+	[Fact]
+	public void BuildingsFromTheServerShowGradeStateTimerAndWorkerEffect()
+	{
+		EnterCity();
+		// the farm produces (40 s left): timer, worker effect, grade; the gold mine can be built; the lord's grade 5
+		// is below the barracks' 10, so it shows nothing; the free resource field offers its work
+		Assert.Equal(BuildingMainState.eProducting, Building(6).mainState);
+		Assert.StartsWith("00:00:3", Text(CITY + "PanelUI Building/6Nongtian/Time/TimeSlider/m_lbTime"));
+		Assert.NotNull(GameObject.Find(CITY + "BuildingList/6Nongtian/WorkingEffect"));
+		Assert.Equal("  1", Text(CITY + "PanelUI Building/6Nongtian/LV/NameLv/lbGrade"));
+		Assert.Equal("bt_kexinjian", HeadIcon("7Taojinchang"));
+		Assert.Null(GameObject.Find(CITY + "PanelUI Building/8Bingying/Head/BuildingHeadState"));
+		Assert.Null(GameObject.Find(CITY + "PanelUI Building/8Bingying/LV"));
+		Assert.Equal("bt_kongxian", HeadIcon("104Ziyuanchang"));
+
+		// an upgrade in progress: its timer over the upgrade's whole time (300 s to LV2)
+		Push(CMD_GAME.MAIN_G_ENTER_ENV, CMD_GAME.SUB_G_UPGRADING_BUILDING_INFO, new CMD_G_UpgradeBuildingData { iID = 2, iNeedLastingTime = 90 });
+		Assert.True(RunUntil(() => Building(2).mainState == BuildingMainState.eUpGrading));
+		Assert.Equal("00:01:30", Text(CITY + "PanelUI Building/2Minju/Time/TimeSlider/m_lbTime"));
+		Assert.Equal(0.7f, GameObject.Find(CITY + "PanelUI Building/2Minju/Time/TimeSlider/m_slider").GetComponent<UISlider>().sliderValue, 3);
+	}
+
+	[Fact]
+	public void ClickingABuildingOpensWhatItsStateOffers()
+	{
+		EnterCity();
+		Click(CITY + "BuildingList/7Taojinchang");
+		Assert.Equal("建造时间 00:00:30", Text(WND + "CreateBuildingPanel/m_lbNeedTime"));
+		Click(CITY + "BuildingList/1Zhucheng");
+		Assert.Equal("主城 LV1", Text(WND + "BuildingFunctionPanel/m_lbNameGrade"));
+		Assert.Equal(new[] { "01", "19", "10" }, WaitFor(WND + "BuildingFunctionPanel/m_btList").transform.Cast<Transform>().Select(t => t.name));
+		Click(CITY + "BuildingList/6Nongtian");
+		Assert.StartsWith("剩余时间 00:00:3", Text(WND + "ProductSpeed/m_lbTime"));
+
+		// the work is done (the server's push): the harvest icon; a click harvests, the award flies up
+		Push(CMD_GAME.MAIN_G_BUILDING_EVENT_CITY, CMD_GAME.SUB_G_BUILDING_PRODUCT_CAN_HARVEST, new CMD_G_ProductHarvest { iBuildID = 6, iWorker = 2 });
+		Assert.True(RunUntil(() => Building(6).mainState == BuildingMainState.eHavest));
+		Assert.True(RunUntil(() => GameObject.Find(WND + "ProductSpeed") == null));
+		Assert.Equal("icon_shiqu", HeadIcon("6Nongtian"));
+		Click(CITY + "BuildingList/6Nongtian");
+		Assert.Equal(6, Sent<CMD_G_RequestHavest>(CMD_GAME.MAIN_G_BUILDING_EVENT_CITY, CMD_GAME.SUB_G_BUILDING_PRODUCT_APPLY_FINISH).iBuildID);
+		Assert.True(RunUntil(() => Building(6).mainState == BuildingMainState.eFree));
+		Assert.Equal("+60", Text(CITY + "AwardItem/m_lbNum"));
+		Assert.Equal(560, Master.iFood);
+		Assert.True(RunUntil(() => BuildingDataInfo.iCiviliGrade == 1));
+	}
+
+	[Fact]
+	public void UpgradeAndProductRequestsAndTheirAnswersUpdateTheBuilding()
+	{
+		EnterCity();
+		// build the gold mine, then speed it up for diamonds
+		Click(CITY + "BuildingList/7Taojinchang");
+		Click(WND + "CreateBuildingPanel/m_btBuild");
+		Assert.Equal(7, Sent<CMD_G_UpgradeBuild>(CMD_GAME.MAIN_G_APPLY_UPGRADE_CITY, CMD_GAME.SUB_G_APPLY_UPGRADE_BUILD).iBuildID);
+		Assert.True(RunUntil(() => Building(7).mainState == BuildingMainState.eUpGrading));
+		Assert.Equal(900, Master.iGold);
+		Click(CITY + "BuildingList/7Taojinchang");
+		Click(WND + "UpgradeSpeedPanel/m_btSpeed");
+		Assert.Equal("消耗10加速", Text("MessageBox/lbContent"));
+		Click("MessageBox/btnOK");
+		Assert.True(RunUntil(() => Building(7).iBuildingGrade == 1 && Building(7).mainState == BuildingMainState.eFree));
+		Assert.Equal(40, Master.iDiamond);
+		Assert.True(RunUntil(() => ToastText() == "淘金场 升到 [00FF00]1[-] 级"));
+
+		// speed up the farm's work, harvest it, and start another: the product's time is its timer
+		Click(CITY + "BuildingList/6Nongtian");
+		Click(WND + "ProductSpeed/m_btSpeed");
+		Click("MessageBox/btnOK");
+		Assert.True(RunUntil(() => Building(6).mainState == BuildingMainState.eHavest));
+		Click(CITY + "BuildingList/6Nongtian");
+		Assert.True(RunUntil(() => Building(6).mainState == BuildingMainState.eFree));
+		Click(CITY + "BuildingList/6Nongtian");
+		Click(WND + "BuildingFunctionPanel/m_btList/01");
+		Assert.StartsWith("升级到LV2\n开启新的生产模式", Text(WND + "ProductUpgradePanel/m_lbUpgradeGet"));
+		Click(CITY + "BuildingList/6Nongtian");
+		Click(WND + "BuildingFunctionPanel/m_btList/03");
+		Click(WND + "BuildingProductPanel/m_objList/00");
+		CMD_G_Product product = Sent<CMD_G_Product>(CMD_GAME.MAIN_G_BUILDING_EVENT_CITY, CMD_GAME.SUB_G_BUILDING_PRODUCT);
+		Assert.Equal((6, 1), (product.iBID, product.iType));
+		Assert.True(RunUntil(() => Building(6).mainState == BuildingMainState.eProducting));
+		Assert.Equal(60, Building(6).GetTotalProductTime());
+
+		// failures show the server's reason
+		Push(CMD_GAME.MAIN_G_APPLY_UPGRADE_CITY, CMD_GAME.SUB_G_APPLY_UPGRADE_BUILD_FAIL, new CMD_G_UpgradeBuildingFail { cbfCode = 1 });
+		Assert.True(RunUntil(() => ToastText() == "金币不足"));
+		Push(CMD_GAME.MAIN_G_BUILDING_EVENT_CITY, CMD_GAME.SUB_G_BUILDING_PRODUCT_FAIL, new CMD_G_ProductFail { pf = 2 });
+		Assert.True(RunUntil(() => ToastText() == "工人不足"));
+	}
+
+	[Fact]
+	public void DwellingCivilisationFieldAndOpenCheckPanels()
+	{
+		EnterCity();
+		Click(CITY + "BuildingList/2Minju");
+		Assert.Equal("升级到LV2", Text(WND + "DwellingUpgradePanel/m_lbGradeGet"));
+		Assert.Equal("+1", Text(WND + "DwellingUpgradePanel/m_PropWorker/m_labelNum"));
+		Assert.Equal("+10/每10分钟", Text(WND + "DwellingUpgradePanel/m_PropGet/m_labelNum"));
+		Click(WND + "DwellingUpgradePanel/m_btUpgrade");
+		Assert.Equal(2, Sent<CMD_G_UpgradeBuild>(CMD_GAME.MAIN_G_APPLY_UPGRADE_CITY, CMD_GAME.SUB_G_APPLY_UPGRADE_BUILD).iBuildID);
+
+		Click(CITY + "BuildingList/1Zhucheng");
+		Click(WND + "BuildingFunctionPanel/m_btList/19");
+		Assert.Equal("蛮荒LV 0", Text(WND + "CiviliPanel/m_lbNameGrade"));
+		Assert.Equal("0/100", Text(WND + "CiviliPanel/m_lbCiviliProgress"));
+
+		Click(CITY + "BuildingList/104Ziyuanchang");
+		Assert.Equal("[FFFFFF]木材[-]", Text(WND + "ResourceFieldPanel/m_productItem/Item1/m_lbName"));
+		Click(WND + "ResourceFieldPanel/m_productItem/Item1");
+		CMD_G_Product product = Sent<CMD_G_Product>(CMD_GAME.MAIN_G_BUILDING_EVENT_CITY, CMD_GAME.SUB_G_BUILDING_PRODUCT);
+		Assert.Equal((104, 5), (product.iBID, product.iType));
+
+		// building what the lord's grade does not open yet shows what it needs, and sends nothing
+		int iSent = StandInServers.Game.Received.Count;
+		BuildingBuildPanel.Create(8);
+		Click(WND + "CreateBuildingPanel/m_btBuild");
+		Assert.Equal("需要领主等级[ff0000]10[-]级", Text(WND + "BuildingOpenCheckPanel/m_lbTip"));
+		Assert.Equal(iSent, StandInServers.Game.Received.Count);
+	}
+
+	[Fact]
+	public void WorkersWalkTheMapToTheBuildingAndBack()
+	{
+		EnterCity();
+		// the path goes from node to adjacent node
+		var path = new System.Collections.Generic.List<NodeDataEx>();
+		Assert.True(CityMap.FindPath(1, 7, path));
+		Assert.Equal(new[] { 1, 7 }, new[] { path.First().iID, path.Last().iID });
+		for (int i = 1; i < path.Count; i++) { Assert.Contains(path[i].iID, path[i - 1].AdjacencyPointID); }
+
+		Click(CITY + "BuildingList/7Taojinchang");
+		Click(WND + "CreateBuildingPanel/m_btBuild");
+		Worker worker = WaitFor(CITY + "BuildingList/Worker").GetComponent<Worker>();
+		Vector3 at = CityMap.AdjustZ(CityMap.GetPositon(7));
+		for (int i = 0; i < 200 && Vector3.Distance(worker.transform.localPosition, at) > 2; i++) { Engine.Step(30); }
+		Assert.True(Vector3.Distance(worker.transform.localPosition, at) <= 2, "the worker did not reach the building");
+
+		// the building is done: the worker goes back and leaves
+		Click(CITY + "BuildingList/7Taojinchang");
+		Click(WND + "UpgradeSpeedPanel/m_btSpeed");
+		Click("MessageBox/btnOK");
+		Assert.True(RunUntil(() => Building(7).mainState == BuildingMainState.eFree));
+		Assert.True(worker != null);
+		for (int i = 0; i < 200 && worker != null; i++) { Engine.Step(30); }
+		Assert.True(worker == null, "the worker did not go back");
+	}
+
+	[Fact]
+	public void RegionLocksUnlockNextToAnOpenRegionForGoldOrDiamonds()
+	{
+		EnterCity();
+		Click(CITY + "Locks/Lock3");
+		Assert.Equal("请先解锁邻接区域", Text("MessageBox/lbContent"));
+		Click("MessageBox/btnOK");
+		Click(CITY + "Locks/Lock4");
+		Assert.Equal("领主等级达到10级开启", Text("MessageBox/lbContent"));
+		Click("MessageBox/btnOK");
+
+		Click(CITY + "Locks/Lock2");
+		Assert.Equal("200金币", Text("SelectBox/m_lbFirst"));
+		Assert.Equal("20钻石", Text("SelectBox/m_lbSecond"));
+		Click("SelectBox/m_btFirst");
+		CMD_G_RegionUnlock unlock = Sent<CMD_G_RegionUnlock>(CMD_GAME.MAIN_G_REGION_EVENT_CITY, CMD_GAME.SUB_G_REGION_UNLOCK);
+		Assert.Equal((2, 1), (unlock.iRegionID, unlock.iReType));
+		Assert.True(RunUntil(() => GameObject.Find(CITY + "Locks/Lock2") == null));
+		Assert.Equal(800, Master.iGold);
+
+		// region 3 is next to an open region now; a refused unlock shows why
+		Click(CITY + "Locks/Lock3");
+		Assert.Equal("500金币", Text("SelectBox/m_lbFirst"));
+		Push(CMD_GAME.MAIN_G_REGION_EVENT_CITY, CMD_GAME.SUB_G_REGION_UNLOCK_FAIL, new CMD_G_RegionUnlockFail { enFail = 2 });
+		Assert.True(RunUntil(() => GameObject.Find("MessageBox/lbContent")?.GetComponent<UILabel>().text == "区域解锁失败\n钻石不足"));
+
+		// the unlocked regions that the server lists open their locks
+		Push(CMD_GAME.MAIN_G_ENTER_ENV, CMD_GAME.SUB_G_REGION_INFO, 3);
+		Assert.True(RunUntil(() => GameObject.Find(CITY + "Locks/Lock3") == null));
+		Assert.NotNull(GameObject.Find(CITY + "Locks/Lock4"));
+	}
+}
