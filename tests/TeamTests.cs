@@ -130,48 +130,51 @@ public class TeamTests : GameTest
 		return MasterWnd.GetInstance<WndTeamRoom>();
 	}
 
+	static void AutoMatch(WndTeamRoom room)
+	{
+		room.mButtonInvite.SendMessage("OnClick");
+		Click("WndInvite/mButtonsUp/10");
+		Assert.True(RunUntil(() => room.mUserInfoList[2].Obj != null));
+	}
+
 	[Fact]
-	public void InTheRoomMoveReadyStartAndKick()
+	public void InTheRoomKickMoveAndStart()
 	{
 		WndTeamRoom room = CreateRoom();
-		room.mButtonBattle.SendMessage("OnClick");
-		Assert.Equal("至少3个人才能开始战斗", ToastText());
-
 		// the invite window's auto match fills the room with two ready members
-		room.mButtonInvite.SendMessage("OnClick");
-		Engine.Step(2);
-		Object.FindObjectOfType<WndInvite>().mButtonsUp.First(b => b.name == "10").SendMessage("OnClick");
-		Assert.True(RunUntil(() => room.mUserInfoList[2].Obj != null));
+		AutoMatch(room);
 		Assert.Equal(new[] { "[FFECAC]领主[-] 房主", "[FFECAC]路人甲[-] 准备", "[FFECAC]路人乙[-] 准备" }, Slots(room));
 
-		// drag the second member onto the first member's slot: the server answers the new order
+		// kick from the member's popup (the sample server answers every leave request as my own leaving: here it
+		// answers that the member left); then too few to start
+		StandInServers.Game.Script.Replies[((uint)CMD_GAME.MAIN_G_TEAM_DUPLICATE, (uint)CMD_GAME.SUB_G_TEAMDUPLICATE_LEAVE)] = new List<ReplyScript.Message> {
+			new ReplyScript.Message { Main = (uint)CMD_GAME.MAIN_G_TEAM_DUPLICATE, Sub = (uint)CMD_GAME.SUB_G_TEAMDUPLICATE_LEAVEINFO,
+				Data = Converter.StructToBytes(new CMD_G_TeamDuplicateLeave { dwUserID = 10001, dwDstID = 10003 }) } };
+		room.mUserInfoList[2].SendMessage("OnClick");
+		Click("PopupButtons/3");
+		Assert.True(RunUntil(() => room.mUserInfoList[2].Obj == null));
+		Assert.Equal(10003u, Last(CMD_GAME.SUB_G_TEAMDUPLICATE_LEAVE).As<CMD_G_TeamDuplicateLeave>().dwDstID);
+		room.mButtonBattle.SendMessage("OnClick");
+		Assert.True(RunUntil(() => ToastText() == "至少3个人才能开始战斗"));
+
+		// drag the last member onto the first member's slot: the server answers the new order
+		AutoMatch(room);
 		TeamUserSlot src = room.mUserInfoList[2], dst = room.mUserInfoList[1];
 		src.SendMessage("OnLongpress");
 		UICamera.lastHit = new RaycastHit { collider = dst.GetComponent<Collider>() };
 		src.SendMessage("OnPress", false);
-		Assert.True(RunUntil(() => Sent(CMD_GAME.SUB_G_TEAMDUPLICATE_POS) == 1 && room.mUserInfoList[1].mLabelName.text == "[FFECAC]路人乙[-]"));
+		Assert.True(RunUntil(() => room.mUserInfoList[1].mLabelName.text == "[FFECAC]路人乙[-]"));
 		Assert.Equal(new uint[] { 10001, 10003, 10002 }, Last(CMD_GAME.SUB_G_TEAMDUPLICATE_POS).As<CMD_G_TeamDuplicatePos>().dwUserPos);
 		Assert.Equal(new[] { "[FFECAC]领主[-] 房主", "[FFECAC]路人乙[-] 准备", "[FFECAC]路人甲[-] 准备" }, Slots(room));
 
-		// all ready: the owner starts; the server refuses for a member's stamina
+		// all ready: the owner starts, the server sends the battle
 		room.mButtonBattle.SendMessage("OnClick");
-		Assert.True(RunUntil(() => ToastText() == "玩家路人乙体力不足"));
+		Assert.True(RunUntil(() => Application.loadedLevelName == "Battle"));
 		Assert.Equal(201, Last(CMD_GAME.SUB_G_TEAMDUPLICATE_BEGIN).As<CMD_G_TeamDuplicateBegin>().iRoomID);
-
-		// kick from the member's popup (the sample server answers every leave request as my own leaving: here it
-		// answers that the member left)
-		StandInServers.Game.Script.Replies[((uint)CMD_GAME.MAIN_G_TEAM_DUPLICATE, (uint)CMD_GAME.SUB_G_TEAMDUPLICATE_LEAVE)] = new List<ReplyScript.Message> {
-			new ReplyScript.Message { Main = (uint)CMD_GAME.MAIN_G_TEAM_DUPLICATE, Sub = (uint)CMD_GAME.SUB_G_TEAMDUPLICATE_LEAVEINFO,
-				Data = Converter.StructToBytes(new CMD_G_TeamDuplicateLeave { dwUserID = 10001, dwDstID = 10002 }) } };
-		room.mUserInfoList[2].SendMessage("OnClick");
-		Click("PopupButtons/3");
-		Assert.True(RunUntil(() => room.mUserInfoList[2].Obj == null));
-		Assert.Equal(10002u, Last(CMD_GAME.SUB_G_TEAMDUPLICATE_LEAVE).As<CMD_G_TeamDuplicateLeave>().dwDstID);
-		Assert.Equal(new[] { "[FFECAC]领主[-] 房主", "[FFECAC]路人乙[-] 准备", "-" }, Slots(room));
 	}
 
 	[Fact]
-	public void AMemberGetsReady()
+	public void AMemberGetsReadyAndIsKicked()
 	{
 		WndTeamDuplicate hall = OpenHall();
 		hall.mGoRoomList.transform.GetChild(0).SendMessage("OnClick");
@@ -182,5 +185,44 @@ public class TeamTests : GameTest
 		Assert.True(RunUntil(() => room.mButtonBattle.GetComponentInChildren<UILabel>().text == "取消准备"));
 		Assert.Equal(new[] { "[FFECAC]路人甲[-] 房主", "[FFECAC]领主[-] 准备", "-" }, Slots(room));
 		Assert.Equal(101, Last(CMD_GAME.SUB_G_TEAMDUPLICATE_READY).As<CMD_G_TeamDuplicateReady>().iRoomID);
+
+		// the owner's start refused for my stamina; then the owner kicks me: back in the hall, told so
+		ChatTests.Push(CMD_GAME.MAIN_G_TEAM_DUPLICATE, CMD_GAME.SUB_G_TEAMDUPLICATE_BEGININFO, new CMD_G_TeamDuplicateBeginInfo { dwDstID = 10001, iBeginInfo = (int)ENUM_TeamDuplicate.TEAMDUPLICATE_BEGIN_STAMINA });
+		Assert.True(RunUntil(() => ToastText() == "体力不足"));
+		ChatTests.Push(CMD_GAME.MAIN_G_TEAM_DUPLICATE, CMD_GAME.SUB_G_TEAMDUPLICATE_LEAVEINFO, new CMD_G_TeamDuplicateLeave { dwUserID = 10002, dwDstID = 10001 });
+		Assert.True(RunUntil(() => GameObject.Find("MessageBox/lbContent") != null && GameObject.Find("MessageBox/lbContent").GetComponent<UILabel>().text == "您已被踢出房间"));
+		Assert.NotNull(MasterWnd.GetInstance<WndTeamDuplicate>());
+	}
+
+	[Fact]
+	public void BattleFightingTimesAndTheTeamMapUpdateTheRoom()
+	{
+		WndTeamRoom room = CreateRoom();
+		AutoMatch(room);
+		room.mButtonBattle.SendMessage("OnClick");
+		Assert.True(RunUntil(() => Application.loadedLevelName == "Battle"));
+		Assert.NotNull(BattleMultiplayer.m_TeamReward);
+		Assert.Equal(1, TownMain.GetMasterInfo().iTeamDuplicateFightingTimes);	// a won battle
+		Click("BattleResult/BtBackToDuplicate");
+		// back in the town, the room opens again
+		Assert.True(RunUntil(() => MasterWnd.GetInstance<WndTeamRoom>() != null));
+		Engine.Step(2);
+		room = MasterWnd.GetInstance<WndTeamRoom>();
+		Assert.Equal("剩余奖励次数：4", room.mLabelRewardNum.text);
+
+		// the server's count of fightings; the owner's team map to change the scene shows it
+		ChatTests.Push(CMD_GAME.MAIN_G_TEAM_DUPLICATE, CMD_GAME.SUB_G_TEAMDUPLICATE_FIGHTINGTIMES, new CMD_G_TeamDuplicateUpdata { iFightingTimes = 5 });
+		Assert.True(RunUntil(() => TownMain.GetMasterInfo().iTeamDuplicateFightingTimes == 5));
+		room.mRoomInfo.mButtonScene.SendMessage("OnClick");
+		WndTeamMap map = WaitFor("PanelTeamMap").GetComponent<WndTeamMap>();
+		Assert.Equal("今日剩余奖励次数：0/5", map.mLabelNum.text);
+		Engine.Step(2);
+		map.mGoSceneList.transform.Find("1").SendMessage("OnClick");
+		Assert.True(RunUntil(() => room.mRoomData.iSceneID == 1));
+		Engine.Step(2);
+		Assert.Equal(1, Last(CMD_GAME.SUB_G_TEAMDUPLICATE_CHANGEROOMINFO).As<CMD_G_TeamDuplicateChangeRoomInfo>().iSceneID);
+		Assert.Equal("NO.201  [692A00]亡灵墓穴[-]", room.mRoomInfo.mLabelName.text);
+		Assert.Equal("剩余奖励次数：0", room.mLabelRewardNum.text);
+		Assert.Null(GameObject.Find("PanelTeamMap"));
 	}
 }
