@@ -3,6 +3,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text.Json;
 using System.Threading;
 using Servers;
 using UnityEngine;
@@ -24,7 +25,7 @@ public static class Program
 			if (args[i] == "--game-port") { gamePort = int.Parse(args[i + 1]); }
 			if (args[i] == "--patch-port") { patchPort = int.Parse(args[i + 1]); }
 		}
-		if (serve != null) { StandInServers.Start(serve, platformPort, gamePort, patchPort); }
+		if (serve != null) { StandInServers.Start(serve, platformPort, gamePort, patchPort); SignInAnswer(serve, MetaData.getString("SDKAPP", string.Empty)); }
 		Application.LoadLevel(scene);
 		RunFrames(1);
 		string line;
@@ -35,6 +36,24 @@ public static class Program
 		}
 		StandInServers.Stop();
 		return 0;
+	}
+
+	/// <summary>The vendor SDK's sign-in answer of the run: in the serve folder's "phone" part, the entry named by the
+	/// vendor (the settings' SDKAPP) is the login JSON that the phone's plug-in gives (for UC, the SDK's session id).</summary>
+	public static void SignInAnswer(string dir, string vendor)
+	{
+		foreach (string file in Directory.GetFiles(dir, "*.json"))
+		{
+			using (JsonDocument doc = JsonDocument.Parse(File.ReadAllText(file)))
+			{
+				if (doc.RootElement.TryGetProperty("phone", out JsonElement phone) && phone.TryGetProperty(vendor, out JsonElement login))
+				{
+					string answer = login.ValueKind == JsonValueKind.String ? login.GetString() : login.GetRawText();
+					Phone.Answers["StartLogin"] = answer;
+					if (vendor == "UC") { UCGameSdk.Sid = answer; }
+				}
+			}
+		}
 	}
 
 	/// <summary>Runs frames at the game's pace, so that sockets and downloads have their time.</summary>
@@ -54,7 +73,7 @@ public static class Program
 		return go;
 	}
 
-	/// <summary>One command: click, send, type, key, push, wait, show, quit.</summary>
+	/// <summary>One command: click, send, drag, type, key, push, wait, show, quit.</summary>
 	public static bool Command(string line)
 	{
 		if (line.Length == 0 || line.StartsWith("#")) { return true; }
@@ -80,6 +99,11 @@ public static class Program
 					string[] m = parts[2].Split(new[] { ' ' }, 2);
 					go.SendMessage(m[0], m.Length > 1 ? m[1] : null, SendMessageOptions.DontRequireReceiver);
 				}
+				break;
+			case "drag":
+				// drag FROM TO: a touch pressed on FROM, dragged and released on TO
+				GameObject to;
+				if ((go = Target(arg)) != null && parts.Length > 2 && (to = Target(parts[2])) != null) { UICamera.Drag(go, to); }
 				break;
 			case "type":
 				if ((go = Target(arg)) != null)

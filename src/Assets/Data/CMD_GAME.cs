@@ -1,5 +1,6 @@
 // 游戏服务器消息ID: 主消息(MAIN_G_*)与子消息(SUB_G_*)同在一个枚举里.
-// 子消息值全局唯一(按主消息分段: 主消息值*100+序号), 因为消息分发按子消息名调用解析函数, 数据也按子消息ID存放.
+// 子消息值全局唯一(按主消息分段: 主消息值*100+序号), 因为消息分发按子消息名调用解析函数.
+// 界面按子消息ID取数据的 (SUB_G_ARMY_INFO, SUB_G_ELM, SUB_G_POWER_ATTR, SUB_G_FLAG) 取 PlayerData 中数据的位置.
 public enum CMD_GAME
 {
 	MAIN_G_ENTER_ENV								= 1,
@@ -84,7 +85,7 @@ public enum CMD_GAME
 	SUB_G_TOAST_CONTENT								= 402,
 
 	// MAIN_G_MASTER_EVENT_CITY
-	SUB_G_ARMY_INFO									= 501,
+	SUB_G_ARMY_INFO									= PlayerData.ARMY,
 	SUB_G_BUTTLE_STATUS_INFO						= 502,
 	SUB_G_USE_ITEM_LOSE_BUFF						= 503,
 	SUB_G_USE_ITEM_BROADCAST						= 504,
@@ -142,6 +143,9 @@ public enum CMD_GAME
 	SUB_G_MASTER_ANOTHER_INFO						= 556,
 	SUB_G_CHEST_ITEM								= 557,
 	SUB_G_CD_DATA									= 558,
+	SUB_G_MOVE_ITEM_REQUEST							= 580,		//移动道具 (包裹与装备栏之间)
+	SUB_G_USE_ITEM_REQUEST							= 570,		//使用道具
+	SUB_G_FORGE_EQUIP_CONFIRM						= 571,		//确认洗练结果 (替换/取消)
 
 	// MAIN_G_BUILDING_EVENT_CITY
 	SUB_G_BUILDING_PRODUCT_FAIL						= 601,
@@ -182,6 +186,7 @@ public enum CMD_GAME
 	SUB_G_TASK_UPDATE								= 1001,		//更新单个任务进度
 	SUB_G_TASK_RECEIVE								= 1002,
 	SUB_G_TASK_INQUIRY								= 1003,		//查询任务 (未建造建筑的开放任务)
+	SUB_G_TASK_REWARD								= 1004,		//领取完成的任务的奖励 (请求与回复)
 
 	// MAIN_G_MARKET_EVENT_CITY
 	SUB_G_MARKET_PUSH_MALL							= 1101,
@@ -258,6 +263,8 @@ public enum CMD_GAME
 	SUB_G_DAILY_QUEST_INFO							= 1605,
 	SUB_G_DAILY_QUEST_FINISH						= 1606,
 	SUB_G_ACTIVE_UPGRADE_SUC						= 1607,
+	SUB_G_SIGN_REWARD_REQUEST						= 1608,		//领取签到奖励
+	SUB_G_DAILY_REWARD_REQUEST						= 1609,		//领取活跃度奖励
 
 	// MAIN_G_CHAT_CITY
 	SUB_G_GM_MESSAGE								= 1701,
@@ -364,6 +371,7 @@ public enum CMD_GAME
 	SUB_G_ENTER_SCENE								= 2001,
 	SUB_G_SCENE_ERROR								= 2002,
 	SUB_G_REQUEST_REWARD							= 2003,
+	SUB_G_SCENE_INFO								= 2004,		//开启的关卡及得星 (SceneInfo[])
 
 	// MAIN_G_FIGHTING_EVENT
 	SUB_G_TEAMDUPLICATE_FIGHTING					= 2101,
@@ -425,9 +433,9 @@ public enum CMD_GAME
 	SUB_G_EAT_ALLELM								= 2415,
 	SUB_G_EQUIP_ELM									= 2416,
 	SUB_G_INC_ELMSLOT								= 2417,
-	SUB_G_ELM										= 2418,
-	SUB_G_POWER_ATTR								= 2419,
-	SUB_G_FLAG										= 2420,
+	SUB_G_ELM										= PlayerData.ELM,
+	SUB_G_POWER_ATTR								= PlayerData.ELMATTR,
+	SUB_G_FLAG										= PlayerData.FLAG,
 	SUB_G_SORT_BAG									= 2421,
 
 	// MAIN_G_ELEMENT_TOWER

@@ -88,7 +88,7 @@ public class TownMain
 	}
 
 	/// <summary>
-	/// 进入城镇(主界面建好后): 城镇音乐,显示排队的提示和弹窗,检查引导提示
+	/// 进入城镇(主界面建好后): 城镇音乐,显示排队的提示和弹窗,检查引导提示,城市的昼夜与活动外观
 	/// </summary>
 	public static void OnEnterTown()
 	{
@@ -97,6 +97,12 @@ public class TownMain
 		InitFuncOpen();
 		Toast.Dequeue();
 		PopupWnd.Dequeue();
+		// 任务列表: 进入前收到的任务
+		TaskListPanel.Create(MainUI.Singleton.goTask);
+		if (TaskListPanel.m_hinstance != null)
+			TaskListPanel.m_hinstance.DuplicateTaskLoad();
 		EnterGame.EnterGuide();
+		CityDayAndLight.Create();
+		CityActivityFace.SetFace(ActivitiesData.HasActivity());
 	}
 }
