@@ -98,9 +98,17 @@ public class ChatTests : GameTest
 		Assert.Equal("在吗", Text(priv.cChat));
 		Assert.Contains("[B404AE][私聊]您对[FFF600]路人甲[-]说: 在吗[-]", chat.mTextList.textLabel.text);
 
-		// the clan channel needs a clan
+		// the clan channel needs a clan; in one, the line goes to it and a member answers
 		Click(CHAT + "btnShortTeam");
 		Assert.True(RunUntil(() => ToastText() == "你还没有加入战队"));
+		Push(CMD_GAME.MAIN_G_FIGHTTEAM_EVENT, CMD_GAME.SUB_G_FIGHTTEAM_BASE, new CMD_G_FightTeamBase { dwFTID = 501, cFightTeamName = Bytes("晨曦之翼", 32) });
+		Assert.True(RunUntil(() => ClanData.MyData != null));
+		Click(CHAT + "btnShortTeam");
+		Assert.Equal("战队", chat.lbShortCut.text);
+		Say("集合");
+		Assert.True(RunUntil(() => chat.mTextList.textLabel.text.EndsWith("[187B00][战队][FFF600]路人甲[-]: 今晚打战队副本[-]")));
+		Assert.Equal("集合", Text(Sent(CMD_GAME.SUB_G_FIGHTTEAM_CHAT)[0].As<CMD_G_WorldChat>().cChat));
+		Assert.Contains("[187B00][战队][FFF600]领主[-]: 集合[-]", chat.mTextList.textLabel.text);
 
 		// under a talk ban nothing is sent
 		CMD_G_MasterData master = TownMain.GetMasterInfo();
@@ -109,7 +117,7 @@ public class ChatTests : GameTest
 		Assert.True(RunUntil(() => TownMain.GetMasterInfo().bTalk == 1));
 		Say("喂");
 		Engine.Step(10);
-		Assert.Single(Sent(CMD_GAME.SUB_G_PRIVATE_CHAT));
+		Assert.Single(Sent(CMD_GAME.SUB_G_FIGHTTEAM_CHAT));
 		Assert.EndsWith("[692A00][系统]您已经被禁言！[-]", chat.mTextList.textLabel.text);
 	}
 
@@ -125,7 +133,8 @@ public class ChatTests : GameTest
 		Click(CHAT + "btnPrivate");
 		Assert.Equal("[B404AE][私聊][FFF600]路人甲[-]对您说: 一起打组队副本吗？[-]", chat.mTextList.textLabel.text);
 		Click(CHAT + "btnSystem");
-		Assert.Equal("[692A00][系统]欢迎来到城堡，祝您游戏愉快！[-]", chat.mTextList.textLabel.text);
+		Assert.StartsWith("[692A00][系统]欢迎来到城堡，祝您游戏愉快！[-]\n", chat.mTextList.textLabel.text);
+		Assert.DoesNotContain("[世界]", chat.mTextList.textLabel.text);
 
 		// a clan line while another channel is shown: the clan tab's mark
 		CMD_G_WorldChat team = new CMD_G_WorldChat { dwUserID = 10002, cUserNickName = Bytes("路人甲", 32), cChat = Bytes("集合", 256) };

@@ -3,21 +3,17 @@ using System.Linq;
 using Servers;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
 // Jobs of the team area: the team-dungeon hall, rooms, invites and the team map, against the sample reply script.
 public class TeamTests : GameTest
 {
-	readonly ITestOutputHelper m_out;
-	public TeamTests(ITestOutputHelper o) { m_out = o; }
-
 	// The team-dungeon hall, opened as the town's entry button does.
-	static WndTeamDuplicate OpenHall(bool bRefuseInvite = true)
+	static WndTeamDuplicate OpenHall()
 	{
 		ChatTests.EnterTownOnFreePort();
 		Click("MainUI/btnTeamDuplicate");
 		Assert.True(RunUntil(() => TeamDuplicateData.mRoomList.Count > 0));
-		if (bRefuseInvite) { Click("MessageBox/btnCancel"); }	// the sample server's friend invites on entering the hall
+		Click("MessageBox/btnCancel");		// the sample server's friend invites on entering the hall: refused
 		Engine.Step(2);
 		return MasterWnd.GetInstance<WndTeamDuplicate>();
 	}
@@ -27,25 +23,14 @@ public class TeamTests : GameTest
 		return wnd.mGoRoomList.transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.GetComponent<TeamRoomList>().mLabelName.text).ToArray();
 	}
 
-	static int Sent(CMD_GAME sub)
-	{
-		lock (StandInServers.Game.Received) { return StandInServers.Game.Received.Count(f => f.Sub == (uint)sub); }
-	}
-
 	static Frame Last(CMD_GAME sub)
 	{
-		lock (StandInServers.Game.Received) { return StandInServers.Game.Received.Last(f => f.Sub == (uint)sub); }
-	}
-
-	static void Push(CMD_GAME main, CMD_GAME sub, object data)
-	{
-		StandInServers.Game.Push((uint)main, (uint)sub, Converter.StructToBytes(data));
+		return ChatTests.Sent(sub).Last();
 	}
 
 	static string ToastText()
 	{
-		Toast t = Object.FindObjectOfType<Toast>();
-		return t == null ? null : t.lbText.text;
+		return ChatTests.ToastText();
 	}
 
 	[Fact]
@@ -224,5 +209,43 @@ public class TeamTests : GameTest
 		Assert.Equal("NO.201  [692A00]亡灵墓穴[-]", room.mRoomInfo.mLabelName.text);
 		Assert.Equal("剩余奖励次数：0", room.mLabelRewardNum.text);
 		Assert.Null(GameObject.Find("PanelTeamMap"));
+	}
+
+	static string[] Invitees()
+	{
+		return GameObject.Find("WndInvite/mUserList").transform.Cast<Transform>().Select(t => t.GetComponent<InviteList>().mLabelName.text).ToArray();
+	}
+
+	[Fact]
+	public void InviteFriendsOrClanMembersAndAnswerAnInvite()
+	{
+		WndTeamRoom room = CreateRoom();
+		// the friends online, by the friends tab; inviting one: sent, marked, then he refuses
+		room.mButtonInvite.SendMessage("OnClick");
+		Assert.True(RunUntil(() => GameObject.Find("WndInvite/mUserList/20002") != null));
+		Assert.Equal(new[] { "[692A00]雷霆[-]" }, Invitees());
+		Click("WndInvite/mUserList/20002/mButtons/0");
+		Assert.True(RunUntil(() => ToastText() == "雷霆拒绝了您的副本邀请"));
+		CMD_G_TeamDuplicateInvitePlayer invite = Last(CMD_GAME.SUB_G_TEAMDUPLICATE_INVITEPLAYER).As<CMD_G_TeamDuplicateInvitePlayer>();
+		Assert.Equal(20002u, invite.dwFirendID);
+		Assert.Equal(201, invite.iRoomID);
+		Assert.Equal((int)SocialType.InviteFriendFighting, invite.iType);
+		Assert.Equal("已邀请", GameObject.Find("WndInvite/mUserList/20002/mButtons/0/Label").GetComponent<UILabel>().text);
+
+		// the clan tab lists the clan's members online, once the lord is in a clan
+		ChatTests.Push(CMD_GAME.MAIN_G_FIGHTTEAM_EVENT, CMD_GAME.SUB_G_FIGHTTEAM_BASE, new CMD_G_FightTeamBase { dwFTID = 501, dwBossUID = 20002, cFightTeamName = ChatTests.Bytes("晨曦之翼", 32) });
+		Assert.True(RunUntil(() => ClanData.MyData != null));
+		Click("WndInvite/mButtonsUp/9");
+		Assert.True(RunUntil(() => Invitees().Length > 0));
+		Assert.Equal(new[] { "[692A00]雷霆[-]" }, Invitees());
+
+		// invited on entering the hall: accepting joins the inviter's room
+		Click("WndInvite/buttonExit");
+		room.mButtonExitRoom.SendMessage("OnClick");
+		Assert.True(RunUntil(() => GameObject.Find("MessageBox/btnOK") != null));
+		Assert.Equal("路人甲邀请您打哥布林营地副本", GameObject.Find("MessageBox/lbContent").GetComponent<UILabel>().text);
+		Click("MessageBox/btnOK");
+		Assert.True(RunUntil(() => MasterWnd.GetInstance<WndTeamRoom>() != null && MasterWnd.GetInstance<WndTeamRoom>().mRoomData.iRoomID == 101));
+		Assert.Equal(101, Last(CMD_GAME.SUB_G_TEAMDUPLICATE_ADDROOM).As<CMD_G_TeamDuplicateAddRoom>().iRoomID);
 	}
 }
