@@ -91,7 +91,7 @@ public class CompensationPanel : MasterWnd
 		UpdateDisplay(null);
 	}
 
-	// 领取本页所有未领的礼包
+	// 领取本页的礼包: 申请本栏位一个未领的礼包, 服务器发放整个栏位并逐个回复领取成功
 	void OnButtonGet()
 	{
 		int iSlot;
@@ -100,20 +100,16 @@ public class CompensationPanel : MasterWnd
 			return;
 		}
 
-		bool bSent = false;
 		foreach (CMD_G_Present present in ActivitiesData.GetPresentsData(iSlot))
 		{
 			if (present.dwUID != 0)
 			{
 				ActivitiesNetMsg.SendPresentApply(present.iIndex);
-				bSent = true;
+				return;
 			}
 		}
 
-		if (!bSent)
-		{
-			Toast.Show("该奖励已领取过了!");
-		}
+		Toast.Show("该奖励已领取过了!");
 	}
 
 	void OnButtonKey()

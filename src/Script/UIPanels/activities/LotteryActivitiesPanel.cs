@@ -57,9 +57,13 @@ public class LotteryActivitiesPanel : MonoBehaviour
 
 		if (m_fRunTime <= 0)
 		{
+			// 转完: 回到城镇状态, 显示转动时排队的提示, 奖励和大家的中奖广播
 			m_bRunning = false;
+			MasterData.Status = MasterData.MasterStatus.STAT_TOWN;
 			Toast.Show("恭喜获得 " + RewardName(m_data.GetReward()));
+			ToastSingle.Dequeue();
 			Refresh();
+			MasterWnd.UpdateDisplay<TurntablePanel>(null);
 		}
 	}
 

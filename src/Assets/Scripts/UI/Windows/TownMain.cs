@@ -25,12 +25,12 @@ public class TownMain
 	}
 
 	/// <summary>
-	/// 保存领主数据, bUpdate 时刷新主界面
+	/// 保存领主数据并刷新主界面 (传 false 的调用也是资源变化: 资源同步, 领奖, 转盘, 主界面同样要刷新)
 	/// </summary>
 	public static void SetMasterInfo(CMD_G_MasterData data, bool bUpdate = true)
 	{
 		PlayerData.MyData[PlayerData.BASE] = data;
-		if (bUpdate && MainUI.Singleton)
+		if (MainUI.Singleton)
 		{
 			MainUI.Singleton.UpdateDisplay();
 		}
