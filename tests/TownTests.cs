@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using Servers;
 using UnityEngine;
@@ -52,5 +53,154 @@ public class TownTests : GameTest
 		Assert.True(MainUI.Singleton.btnSkill.gameObject.activeSelf);
 		Assert.False(MainUI.Singleton.btnArray.gameObject.activeSelf);
 		Assert.False(MainUI.Singleton.btnClan.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void BagListsItemsByTabSortsShowsTipsAndMovesByDrag()
+	{
+		EnterTown();
+		GameObject.Find(UI + "Button - Bag").SendMessage("OnClick");
+		Engine.Step(3);
+		const string BAG = "/Anchor/PanelUI 1 Window/WndBag/";
+		Func<int, GameObject> cell = i => GameObject.Find(BAG + "pnClip/" + i);
+		Func<int, string> icon = i => cell(i).GetComponentInChildren<Item>()?.spIcon.spriteName;
+		Assert.Equal("it_1001", icon(101));
+		Assert.Equal("it_2001", icon(104));
+		Assert.Equal("it_1002", GameObject.Find(BAG + "slotEquip/11").GetComponentInChildren<Item>().spIcon.spriteName);
+
+		// the gem tab shows the gem only
+		GameObject.Find(BAG + "Tabs/ckGem").SendMessage("OnClick");
+		Assert.Null(cell(101));
+		Assert.Equal("it_3001", icon(106));
+		GameObject.Find(BAG + "Tabs/ckAll").SendMessage("OnClick");
+
+		// sorting asks the server, which answers with the packed bag
+		GameObject.Find(BAG + "btnSort").SendMessage("OnClick");
+		Assert.True(RunUntil(() => icon(102) == "it_2001"));
+		Assert.Equal("it_3001", icon(103));
+		Assert.Null(icon(104));
+
+		// an item's tip
+		cell(101).SendMessage("OnClick");
+		Assert.Equal("[00FF00]铁剑[-]\n普通的铁剑，攻击+20", GameObject.Find(BAG + "pnUnit/ItemTip").GetComponent<BaseTip>().lbText.text);
+
+		// dragging the sword onto the weapon slot asks to move it; the answer equips it
+		GameObject weapon = GameObject.Find(BAG + "slotEquip/15");
+		cell(101).SendMessage("OnDrag", Vector2.one);
+		UICamera.lastHit.collider = weapon.GetComponent<Collider>();
+		cell(101).SendMessage("OnPress", false);
+		Assert.True(RunUntil(() => weapon.GetComponentInChildren<Item>() != null));
+		Assert.Equal(1001, weapon.GetComponentInChildren<Item>().Data.iID);
+		Assert.Null(icon(101));
+	}
+
+	// The server sends a lord event (MAIN_G_MASTER_EVENT_CITY) to the client.
+	static void Push<T>(CMD_GAME sub, T st)
+	{
+		StandInServers.Game.Push((uint)CMD_GAME.MAIN_G_MASTER_EVENT_CITY, (uint)sub, Converter.StructToBytes(st));
+	}
+
+	[Fact]
+	public void LordEventsUpdateTheMainUIAndUpgradingShowsWhatOpens()
+	{
+		EnterTown();
+		Push(CMD_GAME.SUB_G_MASTER_STAMINA_RECOVER, new CMD_G_MasterStamina { dwUserID = 10001, iStamina = 95 });
+		Assert.True(RunUntil(() => Text(UI + "sldStamina") == "95/100"));
+
+		Push(CMD_GAME.SUB_G_MASTER_UPGRADE_FAIL, new CMD_G_LevelUpgradeFail { ucf = ENUM_LevelUpgradeFail.LUF_NO_XP });
+		Assert.True(RunUntil(() => UnityEngine.Object.FindObjectOfType<Toast>()?.lbText.text == "经验值不足"));
+
+		Push(CMD_GAME.SUB_G_MASTER_UPGRADE_SUC, new CMD_G_LevelUpgradeSuc { iLevel = 6, iXp = 20 });
+		Assert.True(RunUntil(() => Text(UI + "m_numGrade") == "6"));
+		Engine.Step();
+		Assert.Equal("6", Text("/WndMasterUpgrade/numGrade"));
+		// grade 6 opens the battle array and the clan
+		Assert.True(MainUI.GetFunc(MainUI.FUNC.Array));
+		Assert.True(MainUI.GetFunc(MainUI.FUNC.Clan));
+		Assert.False(MainUI.GetFunc(MainUI.FUNC.TeamDuplicate));
+	}
+
+	[Fact]
+	public void BattleStatusListsWhereTheLordsAttributesComeFrom()
+	{
+		EnterTown();
+		GameObject.Find(UI + "Button - Bag").SendMessage("OnClick");
+		Engine.Step(3);
+		// the fighting power sums class, grade, rank, talent, the worn armour (+2, a ruby) and the buffs:
+		// ((1350 HP + 100 MP) * 0.2 + 110 + 82 + (21 + 14 + 7 + 10) * 2 + (0.9 + 0.05 * 3) * 1000) * (1 + 0.1 - 0.05)
+		Assert.Equal("1717", Text("/Anchor/PanelUI 1 Window/WndBag/numPower"));
+
+		// the bag's detail tab shows where each attribute comes from
+		GameObject.Find("/Anchor/PanelUI 1 Window/WndBag/MasterFrame/Button1").SendMessage("OnClick");
+		Engine.Step();
+		BattleStatus status = UnityEngine.Object.FindObjectOfType<BattleStatus>();
+		string[] sources = status.lbSlot.text.Split('\n'), str = status.lbStr.text.Split('\n'), def = status.lbDefence.text.Split('\n');
+		Assert.Equal(new[] { "战士", "Lv 5", "士兵", "中军", "E:[衣服]", "+2" }, sources[2..8]);
+		Assert.Equal("力量神器[1]->1", sources[sources.Length - 1]);
+		Assert.Equal(new[] { "10", "5", "1" }, str[2..5]);
+		Assert.Equal("5", str[str.Length - 1]);
+		Assert.Equal(new[] { "15", "2" }, def[6..8]);
+	}
+
+	[Fact]
+	public void BuffsTalentsAndSkillsShowTheirState()
+	{
+		EnterTown();
+		const string WND = "/Anchor/PanelUI 1 Window/";
+		GameObject.Find(UI + "Button - BuffList").SendMessage("OnClick");
+		Engine.Step(3);
+		Assert.Equal("1小时内攻击+10%", Text(WND + "WndBuffList/pnClip/1/lbEffect"));
+		Assert.StartsWith("00:59:5", Text(WND + "WndBuffList/pnClip/1/lbTime"));
+		Assert.Equal("win_jiantou2", GameObject.Find(WND + "WndBuffList/pnClip/2/spArrow").GetComponent<UISprite>().spriteName);
+
+		// a buff the server adds joins the list and leaves it when it runs out
+		Push(CMD_GAME.SUB_G_USE_ITEM_BUFF, new CMD_G_UserItemBuff { iID = 4002, iGroup = 3, leftTime = 2 });
+		Assert.True(RunUntil(() => GameObject.Find(WND + "WndBuffList/pnClip/3") != null));
+		Engine.Step(70);
+		Assert.Null(GameObject.Find(WND + "WndBuffList/pnClip/3"));
+		Assert.NotNull(GameObject.Find(WND + "WndBuffList/pnClip/2"));
+
+		// artefacts (talents): active, open to activate (its previous one is active), locked
+		GameObject.Find(UI + "Button - Bag").SendMessage("OnClick");
+		Engine.Step(3);
+		GameObject.Find(WND + "WndBag/MasterFrame/Button3").SendMessage("OnClick");
+		Engine.Step(3);
+		Assert.Equal(new[] { "已激活", "可激活", "未激活" }, new[] { 1, 2, 3 }.Select(i => Text(WND + "WndTalent/pnTalent/" + i + "/lbState")));
+
+		GameObject.Find(UI + "Button - Skill").SendMessage("OnClick");
+		Engine.Step(3);
+		Assert.Equal("sk_2", GameObject.Find(WND + "WndSkill/pnSkill/102/spIcon").GetComponent<UISprite>().spriteName);
+		Assert.Equal("冲锋 Lv2 [1]\n旋风斩 Lv1\n", Text(WND + "WndSkill/lbSkills"));
+	}
+
+	[Fact]
+	public void RewardWindowsPayTheRankSalaryAndPageThePushedRewards()
+	{
+		EnterTown();
+		const string WND = "/Anchor/PanelUI 1 Window/";
+		// the rank salary is not drawn today: the reward button opens it; the salary grows with the grade
+		GameObject.Find(UI + "btnVIP").SendMessage("OnClick");
+		Engine.Step(3);
+		Assert.Equal("士兵", Text(WND + "WndRewardRank/lbRankName"));
+		Assert.Equal("100", Text(WND + "WndRewardRank/lbSalaryGold"));
+		Assert.Equal("50", Text(WND + "WndRewardRank/lbSalaryFood"));
+		Assert.Null(GameObject.Find(WND + "WndRewardRank/GOCheck/ckVIP"));
+		GameObject.Find(WND + "WndRewardRank/btnGet").SendMessage("OnClick");
+		Assert.True(RunUntil(() => Text(UI + "m_lbGold") == "1100"));
+		Assert.Equal("550", Text(UI + "m_lbFood"));
+
+		// the pushed rewards, a page a slot of presents
+		GameObject.Find(WND + "WndRewardRank/GOCheck/ckPush").SendMessage("OnClick");
+		Engine.Step(3);
+		const string PUSH = WND + "WndRewardPush/";
+		Assert.Equal("[633100]新手礼包：体力药水和红宝石", Text(PUSH + "m_lbTip"));
+		Assert.Equal(new[] { "it_2001", "it_3001" }, GameObject.Find(PUSH + "slotRoot").GetComponentsInChildren<Item>().Select(it => it.spIcon.spriteName));
+		Assert.Null(GameObject.Find(PUSH + "m_btLeft"));
+		GameObject.Find(PUSH + "m_btRight").SendMessage("OnClick");
+		Engine.Step();
+		Assert.Equal("[633100]七日礼包：攻击卷轴", Text(PUSH + "m_lbTip"));
+		Assert.Equal(new[] { "it_4001" }, GameObject.Find(PUSH + "slotRoot").GetComponentsInChildren<Item>().Select(it => it.spIcon.spriteName));
+		Assert.Null(GameObject.Find(PUSH + "m_btRight"));
+		Assert.True(GameObject.Find(PUSH + "m_boxControl/2").GetComponent<UICheckbox>().isChecked);
 	}
 }

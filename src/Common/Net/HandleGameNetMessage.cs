@@ -41,6 +41,21 @@ public class HandleGameNetMessage : MonoBehaviour
 			go.AddComponent<MasterEventParser>();
 			go.AddComponent<ClanEventSender>();
 			go.AddComponent<ActivitiesNetMsg>();
+			go.AddComponent<DailyEventParser>();
+			go.AddComponent<MarketEventParser>();
+			go.AddComponent<VIPNetMsg>();
+			go.AddComponent<TaskNetMsg>();
+			go.AddComponent<BuildingManager>();
+			BuildingManager.InitAllBuilding();
+			go.AddComponent<ClanEventParser>();
+			go.AddComponent<SocialMessage>();
+			go.AddComponent<TeamDuplicateMessage>();
+			go.AddComponent<CustomerServerNet>();
+			new GameObject("ChatEvent").AddComponent<ChatMessage>();
+			go.AddComponent<FightingEventParser>();
+			go.AddComponent<DuplicateMessage>();
+			go.AddComponent<DuplicateData>();
+			go.AddComponent<WorldBossMessage>();
 			go.AddComponent<ElmPowerEventParser>();
 			go.AddComponent<ElmPowerEventSender>();
 		}
@@ -250,6 +265,10 @@ public class HandleGameNetMessage : MonoBehaviour
 		Destroy(gameObject);
 		EnterGame.LoginSuc = false;
 		PlayerData.CleanAll();
+		ChatInput.Destroy();
+		DuplicateScenario.Destroy();
+		DuplicateWorldMap.Destroy();
+		BattleMultiplayer.ClearData();
 		NetWaiting.Hide();
 		Loading.LoadLevel("Login");
 	}
