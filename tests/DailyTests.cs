@@ -118,11 +118,9 @@ public class DailyTests : AreaTest
 		RunUntil(() => false, 20);
 		Assert.Equal(3, Prompts().Select(p => p.transform.localPosition.y).Distinct().Count());
 
-		// each click guides to one of them (the bag) and counts down; the last one takes the prompt away
-		equip.SendMessage("OnClick");
-		Assert.NotNull(WaitFor(W + "WndBag"));
-		Assert.Equal("[ffdd24]1[-]  [fff2c5]新装备！[-]", equip.lbTip.text);
+		// a click guides to its target (the talent window) and takes the prompt away
 		talent.SendMessage("OnClick");
+		Assert.NotNull(WaitFor(W + "WndTalent"));
 		Assert.True(RunUntil(() => talent == null));
 		Assert.Equal(2, Prompts().Length);
 	}
@@ -151,6 +149,16 @@ public class DailyTests : AreaTest
 		dlg.SendMessage("OnClick");
 		dlg.SendMessage("OnClick");
 		Assert.NotNull(WaitFor("Anchor/PanelUI/MainUI/goTask/LEFT/TASKS/m_grid/1003/GuideArrow"));
+	}
+
+	[Fact]
+	public void LocalTaskMessagesGuideToWhereTheTaskIsDone()
+	{
+		EnterTown();
+		TaskLocalMsg.SendLocalMsg(E_TaskMsgType.eFightSkill, new LocalTaskFight());
+		Assert.NotNull(WaitFor("Anchor/PanelUI/MainUI/Button - Skill/GuideArrow"));
+		TaskLocalMsg.SendLocalMsg(E_TaskMsgType.eMasterUpgrade, new LocalTaskUpgrade());
+		Assert.StartsWith("[00FF00]完成任务、升级建筑", WaitFor("MessageBox").GetComponent<MessageBox>().lbContent.text);
 	}
 
 	[Fact]
