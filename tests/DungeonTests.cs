@@ -98,6 +98,24 @@ public class DungeonTests : GameTest
 	}
 
 	[Fact]
+	public void DropTypesOfATeamSceneListTheirItems()
+	{
+		EnterTown();
+		Click("MainUI/btnTeamDuplicate");
+		Click("MessageBox/btnCancel");
+		Click("WndTeamDuplicate/mButtonCreate");
+		Click("PanelTeamMap/mGoSceneList/0");
+		// the room's scene drops gems and materials (G_SceneReward): a button each, in that order
+		GameObject gems = WaitFor("mDropList/mGoItemType/5");
+		Assert.Equal(new[] { "5", "0" }, Object.FindObjectOfType<DropType>().mGoItemType.Skip(2).Select(go => go.name));
+		gems.SendMessage("OnClick");
+		Assert.Equal(new[] { "[00FF00]火焰宝石[-]" }, WaitFor("WndTeamRoom/DropList/mGoItem").GetComponentsInChildren<DropSlot>().Select(d => d.transform.Find("Label").GetComponent<UILabel>().text));
+		Object.FindObjectOfType<DropType>().mGoItemType[3].SendMessage("OnClick");
+		Assert.True(RunUntil(() => GameObject.Find("WndTeamRoom/DropList/mGoItem/14001") != null));
+		Assert.Null(GameObject.Find("WndTeamRoom/DropList/mGoItem/14002"));
+	}
+
+	[Fact]
 	public void CheckpointFightPlaysTheBattleThenReturnsToTheScenario()
 	{
 		OpenDungeon();
