@@ -58,6 +58,7 @@ public class HandleGameNetMessage : MonoBehaviour
 			go.AddComponent<WorldBossMessage>();
 			go.AddComponent<ElmPowerEventParser>();
 			go.AddComponent<ElmPowerEventSender>();
+			go.AddComponent<PetMain>();
 		}
 		m_instance.ConnectServer(strIP, iPort, callBack);
 	}

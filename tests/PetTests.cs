@@ -1,0 +1,49 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Jobs of the pet area, from the town against the sample game server: the pets the server sends on entering, shown in
+// the cave (the cave building's function), and the requests of the cave's buttons with the server's answers.
+public class PetTests : GameTest
+{
+	static string Pets()
+	{
+		return WaitFor("PetCavePanel/lbPets").GetComponent<UILabel>().text;
+	}
+
+	static void OpenCave()
+	{
+		EnterTown();
+		if (GameObject.Find(MasterWnd.strRoot) == null) { new GameObject(MasterWnd.strRoot); }
+		BuildingFunctionPanel.ClickCave(0);
+	}
+
+	[Fact]
+	public void EnteringFillsThePetsAndTheCaveShowsThem()
+	{
+		OpenCave();
+		Assert.Equal(2, PetMain.petData.Count);
+		string text = Pets();
+		Assert.Contains("> 鲁胡狗 Lv2  经验100", text);
+		Assert.Contains("火鸟 Lv3  经验40", text);
+		Assert.Equal(PetMain.petData[2], PetMain.GetFightPet());
+	}
+
+	[Fact]
+	public void FeedWashFightAndReleaseAreAnsweredByTheServer()
+	{
+		OpenCave();
+		Pets();
+		Click("PetCavePanel/btnFeed");
+		Assert.True(RunUntil(() => Pets().Contains("鲁胡狗 Lv2  经验120  饱食度80")), Pets());
+		Assert.Equal(450, TownMain.GetMasterInfo().iFood);
+		Click("PetCavePanel/btnWash");
+		Assert.True(RunUntil(() => Pets().Contains("饱食度80  品质2")), Pets());
+		Click("PetCavePanel/btnFight");
+		Assert.True(RunUntil(() => PetMain.GetFightPet() == PetMain.petData[1]), Pets());
+		Click("PetCavePanel/btnRelease");
+		Click("MessageBox/btnOK");
+		Assert.True(RunUntil(() => !PetMain.petData.ContainsKey(1)), Pets());
+		Assert.Equal(1100, TownMain.GetMasterInfo().iGold);
+	}
+}
