@@ -30,7 +30,7 @@ public class PetTests : GameTest
 	}
 
 	[Fact]
-	public void FeedWashFightAndReleaseAreAnsweredByTheServer()
+	public void FeedWashTrainSpeedFightAndReleaseAreAnsweredByTheServer()
 	{
 		OpenCave();
 		Pets();
@@ -39,6 +39,12 @@ public class PetTests : GameTest
 		Assert.Equal(450, TownMain.GetMasterInfo().iFood);
 		Click("PetCavePanel/btnWash");
 		Assert.True(RunUntil(() => Pets().Contains("饱食度80  品质2")), Pets());
+		Click("PetCavePanel/btnTrain");
+		Assert.True(RunUntil(() => Pets().Contains("品质2  训练中 ")), Pets());
+		Assert.Equal(400, TownMain.GetMasterInfo().iFood);
+		Click("PetCavePanel/btnSpeed");
+		Assert.True(RunUntil(() => Pets().Contains("> 鲁胡狗 Lv3  经验0  饱食度80  品质2\n")), Pets());
+		Assert.Equal(40, TownMain.GetMasterInfo().iDiamond);
 		Click("PetCavePanel/btnFight");
 		Assert.True(RunUntil(() => PetMain.GetFightPet() == PetMain.petData[1]), Pets());
 		Click("PetCavePanel/btnRelease");
