@@ -52,4 +52,22 @@ public class PetTests : GameTest
 		Assert.True(RunUntil(() => !PetMain.petData.ContainsKey(1)), Pets());
 		Assert.Equal(1100, TownMain.GetMasterInfo().iGold);
 	}
+
+	[Fact]
+	public void RenameWithACardAndHatchAnEgg()
+	{
+		OpenCave();
+		Assert.StartsWith("宠物 2/4", Pets());
+		Type("PetCavePanel/inputName", "小白");
+		Click("PetCavePanel/btnRename");
+		Assert.True(RunUntil(() => Pets().Contains("> 小白 Lv2")), Pets());
+
+		PetHatchPanel.Create();
+		Assert.Contains("宠物蛋", WaitFor("PetHatchPanel/lbEggs").GetComponent<UILabel>().text);
+		Click("PetHatchPanel/btnHatch");
+		Assert.True(RunUntil(() => PetMain.GetBorningPet() != null));
+		Assert.Equal(3, PetMain.GetBorningPet().iIndex);
+		Assert.Equal(900, TownMain.GetMasterInfo().iGold);
+		Assert.True(RunUntil(() => GameObject.Find("PetHatchPanel/lbEggs").GetComponent<UILabel>().text.Contains("孵化中")));
+	}
 }
