@@ -59,6 +59,7 @@ public class HandleGameNetMessage : MonoBehaviour
 			go.AddComponent<ElmPowerEventParser>();
 			go.AddComponent<ElmPowerEventSender>();
 			go.AddComponent<PetMain>();
+			go.AddComponent<TowerNetMsg>();
 		}
 		m_instance.ConnectServer(strIP, iPort, callBack);
 	}
