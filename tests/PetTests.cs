@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 // Jobs of the pet area, from the town against the sample game server: the pets the server sends on entering, shown in
-// the cave (the cave building's function), and the requests of the cave's buttons with the server's answers.
+// the cave (a click on the cave building), and the requests of the cave's buttons with the server's answers.
 public class PetTests : GameTest
 {
 	static string Pets()
@@ -14,8 +14,7 @@ public class PetTests : GameTest
 	static void OpenCave()
 	{
 		EnterTown();
-		if (GameObject.Find(MasterWnd.strRoot) == null) { new GameObject(MasterWnd.strRoot); }
-		BuildingFunctionPanel.ClickCave(0);
+		Click("/PanelGame/City/BuildingList/10Dongxue");
 	}
 
 	[Fact]
