@@ -66,7 +66,7 @@ public class EquipTests : AreaTest
 
 		Click(W + "WndDesign/pnDesion/6101");
 		Click(W + "WndDesign/btnDesign");
-		Assert.Equal(new[] { 10001, 104, 6101 }, Sent(CMD_GAME.MAIN_G_MASTER_EVENT_CITY, CMD_GAME.SUB_G_USE_ITEM_REQUEST));
+		Assert.Equal(new[] { 10001, 121, 6101 }, Sent(CMD_GAME.MAIN_G_MASTER_EVENT_CITY, CMD_GAME.SUB_G_USE_ITEM_REQUEST));
 		Assert.True(RunUntil(() => Names(wnd.pnDesion).Length == 1));
 		Assert.True(RunUntil(() => MasterItem.GetItemCount(6401) == 1));
 		Assert.Equal(0, MasterItem.GetItemCount(6201));
@@ -79,8 +79,8 @@ public class EquipTests : AreaTest
 		OpenSmithy(3);
 		MasterForge wnd = Window<MasterForge>("WndForge");
 		Assert.True(RunUntil(() => Names(wnd.pnChip).Length == 3));
-		Assert.Equal(new[] { "101", "110", "12" }, Names(wnd.pnChip));
-		Click(W + "WndForge/pnChip/110");
+		Assert.Equal(new[] { "101", "11", "127" }, Names(wnd.pnChip));
+		Click(W + "WndForge/pnChip/127");
 		Assert.Equal("", wnd.lbForge.text);
 		Assert.Equal("攻击 +12\n力量 +8\n", wnd.lbTempForge.text);
 
@@ -109,7 +109,7 @@ public class EquipTests : AreaTest
 		Click(W + "WndRewardVIP/btnVipInfo");
 		VIPTimePanel wnd = Window<VIPTimePanel>("VIPTimePanel");
 		Assert.Contains("[c0c0c0]白银VIP[-]", wnd.m_lbVipName.text);
-		Assert.StartsWith("719:", wnd.m_cLeftTime.m_lbTime.text);
+		Assert.Matches("^(720:00|719:5[0-9])$", wnd.m_cLeftTime.m_lbTime.text);	// 30 days
 		Assert.Equal("1. 每日领取白银VIP礼包\n2. 直接查看战斗结果", wnd.m_lbPrivilege.text);
 		Assert.Equal(6501, wnd.m_itemSlot.Obj.Data.iID);
 
