@@ -128,8 +128,16 @@ public class EquipTests : AreaTest
 		Click(W + "VIPUpgradePanel/m_btOpen");
 		Assert.Equal("300", Window<VIPPayPanel>("VIPPayPanel").m_lbPrice.text);
 		Click(W + "VIPPayPanel/m_btOK");
-		Assert.NotNull(WaitFor(W + "WndCharge"));
+		ChargeWnd charge = Window<ChargeWnd>("WndCharge");
 		lock (Servers.StandInServers.Game.Received) { Assert.Single(Servers.StandInServers.Game.Received, f => f.Sub == 1211); }
+		// charging: the order is paid through the phone's SMS pay, which answers unpaid
+		Assert.True(RunUntil(() => charge.pnClip.GetComponentsInChildren<ChargeEntry>().Length == 3));
+		charge.pnClip.GetComponentsInChildren<ChargeEntry>()[0].btnBuy.SendMessage("OnClick");
+		Click("m_btSMS");
+		Assert.True(RunUntil(() => Phone.Calls.Contains("currentActivity.StartSMSPay(10, ORDER0001)")));
+		Engine.Step(30);
+		Assert.Equal(0, TownMain.GetMasterInfo().iDiamond);
+		Assert.Equal(1, VIPData.GetGrade());
 	}
 
 	[Fact]
