@@ -53,7 +53,7 @@ public class ActivitiesTests : GameTest
 		Assert.Matches("^剩余时间：(01:00:00|00:5\\d:\\d\\d)$", Text(WND + "lbTime"));
 		Assert.Equal(new[] { "100", "10" }, GameObject.Find(WND + "goReward").GetComponentsInChildren<CRes>().Select(r => r.lbCnt.text));
 
-		GameObject.Find(WND + "goList/1002").GetComponent<UIEventListener>().onClick(GameObject.Find(WND + "goList/1002"));
+		Click(WND + "goList/1002");
 		Assert.Equal("[FF0000]未完成[-]", Text(WND + "lbStatus"));
 		Assert.Equal("进度：0/10  剩余次数：10", Text(WND + "lbProgress"));
 		Assert.Equal("500", GameObject.Find(WND + "goReward").GetComponentInChildren<CRes>().lbCnt.text);
@@ -92,7 +92,7 @@ public class ActivitiesTests : GameTest
 	public void TurntableDrawsAtTheTablesCostAndBroadcasts()
 	{
 		OpenActivities();
-		GameObject.Find(WND + "goList/1003").GetComponent<UIEventListener>().onClick(GameObject.Find(WND + "goList/1003"));
+		Click(WND + "goList/1003");
 		Click(WND + "btnGet");
 		const string LOTTERY = "TurntablePanel/lottery/";
 		Assert.Equal("花费：金币x100 ", Text(LOTTERY + "lbCost"));
@@ -111,11 +111,12 @@ public class ActivitiesTests : GameTest
 		Push(CMD_GAME.SUB_G_TURNTABLE_BROADCAST, new CMD_G_TurntableBroadcast { cNickName = Encoding.UTF8.GetBytes("路人甲").Concat(new byte[29]).ToArray(), reward = new G_NomalValue { iType = 2, iID = 3001, iCount = 1 } });
 		Assert.True(RunUntil(() => Text("TurntablePanel/lbBroadcast").Contains("路人甲")));
 
-		// the gold table used up, the diamond table's first draw costs 20
+		// the gold table used up, the diamond table draws: 20 diamonds, then 30
 		Push(CMD_GAME.SUB_G_TURNTABLE_UPDATE, new CMD_G_TurntableInfo { iTurntableID = 1, iOpen = 1, iCount = 3, reward = new G_NomalValue[ExportFile.TURNTABLE_ITEM_COUNT] });
-		Engine.Step(2);
-		MasterWnd.UpdateDisplay<TurntablePanel>(null);
-		Assert.Equal("花费：钻石x20", Text(LOTTERY + "lbCost"));
+		Assert.True(RunUntil(() => TurntableData.FindActiveTurnTable().GetTurntableType() == 2));
+		Click(LOTTERY + "btnDraw");
+		Assert.True(RunUntil(() => Sent(CMD_GAME.SUB_G_TURNTABLE_DRAW).As<CMD_G_TurntableDrawRequest>().iTurntableID == 2));
+		Assert.True(RunUntil(() => Text(LOTTERY + "lbCost") == "花费：钻石x30"));
 
 		Push<int>(CMD_GAME.SUB_G_TURNTABLE_NO_DIAMOND);
 		Assert.True(Toasted("您的钻石不足，请充值！"));
