@@ -101,6 +101,7 @@ public class TownMain
 		TaskListPanel.Create(MainUI.Singleton.goTask);
 		if (TaskListPanel.m_hinstance != null)
 			TaskListPanel.m_hinstance.DuplicateTaskLoad();
+		WndBossReward.ReShow();
 		EnterGame.EnterGuide();
 		CityDayAndLight.Create();
 		CityActivityFace.SetFace(ActivitiesData.HasActivity());
