@@ -89,6 +89,33 @@ public class DailyTests : AreaTest
 		Assert.Equal("1500", GameObject.Find("Anchor/PanelUI/MainUI/m_lbGold").GetComponent<UILabel>().text);
 	}
 
+	[Fact]
+	public void RelicChestsShowTheirKindToggleAndOpenForTheChallengers()
+	{
+		EnterTown();
+		// a clan whose boss 20002 summoned and the lord helped fight; 20002 opened the first chest
+		Push(CMD_GAME.MAIN_G_FIGHTTEAM_EVENT, CMD_GAME.SUB_G_FIGHTTEAM_BASE, new CMD_G_FightTeamBase { dwFTID = 501 });
+		Push(CMD_GAME.MAIN_G_FIGHTTEAM_EVENT, CMD_GAME.SUB_G_FIGHTTEAM_SUMMON_BOSS_INFO,
+			new CMD_G_FightTeamHelpSummonInfo { dwUserID = 20002, iBossIndex = 1, dwHelpSummonID = new uint[] { 20002, 10001, 0 } });
+		Push(CMD_GAME.MAIN_G_FIGHTTEAM_EVENT, CMD_GAME.SUB_G_FIGHTTEAM_SUMMON_REWARD_ITEM, new FightTeamSummonItem { dwUserID = 20002, iChestIndex = 0, iItemID = 6201, iCount = 1 });
+		Assert.True(RunUntil(() => ClanData.MyData != null && ClanData.MyData.hasData(ClanData.Key.BOSS_ITEM)));
+		MasterWnd.Create("WndClanRelicReward");
+		RelicRewardEntry[] chests = Window<ClanRelicReward>("WndClanRelicReward").pnChest.GetComponentsInChildren<RelicRewardEntry>();
+		Assert.Equal(6, chests.Count(c => c.type == RelicRewardEntry.TYPE.Normal));
+		Assert.Equal(6, chests.Count(c => c.type == RelicRewardEntry.TYPE.VIP));
+		chests[1].Toggle(true);
+		chests[7].Toggle(true);
+		Assert.Equal("win_baoxiang1_2", chests[1].Back.spriteName);
+		Assert.Equal("win_baoxiang2_2", chests[7].Back.spriteName);
+		chests[7].Toggle(false);
+		Assert.Equal("win_baoxiang2_1", chests[7].Back.spriteName);
+
+		chests[0].SendMessage("OnClick");
+		Assert.True(Toasted("这个宝箱已经被打开了！"));
+		chests[7].SendMessage("OnClick");	// the lord is a VIP
+		Assert.Equal(new[] { 501, 10001, 7, 1 }, Sent(CMD_GAME.MAIN_G_FIGHTTEAM_EVENT, CMD_GAME.SUB_G_FIGHTTEAM_SUMMON_REWARD));
+	}
+
 	static GuidePrompt[] Prompts()
 	{
 		return GameObject.Find("Anchor/PanelUI/PROMPTLIST").GetComponentsInChildren<GuidePrompt>();
