@@ -1,0 +1,73 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Jobs of the pet area, from the town against the sample game server: the pets the server sends on entering, shown in
+// the cave (the cave building's function), and the requests of the cave's buttons with the server's answers.
+public class PetTests : GameTest
+{
+	static string Pets()
+	{
+		return WaitFor("PetCavePanel/lbPets").GetComponent<UILabel>().text;
+	}
+
+	static void OpenCave()
+	{
+		EnterTown();
+		if (GameObject.Find(MasterWnd.strRoot) == null) { new GameObject(MasterWnd.strRoot); }
+		BuildingFunctionPanel.ClickCave(0);
+	}
+
+	[Fact]
+	public void EnteringFillsThePetsAndTheCaveShowsThem()
+	{
+		OpenCave();
+		Assert.Equal(2, PetMain.petData.Count);
+		string text = Pets();
+		Assert.Contains("> 鲁胡狗 Lv2  经验100", text);
+		Assert.Contains("火鸟 Lv3  经验40", text);
+		Assert.Equal(PetMain.petData[2], PetMain.GetFightPet());
+	}
+
+	[Fact]
+	public void FeedWashTrainSpeedFightAndReleaseAreAnsweredByTheServer()
+	{
+		OpenCave();
+		Pets();
+		Click("PetCavePanel/btnFeed");
+		Assert.True(RunUntil(() => Pets().Contains("鲁胡狗 Lv2  经验120  饱食度80")), Pets());
+		Assert.Equal(450, TownMain.GetMasterInfo().iFood);
+		Click("PetCavePanel/btnWash");
+		Assert.True(RunUntil(() => Pets().Contains("饱食度80  品质2")), Pets());
+		Click("PetCavePanel/btnTrain");
+		Assert.True(RunUntil(() => Pets().Contains("品质2  训练中 ")), Pets());
+		Assert.Equal(400, TownMain.GetMasterInfo().iFood);
+		Click("PetCavePanel/btnSpeed");
+		Assert.True(RunUntil(() => Pets().Contains("> 鲁胡狗 Lv3  经验0  饱食度80  品质2\n")), Pets());
+		Assert.Equal(40, TownMain.GetMasterInfo().iDiamond);
+		Click("PetCavePanel/btnFight");
+		Assert.True(RunUntil(() => PetMain.GetFightPet() == PetMain.petData[1]), Pets());
+		Click("PetCavePanel/btnRelease");
+		Click("MessageBox/btnOK");
+		Assert.True(RunUntil(() => !PetMain.petData.ContainsKey(1)), Pets());
+		Assert.Equal(1100, TownMain.GetMasterInfo().iGold);
+	}
+
+	[Fact]
+	public void RenameWithACardAndHatchAnEgg()
+	{
+		OpenCave();
+		Assert.StartsWith("宠物 2/4", Pets());
+		Type("PetCavePanel/inputName", "小白");
+		Click("PetCavePanel/btnRename");
+		Assert.True(RunUntil(() => Pets().Contains("> 小白 Lv2")), Pets());
+
+		PetHatchPanel.Create();
+		Assert.Contains("宠物蛋", WaitFor("PetHatchPanel/lbEggs").GetComponent<UILabel>().text);
+		Click("PetHatchPanel/btnHatch");
+		Assert.True(RunUntil(() => PetMain.GetBorningPet() != null));
+		Assert.Equal(3, PetMain.GetBorningPet().iIndex);
+		Assert.Equal(900, TownMain.GetMasterInfo().iGold);
+		Assert.True(RunUntil(() => GameObject.Find("PetHatchPanel/lbEggs").GetComponent<UILabel>().text.Contains("孵化中")));
+	}
+}
