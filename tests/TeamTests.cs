@@ -185,8 +185,8 @@ public class TeamTests : GameTest
 		WndTeamRoom room = CreateRoom();
 		AutoMatch(room);
 		room.mButtonBattle.SendMessage("OnClick");
-		Assert.True(RunUntil(() => Application.loadedLevelName == "Battle"));
-		Assert.NotNull(BattleMultiplayer.m_TeamReward);
+		// the battle and its reward come in their own messages: wait for both
+		Assert.True(RunUntil(() => Application.loadedLevelName == "Battle" && BattleMultiplayer.m_TeamReward != null));
 		Assert.Equal(1, TownMain.GetMasterInfo().iTeamDuplicateFightingTimes);	// a won battle
 		Click("BattleResult/BtBackToDuplicate");
 		// back in the town, the room opens again
