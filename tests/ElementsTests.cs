@@ -47,24 +47,22 @@ public class ElementsTests : GameTest
 	public void WindowShowsTheFlagsOfTheLordAndHisArmiesAndTheSortedElements()
 	{
 		OpenWindow();
-		// the lord's flag (level 1: two slots, +10%) carries a fire element (attack 15 at level 2: +10% a level, +10%
-		// of the flag); the bag holds two elements and three particles
+		// the lord's flag (level 1: two slots, +10%) is empty; the bag holds two elements and three particles
 		Assert.Equal("领主", Text(WND + "lbName"));
 		Assert.Equal("LV.1", Text(WND + "lbLevel"));
 		Assert.Equal("战旗等级 Lv1\n[FFC001](纹章加成增加10%)[-]", Text(WND + "lbFlagGrade"));
-		Assert.Equal("it_9001", Icon("goSlots/FlagSlot1"));
-		Assert.Equal("攻击      [00FF00]+2[-]\n", Text(WND + "lbFlagAttr"));
-		Assert.Equal("战斗力：18", Text(WND + "lbPower"));
+		Assert.Null(Icon("goSlots/FlagSlot1"));
 		Assert.Equal(new[] { "it_9001", "it_9002", "it_9101" }, new[] { 1001, 1002, 1003 }.Select(i => Icon("pnElms/ElmSlot" + i)));
 		Assert.Equal("3", GameObject.Find(WND + "pnElms/ElmSlot1003").GetComponentInChildren<Item>().lbCnt.text);
 		// 8 open slots, then 4 to open
 		Assert.Equal(4, GameObject.Find(WND + "pnElms").GetComponentsInChildren<ElmSlot>().Count(s => s.elmIndex == 0));
 
-		// the swordsman's flag is empty
+		// the swordsman's flag carries a fire element (attack 15 at level 2: +10% a level, +10% of the flag)
 		Click(WND + "pnAvatar/101");
 		Assert.Equal("剑士", Text(WND + "lbName"));
-		Assert.Null(Icon("goSlots/FlagSlot1"));
-		Assert.Equal("战斗力：0", Text(WND + "lbPower"));
+		Assert.Equal("it_9001", Icon("goSlots/FlagSlot1"));
+		Assert.Equal("攻击      [00FF00]+2[-]\n", Text(WND + "lbFlagAttr"));
+		Assert.Equal("战斗力：18", Text(WND + "lbPower"));
 
 		// sorting: the server sends the bag in its new order; the button waits 10 seconds
 		Click(WND + "btnSort");
