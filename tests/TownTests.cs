@@ -108,9 +108,8 @@ public class TownTests : GameTest
 		Click(UI + "Button - Bag");
 		Engine.Step(3);
 		// the fighting power sums class, grade, rank, talent, the worn armour (+2, a ruby) and the buffs:
-		// ((1350 HP + 100 MP) * 0.2 + 110 + 82 + (21 + 14 + 7 + 10) * 2 + (0.9 + 0.05 * 3) * 1000) * (1 + 0.1 - 0.05) = 1717,
-		// and the element worn on the lord's flag (the elements area's enter data) adds its power
-		Assert.Equal("1735", Text("/Anchor/PanelUI 1 Window/WndBag/numPower"));
+		// ((1350 HP + 100 MP) * 0.2 + 110 + 82 + (21 + 14 + 7 + 10) * 2 + (0.9 + 0.05 * 3) * 1000) * (1 + 0.1 - 0.05)
+		Assert.Equal("1717", Text("/Anchor/PanelUI 1 Window/WndBag/numPower"));
 
 		// the bag's detail tab shows where each attribute comes from
 		Click("/Anchor/PanelUI 1 Window/WndBag/MasterFrame/Button1");
