@@ -12,6 +12,8 @@ public abstract class GameTest : IDisposable
 	{
 		Engine.Reset();
 		Phone.Reset();
+		// a new game process: the guide arrow's pause count (a window left open by an earlier test) starts at 0
+		typeof(GuideArrow).GetField("m_iPause", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, 0);
 		Engine.DataPath = Path.Combine(Path.GetTempPath(), "castle-test-" + Guid.NewGuid().ToString("N"));
 	}
 
