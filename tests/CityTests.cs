@@ -161,6 +161,17 @@ public class CityTests : GameTest
 	}
 
 	[Fact]
+	public void DayAndLightFollowTheClockAndTheActivityFaceTheActivities()
+	{
+		EnterCity();
+		bool bNight = DateTime.Now.Hour >= 19 || DateTime.Now.Hour <= 7;
+		Assert.Equal(bNight, WaitFor("Anchor/PanelUI/CityDayAndLight").GetComponent<CityDayAndLight>().m_objLight.activeSelf);
+		// an activity opens (the server's update): the city puts on its activity face
+		Push(CMD_GAME.MAIN_G_ACTIVE_EVENT_CITY, CMD_GAME.SUB_G_ACTIVE_UPDATE, new CMD_G_ActiveEventRewardUpdate { iActiveID = 1001, iTime = 3600, iTimeStatus = 1 });
+		Assert.True(RunUntil(() => GameObject.Find(CITY + "CityActivityFace") != null));
+	}
+
+	[Fact]
 	public void WorkersWalkTheMapToTheBuildingAndBack()
 	{
 		EnterCity();
