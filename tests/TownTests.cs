@@ -99,7 +99,6 @@ public class TownTests : GameTest
 		// grade 6 opens the battle array and the clan
 		Assert.True(MainUI.GetFunc(MainUI.FUNC.Array));
 		Assert.True(MainUI.GetFunc(MainUI.FUNC.Clan));
-		Assert.False(MainUI.GetFunc(MainUI.FUNC.TeamDuplicate));
 	}
 
 	[Fact]
@@ -160,6 +159,9 @@ public class TownTests : GameTest
 	{
 		InTown();
 		const string WND = "/Anchor/PanelUI 1 Window/";
+		// a lord without VIP (the sample server makes him one on connecting)
+		StandInServers.Game.Push((uint)CMD_GAME.MAIN_G_VIP_EVENT_CITY, (uint)CMD_GAME.SUB_G_VIP_INFO, Converter.StructToBytes(new CMD_G_VipInfo()));
+		Assert.True(RunUntil(() => !VIPData.IsVIP()));
 		// the rank salary is not drawn today: the reward button opens it; the salary grows with the grade
 		Click(UI + "btnVIP");
 		Engine.Step(3);

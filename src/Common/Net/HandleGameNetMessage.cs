@@ -58,6 +58,8 @@ public class HandleGameNetMessage : MonoBehaviour
 			go.AddComponent<WorldBossMessage>();
 			go.AddComponent<ElmPowerEventParser>();
 			go.AddComponent<ElmPowerEventSender>();
+			go.AddComponent<PetMain>();
+			go.AddComponent<TowerNetMsg>();
 		}
 		m_instance.ConnectServer(strIP, iPort, callBack);
 	}
