@@ -51,6 +51,9 @@ public class TeamTests : GameTest
 		wnd.OnSubmit("999");
 		wnd.mButtonFind.SendMessage("OnClick");
 		Assert.Equal("房间号不存在", ToastText());
+		wnd.OnSubmit("103");
+		wnd.mButtonFind.SendMessage("OnClick");
+		Assert.True(RunUntil(() => ToastText() == "房间人数已满"));
 		wnd.OnSubmit("abc");
 		Assert.Equal(string.Empty, wnd.mInputFind.text);
 		wnd.OnSubmit("101");
