@@ -158,15 +158,15 @@ public class ChatTests : GameTest
 	public void BroadcastsAndTipsBecomeReadableText()
 	{
 		EnterTownOnFreePort();
-		// the sample server's broadcast on entering, then two more by priority: names, team dungeon, VIP
+		// the sample server's broadcast on entering, then two more by priority: names, team dungeon, item, VIP, rank
 		UILabel notice = GameObject.Find("MainUI/NoticeShow").GetComponent<NoticeShow>().lbNotice;
 		Assert.Equal("[FFF600]路人甲[-]上线啦！", notice.text);
-		Push(CMD_GAME.MAIN_G_CHAT_CITY, CMD_GAME.SUB_G_GM_MESSAGE, new CMD_G_GMMessage { cGMMes = Bytes("{33}<1:10003:路人乙>{34}<11:3>", 256) });
-		Push(CMD_GAME.MAIN_G_CHAT_CITY, CMD_GAME.SUB_G_BROADCAST_CHAT, 1, 0, Bytes("<1:10002:路人甲>{32}<4:1002>{67}", 64));
+		Push(CMD_GAME.MAIN_G_CHAT_CITY, CMD_GAME.SUB_G_GM_MESSAGE, new CMD_G_GMMessage { cGMMes = Bytes("{33}<1:10003:路人乙>{34}<11:3>，{1}<9:2>", 256) });
+		Push(CMD_GAME.MAIN_G_CHAT_CITY, CMD_GAME.SUB_G_BROADCAST_CHAT, 1, 0, Bytes("<1:10002:路人甲>{32}<4:1002>{5}<2:1001>", 64));
 		Assert.True(RunUntil(() => notice.text.Contains("通过了"), 400));
-		Assert.Equal("[FFF600]路人甲[-]经过浴血奋战，通过了组队副本[00FF00]哥布林营地(精英)[-]，真是无人可挡！", notice.text);
+		Assert.Equal("[FFF600]路人甲[-]经过浴血奋战，通过了组队副本[00FF00]哥布林营地(精英)[-]后，发现了妖魔的宝库，得到了【[00FF00]铁剑[-]】", notice.text);
 		Assert.True(RunUntil(() => notice.text.Contains("恭喜"), 400));
-		Assert.Equal("[FF0000]恭喜[FFF600]路人乙[-]成为了尊贵的[00FF00]至尊VIP3[-][-]", notice.text);
+		Assert.Equal("[FF0000]恭喜[FFF600]路人乙[-]成为了尊贵的[00FF00]至尊VIP3[-]，获得新称号：[00FF00]队长[-][-]", notice.text);
 		Assert.Equal(10003u, ChatMessage.GetUserID("路人乙"));
 
 		// the lord's tips go to the system channel and the town's last lines
