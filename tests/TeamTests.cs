@@ -51,6 +51,9 @@ public class TeamTests : GameTest
 		wnd.OnSubmit("999");
 		wnd.mButtonFind.SendMessage("OnClick");
 		Assert.Equal("房间号不存在", ToastText());
+		wnd.OnSubmit("103");
+		wnd.mButtonFind.SendMessage("OnClick");
+		Assert.True(RunUntil(() => ToastText() == "房间人数已满"));
 		wnd.OnSubmit("abc");
 		Assert.Equal(string.Empty, wnd.mInputFind.text);
 		wnd.OnSubmit("101");
@@ -185,8 +188,8 @@ public class TeamTests : GameTest
 		WndTeamRoom room = CreateRoom();
 		AutoMatch(room);
 		room.mButtonBattle.SendMessage("OnClick");
-		Assert.True(RunUntil(() => Application.loadedLevelName == "Battle"));
-		Assert.NotNull(BattleMultiplayer.m_TeamReward);
+		// the battle and its reward come in their own messages: wait for both
+		Assert.True(RunUntil(() => Application.loadedLevelName == "Battle" && BattleMultiplayer.m_TeamReward != null));
 		Assert.Equal(1, TownMain.GetMasterInfo().iTeamDuplicateFightingTimes);	// a won battle
 		Click("BattleResult/BtBackToDuplicate");
 		// back in the town, the room opens again
