@@ -385,7 +385,7 @@ namespace UnityEngine
 				if (t == null || (p != null && !p.CanWrite)) { continue; }
 				object v;
 				Type et = t.IsArray ? t.GetElementType() : t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) ? t.GetGenericArguments()[0] : null;
-				if (et != null)
+				if (et != null && (et == typeof(GameObject) || typeof(Component).IsAssignableFrom(et)))
 				{
 					// an array or list of objects: their child paths, comma-separated
 					string[] paths = value.Split(',');
