@@ -121,7 +121,10 @@ public class DungeonTests : GameTest
 		OpenDungeon();
 		Click("EnemyMap/1");
 		Click("WndEnemyInfo/btFight");
+		Assert.True(RunUntil(() => Object.FindObjectOfType<LoadingBattle>() != null));
 		Assert.True(RunUntil(() => Application.loadedLevelName == "Battle"));
+		// the loading animation goes once the units are in
+		Assert.True(RunUntil(() => Object.FindObjectOfType<LoadingBattle>() == null));
 		CMD_G_RequestReward request = Sent(CMD_GAME.SUB_G_ENTER_SCENE).Single().As<CMD_G_RequestReward>();
 		Assert.Equal((10001u, 0, 1, 0), (request.dwUserID, request.iWorldID, request.iSceneID, request.iDifficulty));
 
