@@ -1,4 +1,5 @@
 using System.Linq;
+using Servers;
 using UnityEngine;
 using Xunit;
 
@@ -9,6 +10,12 @@ public class PetTests : GameTest
 	static string Pets()
 	{
 		return WaitFor("PetCavePanel/lbPets").GetComponent<UILabel>().text;
+	}
+
+	// A message the game server sends on its own
+	static void Push<T>(CMD_GAME sub, T st)
+	{
+		StandInServers.Game.Push((uint)CMD_GAME.MAIN_G_PET_EVENT_CITY, (uint)sub, Converter.StructToBytes(st));
 	}
 
 	static void OpenCave()
@@ -41,7 +48,10 @@ public class PetTests : GameTest
 		Click("PetCavePanel/btnTrain");
 		Assert.True(RunUntil(() => Pets().Contains("品质2  训练中 ")), Pets());
 		Assert.Equal(400, TownMain.GetMasterInfo().iFood);
-		Click("PetCavePanel/btnSpeed");
+		// the server asks for the diamonds that the speed-up costs; confirmed, the speed-up is sent
+		Push(CMD_GAME.SUB_G_PET_TRAIN_SEEPD_DAIMOD, new CMD_G_PetTrainSpeedDiamod { iIndex = 1, iNeedDiamod = 10 });
+		Assert.Equal("消耗钻石:10", WaitFor("MessageBox/lbContent").GetComponent<UILabel>().text);
+		Click("MessageBox/btnOK");
 		Assert.True(RunUntil(() => Pets().Contains("> 鲁胡狗 Lv3  经验0  饱食度80  品质2\n")), Pets());
 		Assert.Equal(40, TownMain.GetMasterInfo().iDiamond);
 		Click("PetCavePanel/btnFight");
@@ -68,5 +78,8 @@ public class PetTests : GameTest
 		Assert.Equal(3, PetMain.GetBorningPet().iIndex);
 		Assert.Equal(900, TownMain.GetMasterInfo().iGold);
 		Assert.True(RunUntil(() => GameObject.Find("PetHatchPanel/lbEggs").GetComponent<UILabel>().text.Contains("孵化中")));
+		// hatched: the server's word ends the hatching
+		Push(CMD_GAME.SUB_G_PET_BORN_OVER, new CMD_G_PetBornOver { iIndex = 3 });
+		Assert.True(RunUntil(() => PetMain.GetBorningPet() == null));
 	}
 }
