@@ -1,13 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-/// 生产中的建筑: 剩余时间与加速 (询问所需钻石后确认加速)
+/// 生产中的建筑: 剩余时间与加速
 /// </summary>
-public class ProductSpeedPanel : BaseBuildingPanel
+public class ProductSpeedPanel : BuildingSpeedPanel
 {
-	public UILabel m_lbTime;			// 剩余时间
-	public GameObject m_btSpeed;		// 加速
-
 	public static void Create(int iBuildingID)
 	{
 		CreateNew("BuildingPanel/ProductSpeed", null, (GameObject go) =>
@@ -16,37 +13,11 @@ public class ProductSpeedPanel : BaseBuildingPanel
 		});
 	}
 
-	protected override void ExtraDataInit()
-	{
-		GlobalMethod.RegistObjectMessage(m_btSpeed, gameObject, "ClickSpeed", UIButtonMessage.Trigger.OnClick, true);
-		UpdateTime();
-	}
+	protected override int TimeLeft { get { return m_Bulding.iProductTimeLeft; } }
+	protected override BuildingMainState SpeedState { get { return BuildingMainState.eProducting; } }
 
-	void Update()
-	{
-		if (m_Bulding != null)
-		{
-			UpdateTime();
-		}
-	}
-
-	void UpdateTime()
-	{
-		int iTime = m_Bulding.iProductTimeLeft;
-		m_lbTime.text = string.Format("剩余时间 {0:D2}:{1:D2}:{2:D2}", iTime / 3600, iTime / 60 % 60, iTime % 60);
-	}
-
-	private void ClickSpeed()
+	protected override void SendSpeedInfo()
 	{
 		BuildingManager.SendProductSpeedInfoMsg(m_Bulding.iBuildingID);
-	}
-
-	// 生产完成 (或加速完成) 后关闭
-	public override void UpdateDisplay(object obj)
-	{
-		if (m_Bulding != null && m_Bulding.mainState != BuildingMainState.eProducting)
-		{
-			OnButtonExit(null);
-		}
 	}
 }
