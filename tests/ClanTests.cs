@@ -17,13 +17,19 @@ public class ClanTests : GameTest
 	// The main UI's clan button: the clan's info when in a clan, else the recruit list
 	static void OpenClan()
 	{
-		if (GameObject.Find(MasterWnd.strRoot) == null) { new GameObject(MasterWnd.strRoot); }
-		if (ClanData.MyData != null) { MasterWnd.Create("WndClanInfo"); } else { MasterWnd.Create("WndClanRecruit"); }
+		// the sample lord (grade 5) is below the clan's opening grade (6), so the button is hidden: its message, as it sends it
+		MainUI.Singleton.SendMessage("OnButtonClan");
+		WaitFor(ClanData.MyData != null ? "WndClanInfo" : "WndClanRecruit");
 	}
 
+	// A tab of the open clan window (seek windows: recruit, list, invitations; view windows: info, science, crusade,
+	// management, event log)
 	static void OpenTab(string strWnd)
 	{
-		MasterWnd.CreateNew(strWnd);
+		string[] seek = { "WndClanRecruit", "WndClanList", "WndClanInvite" };
+		string[] view = { "WndClanInfo", "WndClanScience", "WndClanCrusade", "WndClanManage", "WndClanEventLog" };
+		int i = Array.IndexOf(seek, strWnd);
+		Click(MasterWnd.Wnd.name + (i >= 0 ? "/ClanFrame/Button" + i : "/ClanViewFrame/Button" + Array.IndexOf(view, strWnd)));
 		WaitFor(strWnd);
 	}
 

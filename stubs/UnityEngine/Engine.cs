@@ -408,7 +408,8 @@ namespace UnityEngine
 					if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) { continue; }
 					if (f.GetCustomAttribute<HideInInspector>() != null || f.GetCustomAttribute<NonSerializedAttribute>() != null) { continue; }
 					Type ft = f.FieldType;
-					if (ft.IsArray && f.GetValue(c) == null) { FillArray(c, f, depth); continue; }
+					// an array that the class only sized (new GameObject[6]) is still the prefab's to fill
+					if (ft.IsArray && (f.GetValue(c) == null || ((Array)f.GetValue(c)).Cast<object>().All(x => x == null))) { FillArray(c, f, depth); continue; }
 					bool isGo = ft == typeof(GameObject);
 					if (!isGo && (!typeof(Component).IsAssignableFrom(ft) || ft.IsAbstract)) { continue; }
 					object cur = f.GetValue(c);

@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class ClanDlgDonate : BaseDlg
 {
-	public const int ClanDonateItemID = 3001;	// 战魂 (捐献的道具)
+	public const int ClanDonateItemID = 5001;	// 战魂 (捐献的道具)
 
 	public UILabel lbFood;
 	public UILabel lbItem;
