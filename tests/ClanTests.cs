@@ -17,8 +17,7 @@ public class ClanTests : GameTest
 	// The main UI's clan button: the clan's info when in a clan, else the recruit list
 	static void OpenClan()
 	{
-		// the sample lord (grade 5) is below the clan's opening grade (6), so the button is hidden: its message, as it sends it
-		MainUI.Singleton.SendMessage("OnButtonClan");
+		Click("MainUI/btnClan");
 		WaitFor(ClanData.MyData != null ? "WndClanInfo" : "WndClanRecruit");
 	}
 
@@ -195,6 +194,36 @@ public class ClanTests : GameTest
 		Click("ClanDlgBless/btnUpgrade");
 		Assert.True(RunUntil(() => Text("WndClanScience/pnSci/1/lbLevel") == "Lv.1"));
 		Assert.Contains("10", Text("WndClanScience/lbDonate"));		// the contribution it cost
+	}
+
+	[Fact]
+	public void CrusadeLineUpIsSavedAndReset()
+	{
+		CreateClan();
+		OpenTab("WndClanCrusade");
+		Click("WndClanCrusade/pnClip/20003");
+		Assert.Equal("月影", Text("WndClanCrusade/slotCrusade/1/lbName"));
+		Click("WndClanCrusade/btnSave");
+		Assert.True(Toasted("出战设置成功"));
+		Assert.Equal(20003u, ClanData.MyData.GetData<CMD_G_FightTeamBase>(ClanData.Key.BASE).dwElite[1]);
+		Assert.Equal("[692A00]出阵战斗力: [-][0E7300]2700[-]", Text("WndClanCrusade/lbPower"));
+		// reset takes all but the leader out
+		Click("WndClanCrusade/btnReset");
+		Assert.Equal("", Text("WndClanCrusade/slotCrusade/1/lbName"));
+		Assert.Equal("领主", Text("WndClanCrusade/slotCrusade/0/lbName"));
+	}
+
+	[Fact]
+	public void EventLogIsFilteredByType()
+	{
+		CreateClan();
+		OpenTab("WndClanEventLog");
+		// the battles (with their report) first, then the other events
+		Assert.Equal("战队在资源点击退了来犯之敌", Text("WndClanEventLog/pnClip/1/lbDesc"));
+		Assert.Null(GameObject.Find("WndClanEventLog/pnClip/0"));
+		Click("WndClanEventLog/cks/ckOtherEvent");
+		Assert.Equal("雷霆加入了战队", Text("WndClanEventLog/pnClip/0/lbDesc"));
+		Assert.Null(GameObject.Find("WndClanEventLog/pnClip/1"));
 	}
 
 	[Fact]

@@ -31,10 +31,10 @@ public class TownTests : GameTest
 		Assert.Equal("500", Text(UI + "m_lbFood"));
 		Assert.Equal("80/100", Text(UI + "sldStamina"));
 		Assert.Equal(0.5f, MainUI.Singleton.sldExp.sliderValue);
-		// the skill opens at grade 3, the battle array and the clan at 6
+		// the skill opens at grade 3, the clan at 5, the battle array at 6
 		Assert.True(MainUI.Singleton.btnSkill.gameObject.activeSelf);
+		Assert.True(MainUI.Singleton.btnClan.gameObject.activeSelf);
 		Assert.False(MainUI.Singleton.btnArray.gameObject.activeSelf);
-		Assert.False(MainUI.Singleton.btnClan.gameObject.activeSelf);
 	}
 
 	[Fact]
@@ -96,9 +96,8 @@ public class TownTests : GameTest
 		Assert.True(RunUntil(() => Text(UI + "m_numGrade") == "6"));
 		Engine.Step();
 		Assert.Equal("6", Text("/WndMasterUpgrade/numGrade"));
-		// grade 6 opens the battle array and the clan
+		// grade 6 opens the battle array
 		Assert.True(MainUI.GetFunc(MainUI.FUNC.Array));
-		Assert.True(MainUI.GetFunc(MainUI.FUNC.Clan));
 	}
 
 	[Fact]

@@ -23,6 +23,12 @@ public class ClanMemberSlot : Slot<ClanMember, CLI_ClanMember>
 		get { return "DynamicPrefabs/UIUnit/ClanMember"; }
 	}
 
+	public override void AddObj(CLI_ClanMember data, GameObject parent = null)
+	{
+		base.AddObj(data, parent);
+		name = data.UserID.ToString();		// 按成员命名
+	}
+
 	protected override void OnClick()
 	{
 		ClanViewCrusade wnd = MasterWnd.GetInstance<ClanViewCrusade>();
