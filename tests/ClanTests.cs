@@ -112,11 +112,17 @@ public class ClanTests : GameTest
 	}
 
 	[Fact]
-	public void InfoShowsTheClanUpgradeAndQuit()
+	public void InfoShowsTheClanDonateUpgradeAndQuit()
 	{
 		CreateClan();
 		Assert.Equal("[692A00]成员: [-][0E7300]3/5[-]", Text("WndClanInfo/lbMember"));
 		Assert.Equal("新的战队，欢迎加入", Text("WndClanInfo/lbAnnounce"));
+		Click("WndClanInfo/btnDonate");
+		Type("ClanDlgDonate/inFood", "100");
+		Click("ClanDlgDonate/btnFood");
+		Assert.True(Toasted("捐献成功"));
+		Assert.Equal("[692A00]资源: [-][0E7300]1100[-]", Text("WndClanInfo/lbFood"));
+		Assert.Equal(400, TownMain.GetMasterInfo().iFood);
 		Click("WndClanInfo/btnUpGrade");
 		Click("WndClanInfo/pnDialog/ClanDlgFightTeamUpgrade/btnUpgrade");
 		Assert.True(Toasted("道具不足"));
