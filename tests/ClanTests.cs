@@ -250,5 +250,9 @@ public class ClanTests : GameTest
 		Receive(CMD_GAME.SUB_G_FIGHTTEAM_UP_GRADE, up);
 		Assert.Equal("[692A00]成员: [-][0E7300]3/10[-]", Text("WndClanInfo/lbMember"));
 		Assert.True(Toasted("你的战队升到了2级"));
+		// another member summons the clan boss
+		Receive(CMD_GAME.SUB_G_FIGHTTEAM_SUMMON_BOSS_INFO, new CMD_G_FightTeamHelpSummonInfo { dwUserID = 20002, iBossIndex = 1, dwHelpSummonID = new uint[3] });
+		Assert.True(Toasted("战队BOSS已经被召唤"));
+		Assert.Equal(20002u, ClanData.MyData.GetData<CMD_G_FightTeamHelpSummonInfo>(ClanData.Key.BOSS_INFO).dwUserID);
 	}
 }
