@@ -275,6 +275,9 @@ public class UICamera : MonoBehaviour
 	public static MouseOrTouch currentTouch = new MouseOrTouch();
 	public static Camera currentCamera;
 
+	/// <summary>The scene's UI camera (this component beside a Camera) is the one that takes the touches.</summary>
+	void Awake() { currentCamera = GetComponent<Camera>(); }
+
 	/// <summary>A touch pressed on FROM, dragged and released on TO, as NGUI sends it: OnPress(true) and OnDrag to FROM;
 	/// on release TO is the last hit, gets OnDrop(FROM), and FROM gets OnPress(false).</summary>
 	public static void Drag(GameObject from, GameObject to)
