@@ -224,13 +224,22 @@ namespace UnityEngine
 			string[] parts = path.TrimStart('/').Split(new[] { '/' }, 2);
 			foreach (GameObject root in s_roots.Where(r => !r.m_bDestroyed && r.name == parts[0]))
 			{
-				Transform t = parts.Length > 1 ? root.transform.Find(parts[1]) : root.transform;
+				Transform t = parts.Length > 1 ? FindActive(root.transform, parts[1]) : root.transform;
 				if (t != null && t.gameObject.activeInHierarchy) { return t.gameObject; }
 			}
 			if (path.StartsWith("/")) { return null; }
 			// a relative path ("Panel/Button") is found under any object of its first name, as Unity does
 			return s_roots.Where(r => !r.m_bDestroyed).SelectMany(r => r.transform.Walk()).Where(t => t.name == parts[0])
-				.Select(t => parts.Length > 1 ? t.Find(parts[1]) : t).FirstOrDefault(t => t != null && t.gameObject.activeInHierarchy)?.gameObject;
+				.Select(t => parts.Length > 1 ? FindActive(t, parts[1]) : t).FirstOrDefault(t => t != null && t.gameObject.activeInHierarchy)?.gameObject;
+		}
+
+		/// <summary>The active object at PATH under T: of children that share a name, an active one (Find returns only active objects).</summary>
+		static Transform FindActive(Transform t, string path)
+		{
+			if (path.Length == 0) { return t; }
+			string[] parts = path.Split(new[] { '/' }, 2);
+			return t.m_children.Where(c => c.name == parts[0] && !c.m_bDestroyed && c.gameObject.activeSelf)
+				.Select(c => parts.Length > 1 ? FindActive(c, parts[1]) : c).FirstOrDefault(c => c != null);
 		}
 
 		public static void Destroy(Object obj, float t)
