@@ -112,6 +112,7 @@ public class DungeonTests : GameTest
 		Assert.Equal(new[] { "[00FF00]火焰宝石[-]" }, WaitFor("WndTeamRoom/DropList/mGoItem").GetComponentsInChildren<DropSlot>().Select(d => d.transform.Find("Label").GetComponent<UILabel>().text));
 		Object.FindObjectOfType<DropType>().mGoItemType[3].SendMessage("OnClick");
 		Assert.True(RunUntil(() => GameObject.Find("WndTeamRoom/DropList/mGoItem/14001") != null));
+		Engine.Step();		// the old list goes at the frame's end
 		Assert.Null(GameObject.Find("WndTeamRoom/DropList/mGoItem/14002"));
 	}
 
