@@ -30,6 +30,7 @@ public enum CMD_GAME
 	MAIN_G_ELEMENT_TOWER							= 25,
 	MAIN_G_WORLD_BOSS								= 26,
 	MAIN_G_CUSTOMER_FEEDBACK						= 27,
+	MAIN_G_RES_SPOT									= 28,
 
 	// MAIN_G_ENTER_ENV
 	SUB_G_FRIEND_INFO								= 101,
@@ -448,6 +449,9 @@ public enum CMD_GAME
 	SUB_G_TOWER_RAIDS								= 2507,
 	SUB_G_TOWER_RAIDS_FAIL							= 2508,
 	SUB_G_TOWER_RAIDS_SUC							= 2509,
+	SUB_G_ELEMENT_TOWER_INFO						= 2510,		//据点各槽 (请求 CMD_G_ElementTowerApply, 回复 CMD_G_ElementTowerInfo)
+	SUB_G_ELEMENT_TOWER_HELP						= 2511,		//帮助好友的槽 (CMD_G_ElementTowerApply)
+	SUB_G_ELEMENT_TOWER_FLOOR						= 2512,		//一个槽的更新: 占领, 战斗, 帮助 (CMD_G_ElementFloor)
 
 	// MAIN_G_WORLD_BOSS
 	SUB_G_WORLD_BOSS_REWARD							= 2601,
@@ -473,4 +477,17 @@ public enum CMD_GAME
 	// MAIN_G_CUSTOMER_FEEDBACK
 	SUB_G_CUSTOMER_FEEDBACK_SUC						= 2701,
 	SUB_G_CUSTOMER_FEEDBACK							= 2702,
+
+	// MAIN_G_RES_SPOT (请求都是 CMD_G_ResSpotApply; 回复和推送以场景ID, 资源点ID开头)
+	SUB_G_RES_SPOT_INFO								= 2801,		//场景的资源点 (回复 CMD_G_ResSpotInfo[])
+	SUB_G_RES_SPOT_OCCUPY_APPLY						= 2802,		//抢夺
+	SUB_G_RES_SPOT_OCCUPY_APPLY_SUC					= 2803,		//抢夺开战 (CMD_G_ResSpotOccupyApplySuc)
+	SUB_G_RES_SPOT_OCCUPY_LOST						= 2804,		//抢夺失败 (CMD_G_ResSpotOccupyLost)
+	SUB_G_RES_SPOT_OCCUPY_CHANGE					= 2805,		//占领变更 (CMD_G_ResSpotOccupyChange)
+	SUB_G_RES_SPOT_PRODUCT							= 2806,		//产出 (CMD_G_ResSpotProduct)
+	SUB_G_RES_SPOT_PROTECT_TIMEOUT					= 2807,		//保护结束 (CMD_G_ResSpotApply)
+	SUB_G_RES_SPOT_DEPEND							= 2808,		//出战玩家 (CMD_G_ResSpotDepend)
+	SUB_G_RES_SPOT_DEPEND_POST						= 2809,		//出战信息 (CMD_G_ResSpotDependPost)
+	SUB_G_RES_SPOT_HARVEST							= 2810,		//收获
+	SUB_G_RES_SPOT_HARVEST_SUC						= 2811,		//收获成功 (CMD_G_ResSpotHarvestSuc)
 }

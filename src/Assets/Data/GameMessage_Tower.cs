@@ -1,6 +1,26 @@
 using System.Runtime.InteropServices;
 
 /// <summary>
+/// 元素塔请求: 据点各槽, 占领或帮助一个槽
+/// </summary>
+[StructLayout(LayoutKind.Sequential, Pack = 4)]
+public struct CMD_G_ElementTowerApply
+{
+	public int								iCPID;						//据点ID
+	public int								iSlot;						//槽
+}
+
+/// <summary>
+/// 资源点请求: 场景的资源点 (iSpotID 为 0), 抢夺, 收获; 保护结束的推送
+/// </summary>
+[StructLayout(LayoutKind.Sequential, Pack = 4)]
+public struct CMD_G_ResSpotApply
+{
+	public int								iScenceID;					//场景ID
+	public int								iSpotID;					//资源点ID
+}
+
+/// <summary>
 /// 元素塔单个据点更新
 /// </summary>
 [StructLayout(LayoutKind.Sequential, Pack = 4)]
@@ -47,6 +67,8 @@ public struct CMD_G_ElementTowerInfo
 [StructLayout(LayoutKind.Sequential, Pack = 4)]
 public struct CMD_G_ResSpotDepend
 {
+	public int								iScenceID;					//场景ID
+	public int								iSpotID;					//资源点ID
 	[MarshalAs(UnmanagedType.ByValArray, SizeConst = 64)]
 	public byte[]							cVictorySign;				//胜利宣言
 	[MarshalAs(UnmanagedType.ByValArray, SizeConst = 3)]
@@ -59,6 +81,8 @@ public struct CMD_G_ResSpotDepend
 [StructLayout(LayoutKind.Sequential, Pack = 4)]
 public struct CMD_G_ResSpotDependPost
 {
+	public int								iScenceID;					//场景ID
+	public int								iSpotID;					//资源点ID
 	[MarshalAs(UnmanagedType.ByValArray, SizeConst = 64)]
 	public byte[]							cVictorySign;				//胜利宣言
 	[MarshalAs(UnmanagedType.ByValArray, SizeConst = 3)]
@@ -72,6 +96,8 @@ public struct CMD_G_ResSpotDependPost
 [StructLayout(LayoutKind.Sequential, Pack = 4)]
 public struct CMD_G_ResSpotHarvestSuc
 {
+	public int								iScenceID;					//场景ID
+	public int								iSpotID;					//资源点ID
 	public ENUM_RES_SPOT_STATUS				iStatuts;					//状态
 }
 
@@ -117,6 +143,8 @@ public struct CMD_G_ResSpotInfo
 [StructLayout(LayoutKind.Sequential, Pack = 4)]
 public struct CMD_G_ResSpotOccupyApplySuc
 {
+	public int								iScenceID;					//场景ID
+	public int								iSpotID;					//资源点ID
 }
 
 /// <summary>
@@ -125,6 +153,8 @@ public struct CMD_G_ResSpotOccupyApplySuc
 [StructLayout(LayoutKind.Sequential, Pack = 4)]
 public struct CMD_G_ResSpotOccupyChange
 {
+	public int								iScenceID;					//场景ID
+	public int								iSpotID;					//资源点ID
 	public ENUM_RES_SPOT_OCCUPY_CHANGE		iChangeReaSon;				//变更原因
 	public ResFightTeamInfo					teamInfo;					//新的占领战队
 }
@@ -135,6 +165,8 @@ public struct CMD_G_ResSpotOccupyChange
 [StructLayout(LayoutKind.Sequential, Pack = 4)]
 public struct CMD_G_ResSpotOccupyLost
 {
+	public int								iScenceID;					//场景ID
+	public int								iSpotID;					//资源点ID
 }
 
 /// <summary>
@@ -143,6 +175,8 @@ public struct CMD_G_ResSpotOccupyLost
 [StructLayout(LayoutKind.Sequential, Pack = 4)]
 public struct CMD_G_ResSpotProduct
 {
+	public int								iScenceID;					//场景ID
+	public int								iSpotID;					//资源点ID
 	public int								iLeftProductTime;			//剩余生产时间
 	public int								iOutput;					//产量
 	public int								iResID;						//资源ID

@@ -1,12 +1,15 @@
 using UnityEngine;
 
 /// <summary>
-/// 幻境消息: 占领据点的结果; 奖励提示
+/// 幻境消息: 据点各槽, 槽的更新, 占领据点的结果; 奖励提示
 /// </summary>
 public class TowerNetMsg : GameMsgHandler
 {
 	void Start()
 	{
+		TowerAreaData.Clear();	// 新的连接: 幻境数据由服务器重新给出
+		RegisterNetEvent(CMD_GAME.MAIN_G_ELEMENT_TOWER, CMD_GAME.SUB_G_ELEMENT_TOWER_INFO);
+		RegisterNetEvent(CMD_GAME.MAIN_G_ELEMENT_TOWER, CMD_GAME.SUB_G_ELEMENT_TOWER_FLOOR);
 		RegisterNetEvent(CMD_GAME.MAIN_G_ELEMENT_TOWER, CMD_GAME.SUB_G_ELEMENT_TOWER_OCCUPY_SUC);
 		RegisterNetEvent(CMD_GAME.MAIN_G_ELEMENT_TOWER, CMD_GAME.SUB_G_ELEMENT_TOWER_OCCUPY_LOSE);
 	}
@@ -34,6 +37,20 @@ public class TowerNetMsg : GameMsgHandler
 			break;
 		case CMD_GAME.SUB_G_ELEMENT_TOWER_OCCUPY_LOSE:
 			Toast.Show("挑战失败，占领据点失败！");
+			break;
+		case CMD_GAME.SUB_G_ELEMENT_TOWER_INFO:
+			CMD_G_ElementTowerInfo info = Converter.Bytes2Struct<CMD_G_ElementTowerInfo>(netData.byteData);
+			TowerCheckpointData cpData = TowerAreaData.GetCheckpoint(info.iCPID);
+			if (cpData != null)
+			{
+				cpData.SetInfo(info);
+			}
+			break;
+		case CMD_GAME.SUB_G_ELEMENT_TOWER_FLOOR:
+			if (TowerAreaData.curCPData != null)
+			{
+				TowerAreaData.curCPData.SetInfo(Converter.Bytes2Struct<CMD_G_ElementFloor>(netData.byteData));
+			}
 			break;
 		default:
 			break;

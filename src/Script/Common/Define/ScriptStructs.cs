@@ -970,6 +970,7 @@ public struct G_TowerHelpReward
 {
 	public int								iCPID;					//据点
 	public int								iSlot;					//槽
+	public int								iRewardID;				//奖励组 (G_CostRewardGroup)
 }
 
 /// <summary>
@@ -980,6 +981,7 @@ public struct G_TowerTeamReward
 {
 	public int								iTeamRewardID;			//团队奖励ID
 	public int								iNum;					//人数
+	public int								iRewardID;				//奖励组 (G_CostRewardGroup)
 }
 
 /// <summary>
@@ -991,6 +993,7 @@ public struct G_TowerProductReward
 	public int								iProductID;				//产出ID
 	public int								iSlot;					//槽
 	public int								iOccupyTime;			//占领时间
+	public int								iRewardID;				//奖励组 (G_CostRewardGroup)
 }
 
 /// <summary>
