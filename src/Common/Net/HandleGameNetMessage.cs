@@ -60,6 +60,7 @@ public class HandleGameNetMessage : MonoBehaviour
 			go.AddComponent<ElmPowerEventSender>();
 			go.AddComponent<PetMain>();
 			go.AddComponent<TowerNetMsg>();
+			go.AddComponent<ResourceSpotNetMsg>();
 		}
 		m_instance.ConnectServer(strIP, iPort, callBack);
 	}

@@ -42,6 +42,13 @@ public class ResourceRegionData
 		return ms_listRegion;
 	}
 
+	/// <summary>清掉区域和资源点 (下次用到时重建)</summary>
+	public static void Clear()
+	{
+		ms_listRegion.Clear();
+		ResourceSpotData.Clear();
+	}
+
 	public List<ResourceScenceData> GetScences()
 	{
 		return m_listScence;

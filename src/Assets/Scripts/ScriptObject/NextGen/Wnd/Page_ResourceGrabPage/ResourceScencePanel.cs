@@ -4,7 +4,8 @@ using System.Collections.Generic;
 using System.Text;
 
 /// <summary>
-/// 资源争夺: 区域和场景的资源点 (品质, 占领的战队, 状态, 产出, 保护/产出/战斗倒计时, 出战玩家) 和资源点活动
+/// 资源争夺: 区域和场景的资源点 (品质, 占领的战队, 状态, 产出, 保护/产出/战斗倒计时, 出战玩家) 和资源点活动;
+/// 打开或换场景时向服务器要场景的资源点, 点击资源点 (goSpots/资源点ID) 打开它的弹窗
 /// </summary>
 public class ResourceScencePanel : BaseResourceGrabPanel
 {
@@ -13,6 +14,7 @@ public class ResourceScencePanel : BaseResourceGrabPanel
 	public UILabel lbSpots;				// 资源点
 	public GameObject btnLeft;			// 上一个场景
 	public GameObject btnRight;			// 下一个场景
+	public GameObject goSpots;			// 场景的资源点
 
 	List<ResourceScenceData> m_listScence = new List<ResourceScenceData>();
 	int m_iIndex = 0;
@@ -26,7 +28,7 @@ public class ResourceScencePanel : BaseResourceGrabPanel
 			{
 				wnd.m_iIndex = wnd.FindScence((int)param);
 			}
-			wnd.UpdateDisPlayIn();
+			wnd.ShowScence();
 		});
 	}
 
@@ -65,7 +67,7 @@ public class ResourceScencePanel : BaseResourceGrabPanel
 		if (m_iIndex > 0)
 		{
 			m_iIndex--;
-			UpdateDisPlayIn();
+			ShowScence();
 		}
 	}
 
@@ -74,8 +76,32 @@ public class ResourceScencePanel : BaseResourceGrabPanel
 		if (m_iIndex < m_listScence.Count - 1)
 		{
 			m_iIndex++;
-			UpdateDisPlayIn();
+			ShowScence();
 		}
+	}
+
+	// 显示场景: 资源点的按钮, 并向服务器要场景的资源点
+	void ShowScence()
+	{
+		UpdateDisPlayIn();
+		if (m_iIndex >= m_listScence.Count)
+		{
+			return;
+		}
+		GlobalMethod.DestroyChildren(goSpots.transform);
+		foreach (ResourceSpotData spot in m_listScence[m_iIndex].GetSpots())
+		{
+			GameObject go = NGUITools.AddChild(goSpots);
+			go.name = spot.GetID().ToString();
+			GlobalMethod.RegistObjectMessage(go, gameObject, "OnSpot", UIButtonMessage.Trigger.OnClick, true);
+		}
+		CMD_G_ResSpotApply apply = new CMD_G_ResSpotApply { iScenceID = m_listScence[m_iIndex].GetID() };
+		HandleGameNetMessage.SendNetData(Converter.StructToBytes(apply), CMD_GAME.MAIN_G_RES_SPOT, CMD_GAME.SUB_G_RES_SPOT_INFO);
+	}
+
+	void OnSpot(GameObject go)
+	{
+		ResourceSpotPopup.Create(ResourceSpotData.GetSpotData(m_listScence[m_iIndex].GetID(), int.Parse(go.name)));
 	}
 
 	public override void UpdateDisplay(object obj)
