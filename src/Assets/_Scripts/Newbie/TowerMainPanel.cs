@@ -39,6 +39,15 @@ public class TowerMainPanel : MasterWnd
 		}
 	}
 
+	void Update()
+	{
+		// 倒计时每秒刷新
+		if (Time.frameCount % 30 == 0 && TowerAreaData.curCPData != null)
+		{
+			UpdateDisplay(null);
+		}
+	}
+
 	protected override IEnumerator InitDisplay()
 	{
 		yield return null;
