@@ -17,13 +17,18 @@ public class ClanTests : GameTest
 	// The main UI's clan button: the clan's info when in a clan, else the recruit list
 	static void OpenClan()
 	{
-		if (GameObject.Find(MasterWnd.strRoot) == null) { new GameObject(MasterWnd.strRoot); }
-		if (ClanData.MyData != null) { MasterWnd.Create("WndClanInfo"); } else { MasterWnd.Create("WndClanRecruit"); }
+		Click("MainUI/btnClan");
+		WaitFor(ClanData.MyData != null ? "WndClanInfo" : "WndClanRecruit");
 	}
 
+	// A tab of the open clan window (seek windows: recruit, list, invitations; view windows: info, science, crusade,
+	// management, event log)
 	static void OpenTab(string strWnd)
 	{
-		MasterWnd.CreateNew(strWnd);
+		string[] seek = { "WndClanRecruit", "WndClanList", "WndClanInvite" };
+		string[] view = { "WndClanInfo", "WndClanScience", "WndClanCrusade", "WndClanManage", "WndClanEventLog" };
+		int i = Array.IndexOf(seek, strWnd);
+		Click(MasterWnd.Wnd.name + (i >= 0 ? "/ClanFrame/Button" + i : "/ClanViewFrame/Button" + Array.IndexOf(view, strWnd)));
 		WaitFor(strWnd);
 	}
 
@@ -107,11 +112,17 @@ public class ClanTests : GameTest
 	}
 
 	[Fact]
-	public void InfoShowsTheClanUpgradeAndQuit()
+	public void InfoShowsTheClanDonateUpgradeAndQuit()
 	{
 		CreateClan();
 		Assert.Equal("[692A00]成员: [-][0E7300]3/5[-]", Text("WndClanInfo/lbMember"));
 		Assert.Equal("新的战队，欢迎加入", Text("WndClanInfo/lbAnnounce"));
+		Click("WndClanInfo/btnDonate");
+		Type("ClanDlgDonate/inFood", "100");
+		Click("ClanDlgDonate/btnFood");
+		Assert.True(Toasted("捐献成功"));
+		Assert.Equal("[692A00]资源: [-][0E7300]1100[-]", Text("WndClanInfo/lbFood"));
+		Assert.Equal(400, TownMain.GetMasterInfo().iFood);
 		Click("WndClanInfo/btnUpGrade");
 		Click("WndClanInfo/pnDialog/ClanDlgFightTeamUpgrade/btnUpgrade");
 		Assert.True(Toasted("道具不足"));
@@ -192,6 +203,36 @@ public class ClanTests : GameTest
 	}
 
 	[Fact]
+	public void CrusadeLineUpIsSavedAndReset()
+	{
+		CreateClan();
+		OpenTab("WndClanCrusade");
+		Click("WndClanCrusade/pnClip/20003");
+		Assert.Equal("月影", Text("WndClanCrusade/slotCrusade/1/lbName"));
+		Click("WndClanCrusade/btnSave");
+		Assert.True(Toasted("出战设置成功"));
+		Assert.Equal(20003u, ClanData.MyData.GetData<CMD_G_FightTeamBase>(ClanData.Key.BASE).dwElite[1]);
+		Assert.Equal("[692A00]出阵战斗力: [-][0E7300]2700[-]", Text("WndClanCrusade/lbPower"));
+		// reset takes all but the leader out
+		Click("WndClanCrusade/btnReset");
+		Assert.Equal("", Text("WndClanCrusade/slotCrusade/1/lbName"));
+		Assert.Equal("领主", Text("WndClanCrusade/slotCrusade/0/lbName"));
+	}
+
+	[Fact]
+	public void EventLogIsFilteredByType()
+	{
+		CreateClan();
+		OpenTab("WndClanEventLog");
+		// the battles (with their report) first, then the other events
+		Assert.Equal("战队在资源点击退了来犯之敌", Text("WndClanEventLog/pnClip/1/lbDesc"));
+		Assert.Null(GameObject.Find("WndClanEventLog/pnClip/0"));
+		Click("WndClanEventLog/cks/ckOtherEvent");
+		Assert.Equal("雷霆加入了战队", Text("WndClanEventLog/pnClip/0/lbDesc"));
+		Assert.Null(GameObject.Find("WndClanEventLog/pnClip/1"));
+	}
+
+	[Fact]
 	public void ServerPushesUpdateTheClanAndItsView()
 	{
 		CreateClan();
@@ -209,5 +250,9 @@ public class ClanTests : GameTest
 		Receive(CMD_GAME.SUB_G_FIGHTTEAM_UP_GRADE, up);
 		Assert.Equal("[692A00]成员: [-][0E7300]3/10[-]", Text("WndClanInfo/lbMember"));
 		Assert.True(Toasted("你的战队升到了2级"));
+		// another member summons the clan boss
+		Receive(CMD_GAME.SUB_G_FIGHTTEAM_SUMMON_BOSS_INFO, new CMD_G_FightTeamHelpSummonInfo { dwUserID = 20002, iBossIndex = 1, dwHelpSummonID = new uint[3] });
+		Assert.True(Toasted("战队BOSS已经被召唤"));
+		Assert.Equal(20002u, ClanData.MyData.GetData<CMD_G_FightTeamHelpSummonInfo>(ClanData.Key.BOSS_INFO).dwUserID);
 	}
 }
