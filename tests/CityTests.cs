@@ -185,8 +185,8 @@ public class CityTests : GameTest
 		Click(WND + "CreateBuildingPanel/m_btBuild");
 		Worker worker = WaitFor(CITY + "BuildingList/Worker").GetComponent<Worker>();
 		Vector3 at = CityMap.AdjustZ(CityMap.GetPositon(7));
-		for (int i = 0; i < 200 && Vector3.Distance(worker.transform.localPosition, at) > 2; i++) { Engine.Step(30); }
-		Assert.True(Vector3.Distance(worker.transform.localPosition, at) <= 2, "the worker did not reach the building");
+		for (int i = 0; i < 200 && (worker.transform.localPosition - at).magnitude > 2; i++) { Engine.Step(30); }
+		Assert.True((worker.transform.localPosition - at).magnitude <= 2, "the worker did not reach the building");
 
 		// the building is done: the worker goes back and leaves
 		Click(CITY + "BuildingList/7Taojinchang");

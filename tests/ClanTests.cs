@@ -7,13 +7,6 @@ using Xunit;
 // invitations, the clan's views (info, management, science, crusade, event log) and the server's pushes.
 public class ClanTests : GameTest
 {
-	// Enters the town; until the town's city is there, its buildings' data as the city keeps it (the clan's door, 105)
-	static void Enter()
-	{
-		EnterTown();
-		if (BuildingManager.GetBuildingData(105) == null) { BuildingManager.InitAllBuilding(); }
-	}
-
 	// The main UI's clan button: the clan's info when in a clan, else the recruit list
 	static void OpenClan()
 	{
@@ -52,7 +45,7 @@ public class ClanTests : GameTest
 
 	static void CreateClan()
 	{
-		Enter();
+		EnterTown();
 		OpenClan();
 		OpenTab("WndClanList");
 		Type("WndClanList/inCreate", "晨曦之翼");
@@ -63,7 +56,7 @@ public class ClanTests : GameTest
 	[Fact]
 	public void WithoutAClanSeekJoinOrCreate()
 	{
-		Enter();
+		EnterTown();
 		OpenClan();
 		WaitFor("WndClanRecruit/pnClip/503");
 		OpenTab("WndClanList");
@@ -83,7 +76,7 @@ public class ClanTests : GameTest
 	[Fact]
 	public void CreateAndJoinFailuresShowTheirMessages()
 	{
-		Enter();
+		EnterTown();
 		Receive(CMD_GAME.SUB_G_FIGHTTEAM_CREATE_FAIL, new CMD_G_FightTeam_RetCode { iCode = (int)ENUM_FightTeamFail.FT_HAS_EXIST });
 		Assert.True(Toasted("战队已存在"));
 		Receive(CMD_GAME.SUB_G_FIGHTTEAM_REQUEST_FAIL, new CMD_G_FightTeam_RetCode { iCode = (int)ENUM_FightTeamFail.FT_FULL });
@@ -97,7 +90,7 @@ public class ClanTests : GameTest
 	[Fact]
 	public void InvitationsRefuseOrAccept()
 	{
-		Enter();
+		EnterTown();
 		OpenClan();
 		OpenTab("WndClanInvite");
 		Assert.Contains("雷霆", Text("WndClanInvite/pnClip/501/lbLeader"));
@@ -134,7 +127,7 @@ public class ClanTests : GameTest
 	[Fact]
 	public void AMemberQuits()
 	{
-		Enter();
+		EnterTown();
 		OpenClan();
 		OpenTab("WndClanInvite");
 		Click("WndClanInvite/pnClip/501/btnAccept");

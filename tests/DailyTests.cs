@@ -99,7 +99,10 @@ public class DailyTests : AreaTest
 			new CMD_G_FightTeamHelpSummonInfo { dwUserID = 20002, iBossIndex = 1, dwHelpSummonID = new uint[] { 20002, 10001, 0 } });
 		Push(CMD_GAME.MAIN_G_FIGHTTEAM_EVENT, CMD_GAME.SUB_G_FIGHTTEAM_SUMMON_REWARD_ITEM, new FightTeamSummonItem { dwUserID = 20002, iChestIndex = 0, iItemID = 6201, iCount = 1 });
 		Assert.True(RunUntil(() => ClanData.MyData != null && ClanData.MyData.hasData(ClanData.Key.BOSS_ITEM)));
-		MasterWnd.Create("WndClanRelicReward");
+		// the boss is dead: back in the town from the fight, the relic chests open
+		Push(CMD_GAME.MAIN_G_FIGHTTEAM_EVENT, CMD_GAME.SUB_G_FIGHTTEAM_SUMMON_FIGHTING_INFO);
+		Assert.True(RunUntil(() => MasterWnd.lastWindow == "WndClanRelicReward"));
+		Loading.LoadLevel("Town");
 		RelicRewardEntry[] chests = Window<ClanRelicReward>("WndClanRelicReward").pnChest.GetComponentsInChildren<RelicRewardEntry>();
 		Assert.Equal(6, chests.Count(c => c.type == RelicRewardEntry.TYPE.Normal));
 		Assert.Equal(6, chests.Count(c => c.type == RelicRewardEntry.TYPE.VIP));

@@ -217,7 +217,7 @@ public class LoginTests : GameTest
 	public void SettingsSetTheVolumesAndSwitchAccount()
 	{
 		EnterTown();
-		MasterWnd.Create("WndSetting");
+		Click("MainUI/Button - Setting");
 		Setting setting = WaitFor("WndSetting").GetComponent<Setting>();
 		Assert.True(setting.cbBgm.isChecked && setting.cbSfx.isChecked);
 		Click("WndSetting/cbBgm");

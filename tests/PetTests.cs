@@ -71,7 +71,8 @@ public class PetTests : GameTest
 		Click("PetCavePanel/btnRename");
 		Assert.True(RunUntil(() => Pets().Contains("> 小白 Lv2")), Pets());
 
-		PetHatchPanel.Create();
+		Click("/PanelGame/City/BuildingList/11Xunlongchang");
+		Click("PanelUI 1 Window/BuildingFunctionPanel/m_btList/20");
 		Assert.Contains("宠物蛋", WaitFor("PetHatchPanel/lbEggs").GetComponent<UILabel>().text);
 		Click("PetHatchPanel/btnHatch");
 		Assert.True(RunUntil(() => PetMain.GetBorningPet() != null));

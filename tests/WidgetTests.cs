@@ -254,7 +254,8 @@ public class WidgetTests : GameTest
 			Assert.Equal(800f / 960 / 2, AutoScale.fReduseSize, 5);
 
 			// wider: the root keeps its height
-			Object.DestroyImmediate(go);
+			Object.Destroy(go);
+			Engine.Step();
 			Screen.width = 1136;
 			go = new GameObject("UI Root");
 			go.AddComponent<UIRoot>().manualHeight = 480;

@@ -28,7 +28,6 @@ namespace UnityEngine
 		public override string ToString() { return name; }
 
 		public static void Destroy(Object obj, float t = 0f) { Engine.Destroy(obj, t); }
-		public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
 		public static void DontDestroyOnLoad(Object obj) { Engine.KeepOnLoad(obj); }
 
 		public static Object Instantiate(Object original) { return Engine.Clone(original); }
@@ -191,7 +190,6 @@ namespace UnityEngine
 
 		/// <summary>Finds an active object by name, or by path from the root ("/GameLauncher", "UI/Panel").</summary>
 		public static GameObject Find(string name) { return Engine.Find(name); }
-		public static GameObject FindWithTag(string tag) { return Engine.Roots().SelectMany(r => r.transform.Walk()).Select(t => t.m_gameObject).FirstOrDefault(g => g.tag == tag && g.activeInHierarchy); }
 	}
 
 	public class Component : Object
@@ -254,9 +252,7 @@ namespace UnityEngine
 		public Transform root { get { Transform t = this; while (t.m_parent != null) { t = t.m_parent; } return t; } }
 		public int childCount { get { return m_children.Count; } }
 		public Transform GetChild(int index) { return m_children[index]; }
-		public void DetachChildren() { foreach (Transform c in m_children.ToList()) { c.parent = null; } }
 		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.m_parent) { if (t == p) { return true; } } return false; }
-		public void SetAsLastSibling() { if (m_parent != null) { m_parent.m_children.Remove(this); m_parent.m_children.Add(this); } }
 
 		/// <summary>Finds a child by name or by a path of names separated by '/'.</summary>
 		public Transform Find(string path)
@@ -316,7 +312,6 @@ namespace UnityEngine
 				if (m_gameObject != null && m_gameObject.activeInHierarchy) { CallEnable(value); }
 			}
 		}
-		public bool isActiveAndEnabled { get { return m_bEnabled && m_gameObject.activeInHierarchy; } }
 
 		internal void Wake()
 		{
@@ -356,7 +351,6 @@ namespace UnityEngine
 		internal readonly List<Coroutine> m_coroutines = new List<Coroutine>();
 		internal readonly List<Engine.Invocation> m_invokes = new List<Engine.Invocation>();
 		internal bool m_bStarted;
-		public bool useGUILayout = true;
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return StartCoroutine(routine, null); }
 		Coroutine StartCoroutine(IEnumerator routine, string name)
@@ -385,6 +379,5 @@ namespace UnityEngine
 		public bool IsInvoking(string methodName) { return m_invokes.Any(i => i.m_method == methodName); }
 		public bool IsInvoking() { return m_invokes.Count > 0; }
 
-		public static void print(object message) { Debug.Log(message); }
 	}
 }

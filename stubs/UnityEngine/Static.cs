@@ -13,9 +13,7 @@ namespace UnityEngine
 	{
 		public static string loadedLevelName = string.Empty;
 		public static string persistentDataPath { get { return Engine.DataPath; } }
-		public static string temporaryCachePath { get { return Engine.DataPath; } }
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-		public static bool isEditor { get { return false; } }
 		public static void LoadLevel(string name) { Engine.LoadScene(name); }
 		public static void Quit() { Engine.QuitRequested = true; Debug.Log("Application.Quit"); }
 	}
@@ -27,7 +25,6 @@ namespace UnityEngine
 		public static float time { get { return s_frame * Engine.FrameTime; } }
 		public static float realtimeSinceStartup { get { return time; } }
 		public static int frameCount { get { return s_frame; } }
-		public static float timeScale = 1f;
 	}
 
 	public enum KeyCode { None = 0, Escape = 27, Return = 13, Space = 32, Menu = 319, Home = 278 }
@@ -37,7 +34,6 @@ namespace UnityEngine
 		public static bool GetKeyUp(KeyCode key) { return Engine.s_keys.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return Engine.s_keys.Contains(key); }
 		public static bool GetKey(KeyCode key) { return Engine.s_keys.Contains(key); }
-		public static Vector3 mousePosition;
 	}
 
 	public static class Debug
@@ -80,11 +76,9 @@ namespace UnityEngine
 		static void Set(string key, string value) { Values()[key] = value; Save(); }
 		public static void Save() { File.WriteAllLines(FilePath, Values().Select(kv => kv.Key + "=" + kv.Value)); }
 		public static bool HasKey(string key) { return Values().ContainsKey(key); }
-		public static void DeleteKey(string key) { Values().Remove(key); Save(); }
 		public static int GetInt(string key, int defaultValue = 0) { return Values().TryGetValue(key, out string v) ? int.Parse(v) : defaultValue; }
 		public static void SetInt(string key, int value) { Set(key, value.ToString()); }
 		public static string GetString(string key, string defaultValue = "") { return Values().TryGetValue(key, out string v) ? v : defaultValue; }
-		public static void SetString(string key, string value) { Set(key, value); }
 	}
 
 	public class TextAsset : Object

@@ -105,5 +105,8 @@ public class TownMain
 		EnterGame.EnterGuide();
 		CityDayAndLight.Create();
 		CityActivityFace.SetFace(ActivitiesData.HasActivity());
+		// 从战斗回到城镇: 打开离开前记下的窗口 (MasterWnd.lastWindow)
+		if (!string.IsNullOrEmpty(MasterWnd.lastWindow))
+			MasterWnd.Create(MasterWnd.lastWindow);
 	}
 }
