@@ -21,7 +21,7 @@ public class BuildingBuildPanel : BaseBuildingPanel
 		GlobalMethod.RegistObjectMessage(m_btBuild, gameObject, "ClickBuild", UIButtonMessage.Trigger.OnClick, true);
 
 		int iTime = m_Bulding.InfoBuildingUpgrade.iNeedTime;
-		m_lbNeedTime.text = string.Format("建造时间 {0:D2}:{1:D2}:{2:D2}", iTime / 3600, iTime / 60 % 60, iTime % 60);
+		m_lbNeedTime.text = "建造时间 " + TimeCountDown.FormatTime(iTime);
 	}
 
 	private void ClickBuild()

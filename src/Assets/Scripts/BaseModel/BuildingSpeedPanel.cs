@@ -29,7 +29,7 @@ public abstract class BuildingSpeedPanel : BaseBuildingPanel
 	void UpdateTime()
 	{
 		int iTime = TimeLeft;
-		m_lbTime.text = string.Format("剩余时间 {0:D2}:{1:D2}:{2:D2}", iTime / 3600, iTime / 60 % 60, iTime % 60);
+		m_lbTime.text = "剩余时间 " + TimeCountDown.FormatTime(iTime);
 	}
 
 	private void ClickSpeed()

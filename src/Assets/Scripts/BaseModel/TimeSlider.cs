@@ -52,6 +52,6 @@ public class TimeSlider : MonoBehaviour
 		}
 		m_iShowSecond = iLeft;
 		m_slider.sliderValue = Mathf.Clamp01(1 - (float)iLeft / m_iTotal);
-		m_lbTime.text = string.Format("{0:D2}:{1:D2}:{2:D2}", iLeft / 3600, iLeft / 60 % 60, iLeft % 60);
+		m_lbTime.text = TimeCountDown.FormatTime(iLeft);
 	}
 }

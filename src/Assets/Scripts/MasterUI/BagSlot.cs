@@ -5,8 +5,6 @@ using UnityEngine;
 /// </summary>
 public class BagSlot : BaseSlot
 {
-	public const string Prefab = "DynamicPrefabs/UIUnit/ItemSlot";
-
 	public static GameObject aniGO;		// 格子上的提示特效
 
 	public int itemIndex;				// 背包位置 (装备栏 11 ~ 16, 包裹 101 ~)

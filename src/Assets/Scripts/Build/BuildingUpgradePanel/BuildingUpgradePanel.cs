@@ -24,7 +24,7 @@ public class BuildingUpgradePanel : BaseBuildingPanel
 		GlobalMethod.RegistObjectMessage(m_btUpgrade, gameObject, "ClickUpgrade", UIButtonMessage.Trigger.OnClick, true);
 
 		int iTime = m_buildingData.InfoBuildingUpgrade.iNeedTime;
-		m_lbNeedTime.text = string.Format("升级时间 {0:D2}:{1:D2}:{2:D2}", iTime / 3600, iTime / 60 % 60, iTime % 60);
+		m_lbNeedTime.text = "升级时间 " + TimeCountDown.FormatTime(iTime);
 
 		InitOthers();
 	}

@@ -31,6 +31,6 @@ public class CityTime : MonoBehaviour
 		if (m_eTimeType == E_TimeType.ett_ss_ff)
 			m_lbTime.text = string.Format("{0:00}:{1:00}", i / 3600, i % 3600 / 60);
 		else
-			m_lbTime.text = string.Format("{0:00}:{1:00}:{2:00}", i / 3600, i % 3600 / 60, i % 60);
+			m_lbTime.text = TimeCountDown.FormatTime(i);
 	}
 }
