@@ -8,13 +8,6 @@ using Xunit;
 // 4100000 of 5000000 and the ranking; a challenge is one fight). The server opens the activity when the test says.
 public class BossTests : GameTest
 {
-	public override void Dispose()
-	{
-		// the activity's broadcasts still queued for the notice bar would come before the next test's
-		((System.Collections.IList)typeof(NoticeShow).GetField("mQueue", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
-		base.Dispose();
-	}
-
 	static string Label(string path)
 	{
 		return WaitFor(path).GetComponent<UILabel>().text;

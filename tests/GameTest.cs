@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using System.Threading;
 using Servers;
 using UnityEngine;
@@ -12,8 +13,11 @@ public abstract class GameTest : IDisposable
 	{
 		Engine.Reset();
 		Phone.Reset();
-		// a new game process: the guide arrow's pause count (a window left open by an earlier test) starts at 0
-		typeof(GuideArrow).GetField("m_iPause", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, 0);
+		// a new game process: the guide arrow's pause count, the window to reopen and the notice bar's queue (left by an
+		// earlier test) start empty
+		typeof(GuideArrow).GetField("m_iPause", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
+		MasterWnd.lastWindow = null;
+		((System.Collections.IList)typeof(NoticeShow).GetField("mQueue", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
 		Engine.DataPath = Path.Combine(Path.GetTempPath(), "castle-test-" + Guid.NewGuid().ToString("N"));
 	}
 
