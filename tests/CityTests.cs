@@ -66,6 +66,14 @@ public class CityTests : GameTest
 	public void ClickingABuildingOpensWhatItsStateOffers()
 	{
 		EnterCity();
+		// a drag from the city's centre to the gate moves the map; the click that ends it opens nothing, the next touch's does
+		GameObject city = GameObject.Find("/PanelGame/City");
+		UICamera.Drag(city, GameObject.Find(CITY + "BuildingList/105Chuansongmen"));
+		Assert.Equal(new Vector2(360, 213), (Vector2)city.transform.localPosition);
+		Click(CITY + "BuildingList/7Taojinchang");
+		Engine.Step(5);
+		Assert.Null(GameObject.Find(WND + "CreateBuildingPanel"));
+		city.SendMessage("OnPress", true);
 		Click(CITY + "BuildingList/7Taojinchang");
 		Assert.Equal("建造时间 00:00:30", Text(WND + "CreateBuildingPanel/m_lbNeedTime"));
 		Click(CITY + "BuildingList/1Zhucheng");

@@ -13,10 +13,11 @@ public abstract class GameTest : IDisposable
 	{
 		Engine.Reset();
 		Phone.Reset();
-		// a new game process: the guide arrow's pause count, the window to reopen and the notice bar's queue (left by an
-		// earlier test) start empty
+		// a new game process: the guide arrow's pause count, the window to reopen, the notice bar's queue (left by an
+		// earlier test) start empty, and no city drag
 		typeof(GuideArrow).GetField("m_iPause", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
 		MasterWnd.lastWindow = null;
+		ScenceMoveScript.m_bDrag = false;
 		((System.Collections.IList)typeof(NoticeShow).GetField("mQueue", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
 		Engine.DataPath = Path.Combine(Path.GetTempPath(), "castle-test-" + Guid.NewGuid().ToString("N"));
 	}

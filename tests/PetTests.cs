@@ -36,7 +36,7 @@ public class PetTests : GameTest
 	}
 
 	[Fact]
-	public void FeedWashTrainSpeedFightAndReleaseAreAnsweredByTheServer()
+	public void FeedWashTrainSpeedFightRestAndReleaseAreAnsweredByTheServer()
 	{
 		OpenCave();
 		Pets();
@@ -56,6 +56,8 @@ public class PetTests : GameTest
 		Assert.Equal(40, TownMain.GetMasterInfo().iDiamond);
 		Click("PetCavePanel/btnFight");
 		Assert.True(RunUntil(() => PetMain.GetFightPet() == PetMain.petData[1]), Pets());
+		Click("PetCavePanel/btnFight");
+		Assert.True(RunUntil(() => PetMain.GetFightPet() == null), Pets());
 		Click("PetCavePanel/btnRelease");
 		Click("MessageBox/btnOK");
 		Assert.True(RunUntil(() => !PetMain.petData.ContainsKey(1)), Pets());

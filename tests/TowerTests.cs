@@ -152,6 +152,7 @@ public class TowerTests : GameTest
 		Assert.Contains("出战：领主(1800) \n", Text(SPOT));
 		Click("ResourceSpotPopup/btnHarvest");
 		Assert.True(Toasted("获得 食物x1200"));
+		Assert.True(RunUntil(() => MainUI.Singleton.m_lbFood.text == "1700"));
 		Assert.Contains("产出中：食物x0/18000", Text(SPOT));
 		// the gate shows that a spot of the lord's clan is idle
 		Assert.Equal("bt_kongxian", WaitFor("PanelUI Building/105Chuansongmen/Head/BuildingHeadState/m_spIcon").GetComponent<UISprite>().spriteName);

@@ -56,11 +56,12 @@ public class TownTests : GameTest
 		Assert.Equal("it_3001", icon(106));
 		Click(BAG + "Tabs/ckAll");
 
-		// sorting asks the server, which answers with the packed bag
+		// sorting asks the server, which answers with the whole bag packed
 		Click(BAG + "btnSort");
 		Assert.True(RunUntil(() => icon(102) == "it_2001"));
 		Assert.Equal("it_3001", icon(103));
-		Assert.Null(icon(104));
+		Assert.Equal("it_7101", icon(104));
+		Assert.Equal("tz_01", icon(106));
 
 		// an item's tip
 		cell(101).SendMessage("OnClick");

@@ -278,12 +278,12 @@ public class UICamera : MonoBehaviour
 	/// <summary>The scene's UI camera (this component beside a Camera) is the one that takes the touches.</summary>
 	void Awake() { currentCamera = GetComponent<Camera>(); }
 
-	/// <summary>A touch pressed on FROM, dragged and released on TO, as NGUI sends it: OnPress(true) and OnDrag to FROM;
-	/// on release TO is the last hit, gets OnDrop(FROM), and FROM gets OnPress(false).</summary>
+	/// <summary>A touch pressed on FROM, dragged and released on TO, as NGUI sends it: OnPress(true) and OnDrag (by the
+	/// distance from FROM to TO) to FROM; on release TO is the last hit, gets OnDrop(FROM), and FROM gets OnPress(false).</summary>
 	public static void Drag(GameObject from, GameObject to)
 	{
 		from.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
-		from.SendMessage("OnDrag", new Vector2(1, 1), SendMessageOptions.DontRequireReceiver);
+		from.SendMessage("OnDrag", (Vector2)(to.transform.position - from.transform.position), SendMessageOptions.DontRequireReceiver);
 		lastHit = new RaycastHit { collider = to.GetComponent<Collider>(), point = to.transform.position };
 		to.SendMessage("OnDrop", from, SendMessageOptions.DontRequireReceiver);
 		from.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);

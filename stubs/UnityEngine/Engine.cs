@@ -382,7 +382,7 @@ namespace UnityEngine
 
 		/// <summary>FIELD=VALUE on the first component of GO that has that field or property. An object's value is its path
 		/// under GO or else under the prefab's root ("." for the root), or the nearest object of that name above GO (an
-		/// instantiated prefab's root is NAME(Clone)).</summary>
+		/// instantiated prefab's root is NAME(Clone)); a Vector3's is X,Y.</summary>
 		static void SetValue(GameObject go, string fv, Transform root)
 		{
 			string name = fv.Substring(0, fv.IndexOf('=')), value = fv.Substring(fv.IndexOf('=') + 1);
@@ -412,6 +412,7 @@ namespace UnityEngine
 					Transform found = value == "." ? root : go.transform.Find(value) ?? root.Find(value) ?? Ancestors(go.transform).FirstOrDefault(a => a.name == value || a.name == value + "(Clone)");
 					v = found == null ? null : t == typeof(GameObject) ? (object)found.gameObject : found.GetComponent(t);
 				}
+				else if (t == typeof(Vector3)) { int[] a = value.Split(',').Select(int.Parse).ToArray(); v = new Vector3(a[0], a[1], 0); }
 				else { v = t.IsEnum ? Enum.Parse(t, value) : System.Convert.ChangeType(value, t, System.Globalization.CultureInfo.InvariantCulture); }
 				if (f != null) { f.SetValue(c, v); } else { p.SetValue(c, v); }
 				return;
