@@ -5,6 +5,8 @@ using UnityEngine;
 /// </summary>
 public class Treasure : MonoBehaviour
 {
+	public const string PATH = "DynamicPrefabs/City/Treasure";
+
 	public int iEventIndex;
 
 	void OnClick()

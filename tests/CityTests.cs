@@ -5,7 +5,8 @@ using UnityEngine;
 using Xunit;
 
 // Jobs of the city area in the town entered against the sample game server (samples/serve/city.json sends the
-// buildings on connect and answers the building and region requests): buildings, their panels, workers, region locks.
+// buildings and one city event of each kind on connect and answers the building, region and event award requests):
+// buildings, their panels, workers, region locks, city events.
 public class CityTests : GameTest
 {
 	const string CITY = "/PanelGame/City/";
@@ -228,5 +229,63 @@ public class CityTests : GameTest
 		Push(CMD_GAME.MAIN_G_ENTER_ENV, CMD_GAME.SUB_G_REGION_INFO, 3);
 		Assert.True(RunUntil(() => GameObject.Find(CITY + "Locks/Lock3") == null));
 		Assert.NotNull(GameObject.Find(CITY + "Locks/Lock4"));
+	}
+
+	static string[] Prompts() { return GameObject.Find("Anchor/PanelUI/PROMPTLIST").GetComponentsInChildren<GuidePrompt>().Select(p => p.lbTip.text).ToArray(); }
+	static Worker EventWorker() { return WorkerMain.m_createdWorker.FirstOrDefault(w => w != null && w.iEventID == 3); }
+
+	[Fact]
+	public void CityEventsFromTheServerShowInTheCityWithTheirPrompts()
+	{
+		GuidePrompt.RemoveAll();
+		EnterCity();
+		// the dwelling's event (1, a fire), the chest, the worker's and the fight's event, each with its prompt
+		Assert.Equal(BuildingMainState.eEvent, Building(15).mainState);
+		Assert.Equal("bt_shijian", HeadIcon("15Minju"));
+		Assert.NotNull(GameObject.Find(CITY + "PanelUI Building/15Minju/Centor/EffectFire"));
+		Assert.Equal(2, WaitFor(CITY + "CityEvent/Treasure").GetComponent<Treasure>().iEventIndex);
+		Assert.NotNull(EventWorker());
+		Assert.Equal(7, BattleEventManager.m_Events[0]);
+		foreach (string caption in new[] { "建筑事件", "宝箱事件", "工人事件", "战斗事件" })
+		{
+			Assert.True(RunUntil(() => Prompts().Contains("[ffdd24]1[-]  [fff2c5]" + caption + "[-]")), "no prompt " + caption);
+		}
+	}
+
+	[Fact]
+	public void ClickingTheEventBuildingOrTheChestClaimsItsAward()
+	{
+		GuidePrompt.RemoveAll();
+		EnterCity();
+		Assert.True(RunUntil(() => Prompts().Length == 6));
+		Click(CITY + "BuildingList/15Minju");
+		CMD_G_AwardEvent apply = Sent<CMD_G_AwardEvent>(CMD_GAME.MAIN_G_EVENT_CITY, CMD_GAME.SUB_G_EVENT);
+		Assert.Equal(((int)ENUM_EventType.EVENT_BUILDING, 1), (apply.et, apply.iIndex));
+		Assert.Equal("金币 +200\n食物 +100\n文明度 +5\n", Text(WND + "EventAwardPanel/lbAward"));
+		Assert.Equal((1200, 600), (Master.iGold, Master.iFood));
+		Assert.Equal(BuildingMainState.eFree, Building(15).mainState);
+		Assert.Null(GameObject.Find(CITY + "PanelUI Building/15Minju/Centor/EffectFire"));
+		Assert.Equal("+200", Text(CITY + "AwardItem/m_lbNum"));
+
+		Click(WND + "EventAwardPanel/btnOK");
+		Click(CITY + "CityEvent/Treasure");
+		Assert.Equal((int)ENUM_EventType.EVENT_TREASURE, Sent<CMD_G_AwardEvent>(CMD_GAME.MAIN_G_EVENT_CITY, CMD_GAME.SUB_G_EVENT).et);
+		Assert.True(RunUntil(() => Master.iGold == 1400));
+		Assert.Null(GameObject.Find(CITY + "CityEvent/Treasure"));
+		Assert.True(RunUntil(() => Prompts().Length == 4));
+		Assert.Equal(2, EventNetMsg.m_EventList.Count);
+	}
+
+	[Fact]
+	public void ATimedOutEventIsRemoved()
+	{
+		EnterCity();
+		Assert.NotNull(EventWorker());
+		Push(CMD_GAME.MAIN_G_EVENT_CITY, CMD_GAME.SUB_G_TIMEOUT_EVENT, new CMD_G_Event { et = (int)ENUM_EventType.EVENT_BUILDING, iIndex = 1, iBID = 15 });
+		Assert.True(RunUntil(() => Building(15).mainState == BuildingMainState.eFree));
+		Assert.Null(GameObject.Find(CITY + "PanelUI Building/15Minju/Head/BuildingHeadState"));
+		Push(CMD_GAME.MAIN_G_EVENT_CITY, CMD_GAME.SUB_G_TIMEOUT_EVENT, new CMD_G_Event { et = (int)ENUM_EventType.EVENT_WORKER, iIndex = 3 });
+		Assert.True(RunUntil(() => EventWorker() == null));
+		Assert.Equal(2, EventNetMsg.m_EventList.Count);
 	}
 }

@@ -182,6 +182,7 @@ public enum CMD_GAME
 	// MAIN_G_EVENT_CITY
 	SUB_G_EVENT										= 901,
 	SUB_G_TIMEOUT_EVENT								= 902,		//玩家超时未操作迷雾事件变更
+	SUB_G_EVENT_AWARD								= 903,		//领取事件奖励的回复
 
 	// MAIN_G_TASK_EVENT_CITY
 	SUB_G_TASK_UPDATE								= 1001,		//更新单个任务进度

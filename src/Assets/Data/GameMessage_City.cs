@@ -89,6 +89,18 @@ public struct CMD_G_AwardEvent
 }
 
 /// <summary>
+/// 城市事件 (推送; 超时时推送 SUB_G_TIMEOUT_EVENT)
+/// </summary>
+[StructLayout(LayoutKind.Sequential, Pack = 4)]
+public struct CMD_G_Event
+{
+	public int								et;							//事件类型(ENUM_EventType)
+	public int								iIndex;						//事件位置
+	public int								iEventID;					//事件ID
+	public int								iBID;						//建筑ID (建筑事件)
+}
+
+/// <summary>
 /// Building Data
 /// </summary>
 [StructLayout(LayoutKind.Sequential, Pack = 4)]

@@ -47,6 +47,7 @@ public class HandleGameNetMessage : MonoBehaviour
 			go.AddComponent<TaskNetMsg>();
 			go.AddComponent<BuildingManager>();
 			BuildingManager.InitAllBuilding();
+			go.AddComponent<EventNetMsg>();
 			go.AddComponent<ClanEventParser>();
 			go.AddComponent<SocialMessage>();
 			go.AddComponent<TeamDuplicateMessage>();

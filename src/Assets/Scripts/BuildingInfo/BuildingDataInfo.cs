@@ -304,6 +304,32 @@ public class BuildingDataInfo
 		SetState(BuildingMainState.eFree);
 	}
 
+	//服务器推送的建筑事件
+	public void SetBuildingEvent(int iID, int iIndex)
+	{
+		iEventID = iID;
+		iEventIndex = iIndex;
+		SetState(BuildingMainState.eEvent);
+	}
+
+	public void SetBuildingEventTimeOut()
+	{
+		iEventID = 0;
+		SetState(BuildingMainState.eEventTimeOut);
+	}
+
+	//领取了事件奖励: 事件结束, 奖励飘起并弹出奖励面板
+	public void SetBuildingEventAward(AwardItemsInfo award)
+	{
+		iEventID = 0;
+		iEventSavedIndex = iEventIndex;
+		awardInfo = new AwardItemsInfo();
+		SetState(BuildingMainState.eEvented);
+		awardInfo = award;
+		if (buildingModel != null)
+			buildingModel.SendMessage("BuildingGetEventAward");
+	}
+
 	public void ClearData()
 	{
 		m_iGrade = 0;

@@ -30,9 +30,9 @@ public class WorkerMain
 	}
 
 	/// <summary>
-	/// 派工人去 target (建筑); target 为空时工人在城里乱跑 (红包活动)
+	/// 派工人去 target (建筑); target 为空时工人在城里乱跑 (红包活动, 工人事件); 返回最后派出的工人
 	/// </summary>
-	public static void StartWork(Component target, int iMaxWorker, int iWorkerCost, E_WorkerMainState eState, E_GoToWorkType eGoType)
+	public static Worker StartWork(Component target, int iMaxWorker, int iWorkerCost, E_WorkerMainState eState, E_GoToWorkType eGoType)
 	{
 		int iCount = Mathf.Abs(iWorkerCost);
 		if (iMaxWorker > 0)
@@ -41,20 +41,22 @@ public class WorkerMain
 		BuildingModel model = target as BuildingModel;
 		GameObject goParent = model != null ? model.transform.parent.gameObject : GameObject.Find(CITY_ROOT);
 		if (goParent == null)
-			return;
+			return null;
 
 		if (CityMap.GetNodeByID(m_iCampMapID) == null)
 			InitCampMapID();
 		if (CityMap.GetNodeByID(m_iCampMapID) == null)
-			return;
+			return null;
 
+		Worker wk = null;
 		for (int i = 0; i < iCount; i++)
 		{
 			GameObject go = AssetBundleLoader.AddChild(Worker.PATH, goParent);
-			Worker wk = go.GetComponent<Worker>();
+			wk = go.GetComponent<Worker>();
 			m_createdWorker.Add(wk);
 			wk.StartWork(m_iCampMapID, model != null ? model.m_iMapID : 0, eState, eGoType);
 		}
+		return wk;
 	}
 
 	//收回建筑的工人 (走回营地)

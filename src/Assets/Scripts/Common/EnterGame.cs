@@ -29,6 +29,8 @@ public class EnterGame : GameMsgHandler
 		PlayerInfo.m_dwGameID = dwUserID;
 		MasterData.InitClientPlayer(dwUserID);
 		bGuideInit = false;		//新进入游戏: 进入城镇后检查引导提示
+		EventNetMsg.m_EventList.Clear();	//城市事件由服务器重发
+		BattleEventManager.m_Events = new int[BattleEventManager.MAX_EVENT];
 
 		HandleGameNetMessage.SendNetData(Converter.Struct2Bytes(PlayerInfo.m_validate), CMD_GAME.MAIN_G_ENTER_ENV, 0);
 	}

@@ -88,7 +88,7 @@ public class TownMain
 	}
 
 	/// <summary>
-	/// 进入城镇(主界面建好后): 城镇音乐,显示排队的提示和弹窗,检查引导提示,城市的昼夜与活动外观
+	/// 进入城镇(主界面建好后): 城镇音乐,显示排队的提示和弹窗,城市事件,检查引导提示,城市的昼夜与活动外观
 	/// </summary>
 	public static void OnEnterTown()
 	{
@@ -102,6 +102,7 @@ public class TownMain
 		if (TaskListPanel.m_hinstance != null)
 			TaskListPanel.m_hinstance.DuplicateTaskLoad();
 		WndBossReward.ReShow();
+		EventNetMsg.ShowCityEvents();
 		EnterGame.EnterGuide();
 		CityDayAndLight.Create();
 		CityActivityFace.SetFace(ActivitiesData.HasActivity());
