@@ -87,6 +87,8 @@ public class DailyTests : AreaTest
 		Assert.Equal("已领取", entries[0].goMark.GetComponentInChildren<UILabel>().text);
 		Assert.False(entries[0].btnSignIn.gameObject.activeSelf);
 		Assert.Equal("1500", GameObject.Find("Anchor/PanelUI/MainUI/m_lbGold").GetComponent<UILabel>().text);
+		// the answer carries the lord's amounts after the reward: his food and rank xp stay
+		Assert.Equal(new[] { 500, 30 }, new[] { TownMain.GetMasterInfo().iFood, TownMain.GetMasterInfo().iRankXp });
 	}
 
 	[Fact]
