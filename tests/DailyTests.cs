@@ -160,20 +160,14 @@ public class DailyTests : AreaTest
 	public void StoryDialogsPlayWhenTheirConditionsAreMet()
 	{
 		EnterTown();
-		// the victory story of dungeon 1-1 wants task 1001 in progress
-		GuideStory.FinishBattle(0, 0, (int)BattleState.eVictory);
-		GuideDialog dlg = Window<GuideDialog>("GuideDialog");
-		Assert.Equal("老管家", dlg.lbName.text);
-		Assert.Equal("大人凯旋归来，任务就要完成了！", dlg.lbContent.text);
-		dlg.SendMessage("OnClick");
-		Assert.True(RunUntil(() => dlg == null));
+		// dungeon 1-1's battle stories play in the dungeon's fight (DungeonTests); 1-2 has none
 		GuideStory.FinishBattle(0, 1, (int)BattleState.eVictory);
 		Assert.False(RunUntil(() => GameObject.Find(W + "GuideDialog") != null, 10));
 
 		// task 1003, given for task 1002's reward, starts with a story that ends pointing at the new task
 		Click("Anchor/PanelUI/MainUI/goTask/LEFT/TASKS/m_grid/01002");
 		Click(W + "TaskPanel/btnReward");
-		dlg = Window<GuideDialog>("GuideDialog");
+		GuideDialog dlg = Window<GuideDialog>("GuideDialog");
 		Assert.Equal("恭喜领主大人完成了任务！", dlg.lbContent.text);
 		dlg.SendMessage("OnClick");
 		Assert.Equal("领主", dlg.lbName.text);

@@ -80,6 +80,8 @@ public class DungeonTests : GameTest
 		Assert.Equal("0/3", Label("WndEnemyInfo/labelStar"));
 		Assert.Null(GameObject.Find("WndEnemyInfo/btRaid"));
 		Assert.Equal(new[] { "14002" }, GameObject.Find("dropList").GetComponentsInChildren<DropSlot>().Select(s => s.name));
+		// a slot drags the list it is in
+		Assert.Same(GameObject.Find("dropList").GetComponent<UIDraggablePanel>(), GameObject.Find("dropList/14002").GetComponent<UIDragPanelContents>().draggablePanel);
 
 		Click("changeDifficulty/Normal");
 		Engine.Step();
@@ -120,18 +122,25 @@ public class DungeonTests : GameTest
 	public void CheckpointFightPlaysTheBattleThenReturnsToTheScenario()
 	{
 		OpenDungeon();
-		Click("EnemyMap/1");
 		Click("WndEnemyInfo/btFight");
+		// the story of checkpoint 1-1 plays before its battle (story/Chapter-1.bytes)
+		Assert.Equal("敌人就在前面，准备战斗！", Label("GuideDialog/lbContent"));
+		Assert.Equal("Town", Application.loadedLevelName);
+		Click("GuideDialog");
 		Assert.True(RunUntil(() => Object.FindObjectOfType<LoadingBattle>() != null));
 		Assert.True(RunUntil(() => Application.loadedLevelName == "Battle"));
 		// the loading animation goes once the units are in
 		Assert.True(RunUntil(() => Object.FindObjectOfType<LoadingBattle>() == null));
 		CMD_G_RequestReward request = Sent(CMD_GAME.SUB_G_ENTER_SCENE).Single().As<CMD_G_RequestReward>();
-		Assert.Equal((10001u, 0, 1, 0), (request.dwUserID, request.iWorldID, request.iSceneID, request.iDifficulty));
+		Assert.Equal((10001u, 0, 0, 1), (request.dwUserID, request.iWorldID, request.iSceneID, request.iDifficulty));
 
 		Assert.Equal("森林狼", Label("Unit6/m_LB"));
 		Assert.True(RunUntil(() => GameObject.Find("BattleResult/Result") != null, 600));
 		Assert.Equal("战斗胜利", Label("BattleResult/Result"));
+		// and its victory story, which points at task 1001 (in progress)
+		Assert.Equal("大人凯旋归来，任务就要完成了！", Label("GuideDialog/lbContent"));
+		Click("GuideDialog");
+		Assert.NotNull(WaitFor("TaskPanel"));
 		// the lord's skill was cast with the energy gained; the enemies died, the lord lost 120 of 1000
 		Assert.NotNull(GameObject.Find("m_goSkillSet/SkillIconFx"));
 		Assert.Null(GameObject.Find("Unit6/HpBar"));
@@ -143,9 +152,12 @@ public class DungeonTests : GameTest
 		Assert.True(RunUntil(() => GameObject.Find("BattleResult") == null));
 		Click("BtBackToTown");
 		Assert.Equal("战斗胜利", Label("BattleResult/Result"));
+		Assert.Null(GameObject.Find("GuideDialog"));
 
+		// the map comes back over the battle scene (its exit loads the town), the lord out of the battle
 		Click("BtBackToDuplicate");
 		Assert.True(RunUntil(() => GameObject.Find("PanelScenario/reward/labelStar") != null && Label("PanelScenario/reward/labelStar") == "5/12"));
+		Assert.True(RunUntil(() => MasterData.Status == MasterData.MasterStatus.STAT_TOWN));
 	}
 
 	[Fact]

@@ -191,6 +191,8 @@ public class TeamTests : GameTest
 		// the battle and its reward come in their own messages: wait for both
 		Assert.True(RunUntil(() => Application.loadedLevelName == "Battle" && BattleMultiplayer.m_TeamReward != null));
 		Assert.Equal(1, TownMain.GetMasterInfo().iTeamDuplicateFightingTimes);	// a won battle
+		// its result shows the reward
+		Assert.Equal("经验+50 金币+200 [00FF00]火焰宝石[-]x1", WaitFor("BattleResult/Reward").GetComponent<UILabel>().text);
 		Click("BattleResult/BtBackToDuplicate");
 		// back in the town, the room opens again
 		Assert.True(RunUntil(() => MasterWnd.GetInstance<WndTeamRoom>() != null));

@@ -75,7 +75,7 @@ public struct CMD_G_MonsterInfo
 }
 
 /// <summary>
-/// 一次扫荡的奖励
+/// 一次扫荡 (或组队副本战斗) 的奖励
 /// </summary>
 [StructLayout(LayoutKind.Sequential, Pack = 4)]
 public struct CMD_G_RaidsReward

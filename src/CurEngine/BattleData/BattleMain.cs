@@ -244,8 +244,15 @@ public class BattleMain : MonoBehaviour
 				Transform result = go.transform.FindChild("Result");
 				if (result != null)
 					result.GetComponent<UILabel>().text = ResultText();
+				//组队副本的奖励
+				if (BattleMultiplayer.m_TeamReward != null)
+					go.transform.FindChild("Reward").GetComponent<UILabel>().text = DuplicateMessage.RewardText(Converter.Bytes2Struct<CMD_G_RaidsReward>(BattleMultiplayer.m_TeamReward));
 			});
 		}
+		//关卡战斗 (不是重放) 结束的剧情
+		if (m_BattleType == BattleType.Duplicate && !BtBackToTown.m_bReplay)
+			GuideStory.FinishBattle(WndEnemyInfo.mFight.iWorldID, WndEnemyInfo.mFight.iSceneID,
+				(int)(m_iFinalWinner == WINNER_LEFT ? BattleState.eVictory : m_iFinalWinner == WINNER_RIGHT ? BattleState.eFailed : BattleState.eTerm));
 	}
 
 	static string ResultText()

@@ -55,7 +55,8 @@ public class DuplicateMessage : GameMsgHandler
 				BattleMultiplayer.SetDuplicatePVE(nm);
 				break;
 			case CMD_GAME.SUB_G_FIGHTING_REWARD:
-				LoadBattle();
+				//关卡的战斗开始剧情, 没有就直接载入战斗
+				GuideStory.StartBattle(WndEnemyInfo.mFight.iWorldID, WndEnemyInfo.mFight.iSceneID);
 				break;
 			case CMD_GAME.SUB_G_SCENE_ERROR:
 			case CMD_GAME.SUB_G_FIGHTING_ERROR:
@@ -81,6 +82,15 @@ public class DuplicateMessage : GameMsgHandler
 				raid.RaidStop();
 		}
 		MasterWnd.UpdateDisplay<WndTrusteeship>();
+	}
+
+	//一次战斗的奖励 (扫荡, 组队副本): 经验, 金币, 掉落
+	public static string RewardText(CMD_G_RaidsReward reward)
+	{
+		string text = "经验+" + reward.iExp + " 金币+" + reward.iGold;
+		if (reward.iItemID > 0)
+			text += " " + Item.ColorName(reward.iItemID) + "x" + reward.iItemNum;
+		return text;
 	}
 
 	//播放进入战斗的过场并加载战斗场景

@@ -65,10 +65,7 @@ public class WndTrusteeship : MasterWnd
 		string text = Raid.mState != TrusteeshipState.STOP ? string.Empty : Raid.mRaidsRewardMap.Count < Raid.mTotalNum ? "扫荡已中止\n" : "扫荡完成\n";
 		foreach (KeyValuePair<int, CMD_G_RaidsReward> item in Raid.mRaidsRewardMap)
 		{
-			text += "第" + (item.Key + 1) + "次：经验+" + item.Value.iExp + " 金币+" + item.Value.iGold;
-			if (item.Value.iItemID > 0)
-				text += " " + Item.ColorName(item.Value.iItemID) + "x" + item.Value.iItemNum;
-			text += "\n";
+			text += "第" + (item.Key + 1) + "次：" + DuplicateMessage.RewardText(item.Value) + "\n";
 		}
 		labelReward.text = text;
 	}

@@ -49,11 +49,11 @@ public class EnterGame : GameMsgHandler
 	}
 
 	/// <summary>
-	/// 回到城镇后检查一次各种引导提示
+	/// 回到城镇后检查一次各种引导提示 (战斗后副本地图先回到战斗场景: 等载入城镇)
 	/// </summary>
 	public static void EnterGuide()
 	{
-		if (bGuideInit)
+		if (bGuideInit || Loading.NextLevelName != "Town")
 		{
 			return;
 		}

@@ -15,6 +15,8 @@ public class WndEnemyInfo : MonoBehaviour
 	public DropList dropList;
 
 	private static WndEnemyInfo mInstance = null;
+	//进入的关卡 (战斗前后的剧情用)
+	public static CMD_G_RequestReward mFight;
 
 	G_FightingScene scene
 	{
@@ -95,6 +97,7 @@ public class WndEnemyInfo : MonoBehaviour
 		request.iWorldID = DuplicateWorldMap.entryWorldSceneID;
 		request.iSceneID = DuplicateScenario.sceneSelectID;
 		request.iDifficulty = DuplicateScenario.iDifficultyCur;
+		mFight = request;
 		byte[] data = Converter.Struct2Bytes<CMD_G_RequestReward>(request);
 		HandleGameNetMessage.SendNetData(data, CMD_GAME.MAIN_G_DUPLICATE_EVENT, CMD_GAME.SUB_G_ENTER_SCENE);
 	}
