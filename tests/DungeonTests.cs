@@ -158,6 +158,9 @@ public class DungeonTests : GameTest
 		Click("BtBackToDuplicate");
 		Assert.True(RunUntil(() => GameObject.Find("PanelScenario/reward/labelStar") != null && Label("PanelScenario/reward/labelStar") == "5/12"));
 		Assert.True(RunUntil(() => MasterData.Status == MasterData.MasterStatus.STAT_TOWN));
+		// its exit loads the town, where the guide prompts show again
+		Click("PanelScenario/buttonExit");
+		Assert.True(RunUntil(() => GameObject.Find("PROMPTLIST") != null && GameObject.Find("PROMPTLIST").GetComponentInChildren<GuidePrompt>() != null));
 	}
 
 	[Fact]

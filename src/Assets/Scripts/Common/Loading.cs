@@ -10,6 +10,7 @@ public class Loading : MonoBehaviour
 	public static void LoadLevel(string strLevelName)
 	{
 		NextLevelName = strLevelName;
+		GuidePrompt.RemoveAll();		//引导提示随城镇场景销毁, 回城后重新检查
 		Application.LoadLevel("Loading");
 	}
 
