@@ -140,10 +140,26 @@ public class EquipTests : AreaTest
 		Assert.Equal(1, VIPData.GetGrade());
 	}
 
+	static string[] Goods(ShopWnd wnd)
+	{
+		return wnd.GetComponentsInChildren<Item>().Select(i => i.Data.iID + "x" + i.Data.iCount).ToArray();
+	}
+
 	[Fact]
-	public void MarketListsFillTheMarketDataAndFailuresShowTheirMessage()
+	public void ShopWindowsShowTheMarketListsAndFailuresShowTheirMessage()
 	{
 		EnterTown();
+		// the shop button opens the shop; its tab the mall, less what the lord bought (6501)
+		Click("Anchor/PanelUI/MainUI/Button - Shop");
+		Click(W + "WndShop/ShopFrame/Button1");
+		MasterMall mall = Window<MasterMall>("WndMall");
+		Assert.True(RunUntil(() => Goods(mall).Length == 2));
+		Assert.Equal(new[] { "6501x0", "6101x1" }, Goods(mall));
+		Click(W + "WndMall/ShopFrame/Button0");
+		MasterShop shop = Window<MasterShop>("WndShop");
+		Assert.True(RunUntil(() => Goods(shop).Length == 2));
+		Assert.Equal(new[] { "6201x8", "6202x10" }, Goods(shop));
+
 		Push(CMD_GAME.MAIN_G_MARKET_EVENT_CITY, CMD_GAME.SUB_G_SHOPPING_INFO, new CMD_G_MarketGoodsInfo { iGoodsID = 6202, iMarketType = 1, iNum = 6 });
 		Push(CMD_GAME.MAIN_G_MARKET_EVENT_CITY, CMD_GAME.SUB_G_SHOPPING_BLACKMARKET_INFO,
 			new CMD_G_MarketGoodsInfo { iGoodsID = 6301, iMarketType = 4, iNum = 5 }, new CMD_G_MarketGoodsInfo { iGoodsID = 6403, iMarketType = 5, iNum = 1 });
@@ -152,8 +168,8 @@ public class EquipTests : AreaTest
 		Push(CMD_GAME.MAIN_G_MARKET_EVENT_CITY, CMD_GAME.SUB_G_MARKET_RESERVE_UPDATE, new CMD_G_MarketGoodsInfo { iGoodsID = 6501, iMarketType = 2, iNum = 0 });
 		Push(CMD_GAME.MAIN_G_MARKET_EVENT_CITY, CMD_GAME.SUB_G_MARKET_UPDATE_MASTER, new CMD_G_MarketMaster { iGold = 900, iDiamond = 20 });
 		Assert.True(RunUntil(() => TownMain.GetMasterInfo().iDiamond == 20));
-		Assert.Equal(6, PlayerData.GlobalData.GetData<CMD_G_ItemData>(PlayerData.G_SHOP, 6202).iCount);
-		Assert.Equal(10, PlayerData.GlobalData.GetData<CMD_G_ItemData>(PlayerData.G_SHOP, 6201).iCount);	// not sold today: the day's stock
+		// a goods' change shows in the open shop: the pushed list, and 6201 (not sold today) at the day's stock
+		Assert.True(RunUntil(() => Goods(shop).SequenceEqual(new[] { "6202x6", "6201x10" })));
 		Assert.Equal(0, PlayerData.GlobalData.GetData<CMD_G_ItemData>(PlayerData.G_MALL, 6501).iCount);
 		Assert.Equal(new[] { 6301, 6403 }, PlayerData.MyData.GetDict(PlayerData.BlackShop).Values.Cast<CMD_G_ItemData>().Select(i => i.iID));
 		Assert.Equal(1, PlayerData.MyData.GetData<CMD_G_MarketPersonalInfo>(PlayerData.PersonalShop, 6501).iGoodsCount);

@@ -227,8 +227,17 @@ public class LoginTests : GameTest
 		Click("WndSetting/cbSfx");
 		Assert.Equal(1f, AudioMain.SoundVolume);
 
+		// the town runs to the frame's end without the player's data (nothing of it may throw); the loading scene's tip
+		// fits its help line
+		List<string> log = new List<string>();
+		Debug.s_onLog = log.Add;
 		Click("WndSetting/m_btSwitchAccount");
+		Assert.True(RunUntil(() => Application.loadedLevelName == "Loading"));
+		LoadingScene loading = UnityEngine.Object.FindObjectOfType<LoadingScene>();
 		WaitFor("AccountLoginPanel/m_btLogin");
+		Debug.s_onLog = null;
+		Assert.DoesNotContain(log, l => l.StartsWith("[exception]"));
+		Assert.Equal(25 + 160, loading.spTip.cachedTransform.localScale.x);	// the help line's 25 characters and the margin
 		Assert.Equal(GameLauncher.LOGIN_SCENE, Application.loadedLevelName);
 		Assert.Equal("tester01", GameObject.Find("AccountLoginPanel/m_inputAccount").GetComponent<UIInput>().text);
 		Assert.Null(HandleGameNetMessage.HInstance);

@@ -35,6 +35,9 @@ public class TownTests : GameTest
 		Assert.True(MainUI.Singleton.btnSkill.gameObject.activeSelf);
 		Assert.True(MainUI.Singleton.btnClan.gameObject.activeSelf);
 		Assert.False(MainUI.Singleton.btnArray.gameObject.activeSelf);
+		// the UI root's AutoScale fits the root's height to the 960x640 screen at the design width 800
+		Assert.Equal(533, GameObject.Find("/UI Root (2D)").GetComponent<UIRoot>().manualHeight);
+		Assert.Equal(-266, AutoScale.iBottom);
 	}
 
 	[Fact]
@@ -96,8 +99,12 @@ public class TownTests : GameTest
 		Assert.True(RunUntil(() => Text(UI + "m_numGrade") == "6"));
 		Engine.Step();
 		Assert.Equal("6", Text("/WndMasterUpgrade/numGrade"));
-		// grade 6 opens the battle array
-		Assert.True(MainUI.GetFunc(MainUI.FUNC.Array));
+		// grade 6 opens the battle array (its button shows at once) and the black market: its dealer comes to the city
+		Assert.True(MainUI.Singleton.btnArray.gameObject.activeSelf);
+		Click("/PanelGame/City/ProfiteerModel");
+		BlackShop black = WaitFor("/Anchor/PanelUI 1 Window/WndBlack").GetComponent<BlackShop>();
+		Assert.True(RunUntil(() => black.goGoods.transform.childCount == 2));
+		Assert.Equal(new[] { "6301x5", "6403x1" }, black.GetComponentsInChildren<Item>().Select(i => i.Data.iID + "x" + i.Data.iCount));
 	}
 
 	[Fact]

@@ -5,10 +5,10 @@ using UnityEngine;
 /// </summary>
 public class CityMain
 {
-	/// 主城场景已加载, 主界面已建立
+	/// 已进入游戏, 主城场景已加载, 主界面已建立 (登出后到场景切换前不算)
 	public static bool IsCityInit()
 	{
-		return Application.loadedLevelName == "Town" && MainUI.Singleton != null;
+		return EnterGame.LoginSuc && Application.loadedLevelName == "Town" && MainUI.Singleton != null;
 	}
 
 	/// 已进入游戏并在主城中

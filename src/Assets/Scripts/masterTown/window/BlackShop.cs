@@ -6,10 +6,8 @@ using System.Collections.Generic;
 /// <summary>
 /// 黑市: 刷新出的商品
 /// </summary>
-public class BlackShop : MasterWnd
+public class BlackShop : ShopWnd
 {
-	public GameObject goGoods;
-
 	protected override IEnumerator InitDisplay()
 	{
 		yield return 1;
@@ -21,5 +19,7 @@ public class BlackShop : MasterWnd
 		Dictionary<long, ValueType> dict = obj as Dictionary<long, ValueType>;
 		if (dict != null)
 			MasterShop.ShowGoods(goGoods, dict, null);
+		else
+			base.UpdateDisplay(obj);
 	}
 }

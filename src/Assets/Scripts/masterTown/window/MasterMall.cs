@@ -6,10 +6,8 @@ using System.Collections.Generic;
 /// <summary>
 /// 商城: 商品与个人还可购买的数量
 /// </summary>
-public class MasterMall : MasterWnd
+public class MasterMall : ShopWnd
 {
-	public GameObject goGoods;
-
 	Dictionary<long, ValueType> m_dictGoods;
 	Dictionary<long, ValueType> m_dictBought;
 
@@ -25,7 +23,10 @@ public class MasterMall : MasterWnd
 	{
 		Dictionary<long, ValueType> dict = obj as Dictionary<long, ValueType>;
 		if (dict == null)
+		{
+			base.UpdateDisplay(obj);
 			return;
+		}
 
 		foreach (ValueType value in dict.Values)
 		{

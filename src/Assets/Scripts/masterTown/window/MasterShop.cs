@@ -6,13 +6,11 @@ using System.Collections.Generic;
 /// <summary>
 /// 商店: 今日的商品与剩余数量
 /// </summary>
-public class MasterShop : MasterWnd
+public class MasterShop : ShopWnd
 {
 	const int COLS = 4;
 	const float SLOT_WIDTH = 90f;
 	const float SLOT_HEIGHT = 90f;
-
-	public GameObject goGoods;
 
 	protected override IEnumerator InitDisplay()
 	{
@@ -25,6 +23,8 @@ public class MasterShop : MasterWnd
 		Dictionary<long, ValueType> dict = obj as Dictionary<long, ValueType>;
 		if (dict != null)
 			ShowGoods(goGoods, dict, null);
+		else
+			base.UpdateDisplay(obj);
 	}
 
 	/// <summary>

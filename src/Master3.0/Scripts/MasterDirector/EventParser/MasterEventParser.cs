@@ -332,6 +332,7 @@ public class MasterEventParser : EventParser
 		TownMain.SetMasterInfo(master);
 		Toast.MasterUpgrade(cg.iLevel);
         MainUI.SyncFunc(0);
+        MainUI.UpdateLayout();
 
         // 升级宝箱解锁
         GuidePrompt.PromptChestGifts();

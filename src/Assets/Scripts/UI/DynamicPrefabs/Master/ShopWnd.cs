@@ -1,28 +1,15 @@
 using UnityEngine;
-using System.Collections;
-using System.Collections.Generic;
-using System.Text;
 
 /// <summary>
-/// 商店窗口: 普通商店的货物与剩余数量
+/// 商店窗口 (商店 MasterShop, 商城 MasterMall, 黑市 BlackShop) 的基类: 货物格子放在 goGoods 下, 一件货物的数量变了就重新显示
 /// </summary>
 public class ShopWnd : MasterWnd
 {
-	public UILabel lbGoods;
-
-	protected override IEnumerator InitDisplay()
-	{
-		yield return null;
-		UpdateDisplay(null);
-	}
+	public GameObject goGoods;
 
 	public override void UpdateDisplay(object obj)
 	{
-		StringBuilder sb = new StringBuilder();
-		foreach (CMD_G_ItemData goods in PlayerData.GlobalData.GetDict(GLOBAL_DATA.NORMALMARKET).Values)
-		{
-			sb.AppendLine(Item.ColorName(goods.iID) + " x" + goods.iCount);
-		}
-		lbGoods.text = sb.ToString();
+		if (obj is CMD_G_ItemData)
+			StartCoroutine(InitDisplay());
 	}
 }
