@@ -192,6 +192,7 @@ public class ClanTests : GameTest
 		Click("WndClanScience/pnSci/1");
 		Click("ClanDlgBless/btnUpgrade");
 		Assert.True(RunUntil(() => Text("WndClanScience/pnSci/1/lbLevel") == "Lv.1"));
+		Assert.True(Toasted("恭喜你！科技升级成功"));
 		Assert.Contains("10", Text("WndClanScience/lbDonate"));		// the contribution it cost
 	}
 
@@ -210,6 +211,9 @@ public class ClanTests : GameTest
 		Click("WndClanCrusade/btnReset");
 		Assert.Equal("", Text("WndClanCrusade/slotCrusade/1/lbName"));
 		Assert.Equal("领主", Text("WndClanCrusade/slotCrusade/0/lbName"));
+		Assert.Equal("[692A00]出阵战斗力: [-][0E7300]1200[-]", Text("WndClanCrusade/lbPower"));
+		Click("WndClanCrusade/pnClip/20003");
+		Assert.Equal("月影", Text("WndClanCrusade/slotCrusade/1/lbName"));
 	}
 
 	[Fact]

@@ -56,6 +56,9 @@ public class ElementsTests : GameTest
 		Assert.Equal("3", GameObject.Find(WND + "pnElms/ElmSlot1003").GetComponentInChildren<Item>().lbCnt.text);
 		// 8 open slots, then 4 to open
 		Assert.Equal(4, GameObject.Find(WND + "pnElms").GetComponentsInChildren<ElmSlot>().Count(s => s.elmIndex == 0));
+		// out of eat mode a click shows the element's tip, no eating message (confirm and cancel show in eat mode only)
+		Click(WND + "pnElms/ElmSlot1002");
+		Assert.Empty(Object.FindObjectsOfType(typeof(Toast)));
 
 		// the swordsman's flag carries a fire element (attack 15 at level 2: +10% a level, +10% of the flag)
 		Click(WND + "pnAvatar/101");
@@ -126,6 +129,16 @@ public class ElementsTests : GameTest
 	public void EatingAllLetsTheBestEatTheRestAndShowsFailures()
 	{
 		OpenWindow();
+		// an element dropped on a lock slot shows there and is left out; dragged off, it is eaten again
+		UICamera.Drag(GameObject.Find(WND + "pnElms/ElmSlot1001"), GameObject.Find(WND + "goLock/ItemSlot1"));
+		Assert.True(Icon("goLock/ItemSlot1") == "it_9001" && Slot("pnElms/ElmSlot1001").isLock);
+		Click(WND + "goLock/ItemSlot1");
+		Assert.Null(GameObject.Find("MessageBox"));
+		Click(WND + "btnEatAll");
+		Assert.Equal("吞噬者：[0090FF]大地纹章[-] Lv1\n吞噬1个纹章或微粒\n获得经验：[00FF00]15[-]", Text("DlgElmEatPreview/lbInfo"));
+		Click("DlgElmEatPreview/btnCancel");
+		UICamera.Drag(GameObject.Find(WND + "goLock/ItemSlot1"), GameObject.Find(WND + "pnElms/ElmSlot1001"));
+		Assert.True(Icon("goLock/ItemSlot1") == null && !Slot("pnElms/ElmSlot1001").isLock);
 		Click(WND + "btnEatAll");
 		Assert.Equal("吞噬者：[0090FF]大地纹章[-] Lv1\n吞噬2个纹章或微粒\n获得经验：[00FF00]25[-]", Text("DlgElmEatPreview/lbInfo"));
 		Click("DlgElmEatPreview/btnOK");

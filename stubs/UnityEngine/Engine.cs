@@ -386,6 +386,7 @@ namespace UnityEngine
 		static void SetValue(GameObject go, string fv, Transform root)
 		{
 			string name = fv.Substring(0, fv.IndexOf('=')), value = fv.Substring(fv.IndexOf('=') + 1);
+			if (name == "active") { go.m_bActive = bool.Parse(value); return; }	// the object's own state: active=false starts it hidden
 			foreach (Component c in go.m_components)
 			{
 				FieldInfo f = c.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);

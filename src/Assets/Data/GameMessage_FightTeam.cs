@@ -541,7 +541,7 @@ public enum ENUM_FightTeamFail
 	FT_NO_PASS_BOSS							= 41,		//没有通过BOSS！
 	FT_SCIENCE_MAX							= 42,		//科技已经达到等级上限
 	FT_PREV_NOT_OPEN						= 43,
-	FT_SCIENCE_SUC							= 44,
+	FT_SCIENCE_SUC							= FT_SCIENCE_UP_GRADE_SUC,	//科技升级成功 (同一值)
 	FT_SCIENCE_LEVEL						= 45,
 	FT_SUMMON_LEAVE_SUC						= 46,
 	FT_SUMMON_BOSS_DEAD						= 47,

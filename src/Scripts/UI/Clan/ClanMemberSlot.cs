@@ -15,7 +15,31 @@ public class ClanMemberSlot : Slot<ClanMember, CLI_ClanMember>
 		{
 			mInArray = value;
 			goInArray.SetActive(value);
+			ShowPower();
 		}
+	}
+
+	// 出阵战斗力: 标记出阵的成员之和
+	static void ShowPower()
+	{
+		ClanViewCrusade wnd = MasterWnd.GetInstance<ClanViewCrusade>();
+		if (wnd == null)
+			return;
+
+		int power = 0;
+		foreach (ClanMemberSlot slot in wnd.pnClip.GetComponentsInChildren<ClanMemberSlot>())
+		{
+			if (slot.InArray && slot.Obj)
+				power += ClanData.GetInstance(slot.Obj.Data.ClanID).GetData<CMD_G_FightTeamMember>(ClanData.Key.MEMBER, slot.Obj.Data.UserID).iFightingPower;
+		}
+		wnd.lbPower.text = "[692A00]出阵战斗力: [-][0E7300]" + power + "[-]";
+	}
+
+	// 重置时出阵位的成员放回这里: 不再出阵
+	public override BaseObj PutObj(BaseObj ico, GameObject parent = null, UITweener.OnFinished onTweenEnd = null)
+	{
+		InArray = false;
+		return base.PutObj(ico, parent, onTweenEnd);
 	}
 
 	public override string strObj

@@ -23,6 +23,16 @@ public class ElmSlot : ItemSlot
 		get { return ms_focus; }
 	}
 
+	/// <summary>窗口 goLock 下的四格锁定槽之一</summary>
+	bool isLockSlot
+	{
+		get
+		{
+			ElmWndPower wnd = MasterWnd.GetInstance<ElmWndPower>();
+			return wnd != null && wnd.goLock.transform == cachedTransform.parent;
+		}
+	}
+
 	public bool IsEmpty
 	{
 		get { return Obj == null; }
@@ -121,7 +131,7 @@ public class ElmSlot : ItemSlot
 
 	protected override void OnClick()
 	{
-		if (elmIndex == 0)
+		if (elmIndex == 0 && !isLockSlot)
 		{
 			// 未开启的纹章槽: 询问是否开启
 			MessageBox.Show(MessageBox.MB.CONFIRM, "开启纹章槽\0是否花费钻石开启4个纹章槽？", gameObject, "OnOpenSlots");
@@ -166,6 +176,23 @@ public class ElmSlot : ItemSlot
 	{
 		ElmSlot other = col == null ? null : col.GetComponent<ElmSlot>();
 		ElmWndPower wnd = MasterWnd.GetInstance<ElmWndPower>();
+		if (isLockSlot && other != this)
+		{
+			// 从锁定槽拿下: 解锁
+			wnd.GetSlotByIndex(obj.Data.iIndex).isLock = false;
+			obj.DestroyPooled();
+			return;
+		}
+
+		if (other != null && other.isLockSlot && other.IsEmpty && elmIndex > 1000 && !isLock && ms_focus == null)
+		{
+			// 拖到空的锁定槽: 纹章也显示在那里, 放回后锁定
+			other.AddObj(obj.Data);
+			base.ReleaseItem(obj, col);
+			isLock = true;
+			return;
+		}
+
 		if (wnd == null || other == null || other == this || !other.bActivate || other.elmIndex == 0 || ms_focus != null)
 		{
 			base.ReleaseItem(obj, col);
