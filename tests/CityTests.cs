@@ -145,6 +145,12 @@ public class CityTests : GameTest
 		Click(WND + "BuildingFunctionPanel/m_btList/19");
 		Assert.Equal("蛮荒LV 0", Text(WND + "CiviliPanel/m_lbNameGrade"));
 		Assert.Equal("0/100", Text(WND + "CiviliPanel/m_lbCiviliProgress"));
+		// the base's sacrifice shows the worship state of the enter data and follows the server's count
+		Click(CITY + "BuildingList/1Zhucheng");
+		Click(WND + "BuildingFunctionPanel/m_btList/10");
+		Assert.Equal("神像祭祀  剩余免费次数：3\n", Text(WND + "WndSacrificeMain/WndSacrificeSub/lbInfo"));
+		Push(CMD_GAME.MAIN_G_WORSHIP_EVENT_CITY, CMD_GAME.SUB_G_WORSHIP_COUNT_UPDATE, new CMD_G_WorshipCountUpdate { iType = 1, iCount = 2 });
+		Assert.True(RunUntil(() => Text(WND + "WndSacrificeMain/WndSacrificeSub/lbInfo") == "神像祭祀  剩余免费次数：2\n"));
 
 		Click(CITY + "BuildingList/104Ziyuanchang");
 		Assert.Equal("[FFFFFF]木材[-]", Text(WND + "ResourceFieldPanel/m_productItem/Item1/m_lbName"));
@@ -158,6 +164,15 @@ public class CityTests : GameTest
 		Click(WND + "CreateBuildingPanel/m_btBuild");
 		Assert.Equal("需要领主等级[ff0000]10[-]级", Text(WND + "BuildingOpenCheckPanel/m_lbTip"));
 		Assert.Equal(iSent, StandInServers.Game.Received.Count);
+
+		// at grade 10 the built barracks offer the soldier advance: a blank window (no script or data for it)
+		Push(CMD_GAME.MAIN_G_MASTER_EVENT_CITY, CMD_GAME.SUB_G_MASTER_UPGRADE_SUC, new CMD_G_LevelUpgradeSuc { iLevel = 10 });
+		Push(CMD_GAME.MAIN_G_ENTER_ENV, CMD_GAME.SUB_G_BUILDING_INFO, new CMD_G_BuildingData { iID = 8, iGrade = 1 });
+		Assert.True(RunUntil(() => Building(8).iBuildingGrade == 1));
+		Click(CITY + "BuildingList/8Bingying");
+		Click(WND + "BuildingFunctionPanel/m_btList/09");
+		Click(WND + "WndArmyUpgrade/btnExit");
+		Assert.True(RunUntil(() => GameObject.Find(WND + "WndArmyUpgrade") == null));
 	}
 
 	[Fact]

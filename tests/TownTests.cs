@@ -35,6 +35,10 @@ public class TownTests : GameTest
 		Assert.True(MainUI.Singleton.btnSkill.gameObject.activeSelf);
 		Assert.True(MainUI.Singleton.btnClan.gameObject.activeSelf);
 		Assert.False(MainUI.Singleton.btnArray.gameObject.activeSelf);
+		// the leaderboard: a blank window (no script or data for it), its exit closes it
+		Click(UI + "btnLeaderBoard");
+		Click("/Anchor/PanelUI 1 Window/WndLeaderboard/btnExit");
+		Assert.True(RunUntil(() => GameObject.Find("/Anchor/PanelUI 1 Window/WndLeaderboard") == null));
 	}
 
 	[Fact]

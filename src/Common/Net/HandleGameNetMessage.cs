@@ -59,6 +59,7 @@ public class HandleGameNetMessage : MonoBehaviour
 			go.AddComponent<ElmPowerEventParser>();
 			go.AddComponent<ElmPowerEventSender>();
 			go.AddComponent<PetMain>();
+			go.AddComponent<SacrificeData>();
 			go.AddComponent<TowerNetMsg>();
 			go.AddComponent<ResourceSpotNetMsg>();
 		}

@@ -10,6 +10,7 @@ public class WndSacrificeSub : WndBase
 
 	void Start()
 	{
+		Init();
 		UpdateDisplay(null);
 	}
 
