@@ -38,6 +38,10 @@ public class TownTests : GameTest
 		// the UI root's AutoScale fits the root's height to the 960x640 screen at the design width 800
 		Assert.Equal(533, GameObject.Find("/UI Root (2D)").GetComponent<UIRoot>().manualHeight);
 		Assert.Equal(-266, AutoScale.iBottom);
+		// the leaderboard: a blank window (no script or data for it), its exit closes it
+		Click(UI + "btnLeaderBoard");
+		Click("/Anchor/PanelUI 1 Window/WndLeaderboard/btnExit");
+		Assert.True(RunUntil(() => GameObject.Find("/Anchor/PanelUI 1 Window/WndLeaderboard") == null));
 	}
 
 	[Fact]

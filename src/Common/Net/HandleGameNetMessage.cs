@@ -60,6 +60,7 @@ public class HandleGameNetMessage : MonoBehaviour
 			go.AddComponent<ElmPowerEventParser>();
 			go.AddComponent<ElmPowerEventSender>();
 			go.AddComponent<PetMain>();
+			go.AddComponent<SacrificeData>();
 			go.AddComponent<TowerNetMsg>();
 			go.AddComponent<ResourceSpotNetMsg>();
 		}
