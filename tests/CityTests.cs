@@ -260,7 +260,6 @@ public class CityTests : GameTest
 	[Fact]
 	public void CityEventsFromTheServerShowInTheCityWithTheirPrompts()
 	{
-		GuidePrompt.RemoveAll();
 		EnterCity();
 		// the dwelling's event (1, a fire), the chest, the worker's and the fight's event, each with its prompt
 		Assert.Equal(BuildingMainState.eEvent, Building(15).mainState);
@@ -278,7 +277,6 @@ public class CityTests : GameTest
 	[Fact]
 	public void ClickingTheEventBuildingOrTheChestClaimsItsAward()
 	{
-		GuidePrompt.RemoveAll();
 		EnterCity();
 		Assert.True(RunUntil(() => Prompts().Length == 6));
 		Click(CITY + "BuildingList/15Minju");
