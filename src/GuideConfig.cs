@@ -94,11 +94,10 @@ public class GuideConfig
 			return;
 		}
 
-		ScenceMoveScript.MoveChildeToCenter(PathOf(info.buildingModel.transform), null);
+		//点击在移到中心之后 (提示先移除它的参数)
+		ScenceMoveScript.MoveChildeToCenter(PathOf(info.buildingModel.transform), delegate { if (bDirect) info.buildingModel.OnClick(); });
 
-		if (bDirect)
-			info.buildingModel.OnClick();
-		else
+		if (!bDirect)
 			Arrow(info.buildingModel.gameObject);
 	}
 
@@ -361,7 +360,7 @@ public class GuideConfig
 		if (treasure == null)
 			Toast.Show("暂时没有宝箱事件");
 		else if (bDirect)
-			treasure.SendMessage("OnClick");
+			ScenceMoveScript.MoveChildeToCenter(PathOf(treasure.transform), delegate { if (treasure != null) treasure.SendMessage("OnClick"); });
 		else
 			Arrow(treasure.gameObject);
 	}
@@ -383,7 +382,6 @@ public class GuideConfig
 		}
 
 		EventNetMsg.SendApplyEventAward(idx, 0, (int)ENUM_EventType.EVENT_FIGHT);
-		GuidePrompt.RefreshPrompt(GuidePrompt.CaptionFightEvent, idx);
 	}
 
 	//param: 有事件的工人 (Worker), null 为任意
@@ -409,8 +407,6 @@ public class GuideConfig
 		}
 
 		EventNetMsg.SendApplyEventAward(worker.iEventID, 0, (int)ENUM_EventType.EVENT_WORKER);
-		GuidePrompt.RefreshPrompt(GuidePrompt.CaptionWorkerEvent, worker);
-		worker.iEventID = 0;
 	}
 
 	#endregion

@@ -298,6 +298,30 @@ public class CityTests : GameTest
 	}
 
 	[Fact]
+	public void EachEventPromptClaimsItsEventWithNoException()
+	{
+		EnterCity();
+		var log = new System.Collections.Generic.List<string>();
+		Debug.s_onLog = log.Add;
+		try
+		{
+			// the building and the chest are clicked once the city has moved them to the centre
+			foreach (string caption in new[] { "建筑事件", "宝箱事件", "工人事件", "战斗事件" })
+			{
+				int iLeft = EventNetMsg.m_EventList.Count - 1;
+				Assert.True(RunUntil(() => Prompts().Any(t => t.Contains(caption))), "no prompt " + caption);
+				GameObject.Find("Anchor/PanelUI/PROMPTLIST").GetComponentsInChildren<GuidePrompt>().First(p => p.lbTip.text.Contains(caption)).SendMessage("OnClick");
+				Assert.True(RunUntil(() => EventNetMsg.m_EventList.Count == iLeft && !Prompts().Any(t => t.Contains(caption))), "not claimed: " + caption);
+			}
+			Assert.Equal(1800, Master.iGold);
+			Assert.Equal(BuildingMainState.eFree, Building(15).mainState);
+			Assert.Null(EventWorker());
+			Assert.DoesNotContain(log, l => l.StartsWith("[exception]"));
+		}
+		finally { Debug.s_onLog = null; }
+	}
+
+	[Fact]
 	public void ATimedOutEventIsRemoved()
 	{
 		EnterCity();
