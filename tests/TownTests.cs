@@ -113,6 +113,27 @@ public class TownTests : GameTest
 	}
 
 	[Fact]
+	public void ALordPastGradeSixFindsTheDealerWhenHeEntersAgain()
+	{
+		InTown();
+		// the enter data's black market asks for the dealer: at grade 5 he does not come
+		Assert.Null(GameObject.Find("/PanelGame/City/ProfiteerModel"));
+		ReplyScript.Message master = StandInServers.Game.Script.Replies[((uint)CMD_GAME.MAIN_G_ENTER_ENV, 0u)].First(m => m.Sub == (uint)CMD_GAME.SUB_G_MASTER_INFO);
+		CMD_G_MasterData data = Converter.Bytes2Struct<CMD_G_MasterData>(master.Data);
+		data.iGrade = 7;
+		master.Data = Converter.StructToBytes(data);
+		Click("MainUI/Button - Setting");
+		Click("WndSetting/m_btSwitchAccount");
+		Type("AccountLoginPanel/m_inputPassword", "123456");
+		Click("AccountLoginPanel/m_btLogin");
+		Click("ServerListPanel/m_goGrid/Server0");
+		Click("/PanelGame/City/ProfiteerModel");
+		Assert.Equal(7, TownMain.GetMasterInfo().iGrade);
+		BlackShop black = WaitFor("/Anchor/PanelUI 1 Window/WndBlack").GetComponent<BlackShop>();
+		Assert.True(RunUntil(() => black.goGoods.transform.childCount == 2));
+	}
+
+	[Fact]
 	public void BattleStatusListsWhereTheLordsAttributesComeFrom()
 	{
 		InTown();

@@ -14,9 +14,13 @@ public class NPCRole : MonoBehaviour
 		{ "ProfiteerModel", "WndBlack" },
 	};
 
+	static readonly List<string> listAsked = new List<string>();	//城镇建好前要出现的 NPC
+
 	public static void Born(string strName)
 	{
 		GameObject city = GameObject.Find(strRoot);
+		if (city == null && !listAsked.Contains(strName))
+			listAsked.Add(strName);
 		if (city == null || city.transform.Find(strName) != null)
 			return;
 
@@ -26,6 +30,16 @@ public class NPCRole : MonoBehaviour
 		UISprite sp = NGUITools.AddWidget<UISprite>(go);
 		sp.spriteName = "npc_" + strName;
 		NGUITools.AddWidgetCollider(go);
+	}
+
+	//进入城镇: 之前要出现而功能已开放的 NPC 出现
+	public static void BornAsked()
+	{
+		foreach (string strName in listAsked)
+		{
+			if (MainUI.GetFunc((MainUI.FUNC)System.Enum.Parse(typeof(MainUI.FUNC), strName)))
+				Born(strName);
+		}
 	}
 
 	void OnClick()

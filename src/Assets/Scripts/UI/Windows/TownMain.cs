@@ -79,10 +79,8 @@ public class TownMain
 		foreach (G_FunctionOpen row in ScriptInfo.Table<G_FunctionOpen>())
 		{
 			if (row.iOpenGrade > MasterInfo.iGrade)
-			{
 				PlayerData.MyData[PlayerData.FUNC, row.iType] = new CMD_G_FunctionOpen { iGrade = row.iOpenGrade, iType = row.iType };
-				MainUI.SetFunc((MainUI.FUNC)row.iType, false);
-			}
+			MainUI.SetFunc((MainUI.FUNC)row.iType, row.iOpenGrade <= MasterInfo.iGrade);	//换账号后也按新领主的等级
 		}
 		MainUI.UpdateLayout();
 	}
@@ -95,6 +93,7 @@ public class TownMain
 		AudioMain.PlayMusicAudio(AudioMain.MUSIC_BGM_TOWN, true);
 		MasterData.Status = MasterData.MasterStatus.STAT_TOWN;
 		InitFuncOpen();
+		NPCRole.BornAsked();
 		Toast.Dequeue();
 		PopupWnd.Dequeue();
 		// 任务列表: 进入前收到的任务
