@@ -89,6 +89,11 @@ public class DailyTests : AreaTest
 		Assert.Equal("1500", GameObject.Find("Anchor/PanelUI/MainUI/m_lbGold").GetComponent<UILabel>().text);
 		// the answer carries the lord's amounts after the reward: his food and rank xp stay
 		Assert.Equal(new[] { 500, 30 }, new[] { TownMain.GetMasterInfo().iFood, TownMain.GetMasterInfo().iRankXp });
+		// then the activity's level 2 (the README's order): its answer carries the amounts after both
+		Click(W + "WndDaily/GOCheck/Button1");
+		Window<MasterActive>("WndActive").btnGets[1].SendMessage("OnClick");
+		Assert.True(RunUntil(() => GameObject.Find("Anchor/PanelUI/MainUI/m_lbGold").GetComponent<UILabel>().text == "1800"));
+		Assert.Equal(new[] { 700, 90 }, new[] { TownMain.GetMasterInfo().iFood, TownMain.GetMasterInfo().iStamina });
 	}
 
 	[Fact]

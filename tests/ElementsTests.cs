@@ -141,9 +141,15 @@ public class ElementsTests : GameTest
 		Assert.True(Icon("goLock/ItemSlot1") == null && !Slot("pnElms/ElmSlot1001").isLock);
 		Click(WND + "btnEatAll");
 		Assert.Equal("吞噬者：[0090FF]大地纹章[-] Lv1\n吞噬2个纹章或微粒\n获得经验：[00FF00]25[-]", Text("DlgElmEatPreview/lbInfo"));
+		Click("DlgElmEatPreview/btnCancel");
+		// locked again (the README's run): eat all leaves it in its slot, locked and shown in the lock slot
+		UICamera.Drag(GameObject.Find(WND + "pnElms/ElmSlot1001"), GameObject.Find(WND + "goLock/ItemSlot1"));
+		Click(WND + "btnEatAll");
 		Click("DlgElmEatPreview/btnOK");
-		Assert.Equal(10001u, Sent(CMD_GAME.SUB_G_EAT_ALLELM).As<CMD_G_EatAllElm>().dwUserID);
+		CMD_G_EatAllElm all = Sent(CMD_GAME.SUB_G_EAT_ALLELM).As<CMD_G_EatAllElm>();
+		Assert.Equal((10001u, 1001), (all.dwUserID, all.arrayLock[0]));
 		Assert.True(RunUntil(() => Icon("pnElms/ElmSlot1003") == null));
+		Assert.True(Icon("pnElms/ElmSlot1001") == "it_9001" && Slot("pnElms/ElmSlot1001").isLock && Icon("goLock/ItemSlot1") == "it_9001");
 		// nothing left to eat; the server's failure code
 		Click("DlgElmEatResult/btnOK");
 		Click(WND + "btnEatAll");
@@ -151,6 +157,15 @@ public class ElementsTests : GameTest
 		StandInServers.Game.Push((uint)CMD_GAME.MAIN_G_ELEMENT_POWER, (uint)CMD_GAME.SUB_G_EAT_ELM_FAIL,
 			Converter.StructToBytes(new CMD_G_EatElmFail { enFail = ENUM_UseItemFail.EUI_ELM_NO_EAT }));
 		Assert.True(Toasted("背包中没有可以键吞噬的纹章"));
+
+		// a sort sends the whole bag: the lock stays on slot 1001, the lock slot shows the element now there
+		Click(WND + "btnSort");
+		Assert.True(RunUntil(() => Icon("goLock/ItemSlot1") == "it_9002"));
+		Assert.True(Icon("pnElms/ElmSlot1001") == "it_9002" && Slot("pnElms/ElmSlot1001").isLock);
+		// a whole bag without slot 1001: the lock slot is empty
+		StandInServers.Game.Push((uint)CMD_GAME.MAIN_G_ELEMENT_POWER, (uint)CMD_GAME.SUB_G_ELMPOWER_INFO,
+			Converter.StructToBytes(new CMD_G_ItemData { key = 22, iID = 9001, iCount = 1, iIndex = 1002 }));
+		Assert.True(RunUntil(() => Icon("goLock/ItemSlot1") == null));
 	}
 
 	[Fact]

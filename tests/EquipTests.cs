@@ -28,9 +28,6 @@ public class EquipTests : AreaTest
 		Assert.Equal(new[] { 10001, 2 }, Sent(CMD_GAME.MAIN_G_DAILY_EVENT, CMD_GAME.SUB_G_DAILY_REWARD_REQUEST));
 		Assert.True(RunUntil(() => wnd.goMarks[1].activeSelf));
 		Assert.False(wnd.btnGets[1].gameObject.activeSelf);
-		// the answer carries the lord's amounts with the reward added
-		CMD_G_MasterData master = TownMain.GetMasterInfo();
-		Assert.Equal(new[] { 1300, 700, 90 }, new[] { master.iGold, master.iFood, master.iStamina });
 	}
 
 	static void OpenSmithy(int iTab)
