@@ -82,7 +82,11 @@ public class ElmSlot : ItemSlot
 
 		// 锁定槽显示它所锁的背包槽现在的纹章 (整理等整包刷新之后), 背包槽空了就空着
 		ElmWndPower wnd = MasterWnd.GetInstance<ElmWndPower>();
-		foreach (ElmSlot slot in wnd == null ? new ElmSlot[0] : wnd.goLock.GetComponentsInChildren<ElmSlot>())
+		if (wnd == null)
+		{
+			return;
+		}
+		foreach (ElmSlot slot in wnd.goLock.GetComponentsInChildren<ElmSlot>())
 		{
 			System.ValueType value;
 			if (slot.Obj != null && PlayerData.MyData.GetDict((int)CMD_GAME.SUB_G_ELM).TryGetValue(slot.Obj.Data.iIndex, out value))
