@@ -125,6 +125,7 @@ public struct CMD_G_ResSpotInfo
 
 	public CMD_G_ResSpotInfo(int iScence, int iSpot)
 	{
+		this = new CMD_G_ResSpotInfo();
 		iScenceID = iScence;
 		iSpotID = iSpot;
 		cVictorySign = new byte[64];
