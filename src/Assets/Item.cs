@@ -117,7 +117,7 @@ public class Item : BaseObj
 		}
 
 		G_ItemBase otherBase = other.Base;
-		if ((otherBase.iTID != 9 && otherBase.iTID != 10) || otherBase.iQuality > Base.iQuality)
+		if ((otherBase.iTID != 9 && otherBase.iTID != 10) || (otherBase.iTID == 9 && otherBase.iQuality > Base.iQuality))
 		{
 			return false;
 		}
