@@ -142,6 +142,14 @@ public class TeamTests : GameTest
 		Click("PopupButtons/3");
 		Assert.True(RunUntil(() => room.mUserInfoList[2].Obj == null));
 		Assert.Equal(10003u, Last(CMD_GAME.SUB_G_TEAMDUPLICATE_LEAVE).As<CMD_G_TeamDuplicateLeave>().dwDstID);
+		// the member's leave told again changes nothing
+		List<string> log = new List<string>();
+		Debug.s_onLog = log.Add;
+		ChatTests.Push(CMD_GAME.MAIN_G_TEAM_DUPLICATE, CMD_GAME.SUB_G_TEAMDUPLICATE_LEAVEINFO, new CMD_G_TeamDuplicateLeave { dwUserID = 10001, dwDstID = 10003 });
+		RunUntil(() => false, 10);
+		Debug.s_onLog = null;
+		Assert.DoesNotContain(log, l => l.StartsWith("[exception]"));
+		Assert.Equal(2, TeamDuplicateData.mTeamRoomData.GetTeamUserNum());
 		room.mButtonBattle.SendMessage("OnClick");
 		Assert.True(RunUntil(() => ToastText() == "至少3个人才能开始战斗"));
 
