@@ -102,7 +102,7 @@ public class Unit : MonoBehaviour , System.IComparable
         }
         else
         {
-            if (NGUITools.FindInParents<BaseTip>(
+            if (UICamera.lastHit.collider == null || NGUITools.FindInParents<BaseTip>(
                 UICamera.lastHit.collider.gameObject) == null)
                 BaseTip.Hide(goTemp);
         }
