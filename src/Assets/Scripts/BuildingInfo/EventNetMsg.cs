@@ -100,6 +100,8 @@ public class EventNetMsg : EventParser
 				if (goEvent == null)
 					break;
 				Worker wk = WorkerMain.StartWork(null, 0, 1, E_WorkerMainState.eCreateBuild, E_GoToWorkType.eNomal);
+				if (wk == null)
+					break;
 				wk.iEventID = ev.iIndex;
 				GuidePrompt.PromptWorkerEvent(wk);
 				break;
