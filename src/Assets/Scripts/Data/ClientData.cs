@@ -135,6 +135,8 @@ public class ClientData
         {
             if (val is T)
                 return (T)val;
+            if (mTiming && val is TimingData && ((TimingData)val).data is T)
+                return (T)((TimingData)val).data;
         }
         return new T();
     }
@@ -176,7 +178,7 @@ public class ClientData
         bool valid = true;
 
         object objVal;
-        if( mTiming && mDictData.TryGetValue( dataID, out objVal ) && objVal != null)
+        if( mTiming && mDictData.TryGetValue( dataID, out objVal ) && objVal is TimingData)
         {
             TimingData data = (TimingData)objVal;
             valid = data.time + this.mValidTime > Time.time;
