@@ -251,5 +251,8 @@ public class ClanTests : GameTest
 		Receive(CMD_GAME.SUB_G_FIGHTTEAM_SUMMON_BOSS_INFO, new CMD_G_FightTeamHelpSummonInfo { dwUserID = 20002, iBossIndex = 1, dwHelpSummonID = new uint[3] });
 		Assert.True(Toasted("战队BOSS已经被召唤"));
 		Assert.Equal(20002u, ClanData.MyData.GetData<CMD_G_FightTeamHelpSummonInfo>(ClanData.Key.BOSS_INFO).dwUserID);
+		// a helper's failure shows the server's reason
+		Receive(CMD_GAME.SUB_G_FIGHTTEAM_HELP_SUMMON_INFO, new CMD_G_FightTeamHelpSummonInfo { dwUserID = 20003, iErrorID = (int)ENUM_FightTeamFail.FT_SUMMON_MAX, dwHelpSummonID = new uint[] { 20002, 0, 0 } });
+		Assert.True(Toasted("协助人满"));
 	}
 }

@@ -668,7 +668,7 @@ public class ClanEventParser : EventParser {
             }
             else
             {
-                Toast.Show(GSTR.dictClanErrorTxt[(ENUM_FightTeamFail)ret.iErrorID], null, "DynamicPrefabs/UIToast/Toast");
+                Toast.Show(GSTR.dictClanErrorTxt[FTFail], null, "DynamicPrefabs/UIToast/Toast");
             }
         }
     }
