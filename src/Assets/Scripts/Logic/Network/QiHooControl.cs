@@ -79,7 +79,20 @@ public class QiHooControl  :SdkControl
     }
     static string PackJsonString(string name, string value)
     {
-        return "\"" + name + "\":" + "\"" + value + "\"";
+        return "\"" + name + "\":" + "\"" + EscapeJsonValue(value) + "\"";
+    }
+
+    static string EscapeJsonValue(string value)
+    {
+        if (value == null) return string.Empty;
+        StringBuilder sb = new StringBuilder(value.Length);
+        foreach (char c in value)
+        {
+            if (c == '"' || c == '\\') sb.Append('\\').Append(c);
+            else if (c < ' ') sb.Append("\\u").Append(((int)c).ToString("x4"));
+            else sb.Append(c);
+        }
+        return sb.ToString();
     }
 
     public static void Test()
