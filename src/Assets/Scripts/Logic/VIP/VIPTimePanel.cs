@@ -101,7 +101,7 @@ public class VIPTimePanel : MasterWnd
         else
         {
             //购买新的vip
-            VIPNetMsg.SendVIPRequest(VIPData.GetGrade());
+            VIPNetMsg.SendVIPRequest(m_iToBuyGrade);
         }
     }
 
