@@ -1303,7 +1303,8 @@ public class MasterData : MonoBehaviour
         CalcArmyFinalBattleStatus(dictAttrValue, ref info);
 
         int iRes = CalcFightingPower(dictAttrValue);
-        iRes += CalcAllElmMarrowFightingPower(ElmWndPower.UnitID2FlagID(info.iArmyID));
+        if (info.iArmyID <= (int)LevelManager.LevelUnitType.PLAYER)
+            iRes += CalcAllElmMarrowFightingPower(ElmWndPower.UnitID2FlagID(info.iArmyID));
         return iRes;
     }
 
