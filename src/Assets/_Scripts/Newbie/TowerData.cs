@@ -399,7 +399,7 @@ public class TowerCheckpointData
 			}
 		}
 		else{ // iSide < 0
-			for(int i = iSide; i > 0; i--)
+			for(int i = iSide; i < 0; i++)
 			{
 				if(cpData.m_preCPData == null)
 					break ;
