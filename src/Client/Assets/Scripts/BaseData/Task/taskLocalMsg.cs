@@ -458,7 +458,8 @@ public class TaskLocalMsg : MonoBehaviour {
         }
         else
         {
-            iTargetIndex = smithyInfo.iType;
+            List<CMD_G_ItemData> itemList = new List<CMD_G_ItemData>();
+            if (MasterItem.SearchItemData(smithyInfo.iType, itemList) > 0) iTargetIndex = itemList[0].iIndex;
         }
         if (iTargetIndex == 0)
         {
