@@ -76,7 +76,7 @@ public static class GlobalMethod
 
     public static long CombineInt32(int high, int low)
     {
-        long val = (((long)high) << 32) + low;
+        long val = (((long)high) << 32) | (uint)low;
         return val;
     }
 
