@@ -141,7 +141,7 @@ public class MarketEventParser : EventParser {
 
     void SUB_G_SHOPPING_INFO(CMD_Net_Mes nm) {
         MasterMessage.Parse(CMD_GAME.MAIN_G_ENTER_ENV, CMD_GAME.SUB_G_SHOPPING_INFO, nm);
-        MasterWnd.UpdateDisplay<MasterMall>(PlayerData.GlobalData.GetDict((long)MConst.PtrID.ShopNormal));
+        MasterWnd.UpdateDisplay<MasterShop>(PlayerData.GlobalData.GetDict((long)MConst.PtrID.ShopNormal));
     }
 
     void SUB_G_SHOPPING_MALL_INFO(CMD_Net_Mes nm) {

@@ -180,5 +180,14 @@ public class EquipTests : AreaTest
 		Assert.True(Toasted("背包已满！"));
 		Push(CMD_GAME.MAIN_G_MARKET_EVENT_CITY, CMD_GAME.SUB_G_MARKET_DATA_ERROR);
 		Assert.True(Toasted("数据错误"));
+
+		// the shop's list, pushed while the mall is open, leaves the mall's goods
+		Click(W + "WndShop/ShopFrame/Button1");
+		mall = Window<MasterMall>("WndMall");
+		Assert.True(RunUntil(() => Goods(mall).Length == 2));
+		string[] mallGoods = Goods(mall);
+		Push(CMD_GAME.MAIN_G_MARKET_EVENT_CITY, CMD_GAME.SUB_G_SHOPPING_INFO, new CMD_G_MarketGoodsInfo { iGoodsID = 6202, iMarketType = 1, iNum = 3 });
+		Assert.True(RunUntil(() => PlayerData.GlobalData.GetData<CMD_G_ItemData>(PlayerData.G_SHOP, 6202).iCount == 3));
+		Assert.Equal(mallGoods, Goods(mall));
 	}
 }
