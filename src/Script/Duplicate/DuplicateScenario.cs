@@ -284,7 +284,7 @@ public class DuplicateScenario : WndBase
         EnemyInit();
         labelSceneName.text = DuplicateWorldMap.GetTitle(DuplicateWorldMap.entryWorldSceneID, -1);
         int num = 0;
-        for (int i = 0; i <= sceneNum; i++)
+        for (int i = 0; i < sceneNum; i++)
         {
             G_FightingScene gametable = new G_FightingScene();
             ScriptInfo.GetFightingScene(DuplicateWorldMap.entryWorldSceneID + 1, i + 1, difficulty[DuplicateWorldMap.entryWorldSceneID][i], ref gametable);
@@ -534,12 +534,12 @@ public class DuplicateScenario : WndBase
     {
         int flag = 1;
 
-        if (worldID < 0 || worldID > 6)
+        if (worldID < 0 || worldID >= m_SceneSelectID.Length)
         {
             Debug.LogError("副本引导错误，世界场景ID = " + worldID);
             return -1;
         }
-        if (sceneID < 0 || sceneID > 40)
+        if (sceneID < 0 || sceneID >= 40)
         {
             Debug.LogError("副本引导错误，子场景ID = " + sceneID);
             return -2;
@@ -577,6 +577,10 @@ public class DuplicateScenario : WndBase
                 continue;
             }
             List<SubTaskInfo> list = item.Value.subTaskList;
+            if (list == null)
+            {
+                continue;
+            }
             foreach (SubTaskInfo sub in list)
             {
                 if (sub.iType != 2000)
