@@ -103,7 +103,7 @@ public class DropType : MonoBehaviour
 
                         GlobalMethod.RegistObjectMessage(mGoItemType[2 + validCount], gameObject, "DropItemList", UIButtonMessage.Trigger.OnClick);
                         validCount++;
-                        if (validCount > 2)
+                        if (validCount >= 2)
                         {
                             break;
                         }
