@@ -101,6 +101,10 @@ public class ActivitiesTests : GameTest
 		Assert.Equal(1, Sent(CMD_GAME.SUB_G_TURNTABLE_DRAW).As<CMD_G_TurntableDrawRequest>().iTurntableID);
 		// the wheel stops on the server's reward (index 2: 20 diamonds); the next draw costs 100 + 50
 		Assert.True(Toasted("恭喜获得 钻石x20"));
+		LotteryActivitiesPanel lottery = WaitFor("TurntablePanel/lottery").GetComponent<LotteryActivitiesPanel>();
+		float a = lottery.trPointer.localEulerAngles.z * Mathf.PI / 180;
+		Vector3 to = new Vector3(-Mathf.Sin(a), Mathf.Cos(a), 0) * 150;
+		Assert.Equal("钻石x20", lottery.GetComponentsInChildren<UILabel>().OrderBy(l => (l.transform.localPosition - to).magnitude).First().text);
 		Assert.Equal("花费：金币x150 ", Text(LOTTERY + "lbCost"));
 		Assert.Equal("剩余次数：2", Text(LOTTERY + "lbLeft"));
 		Assert.Equal("900", Text("MainUI/m_lbGold"));

@@ -79,7 +79,7 @@ public class LotteryActivitiesPanel : MonoBehaviour
 
 		ms_instance.m_bRunning = true;
 		ms_instance.m_fRunTime = RUN_TIME;
-		ms_instance.m_fAngleTo = -(360f * RUN_ROUND + ms_instance.m_data.GetRewardIndex() * 360f / MAX_REWARD_NUM);
+		ms_instance.m_fAngleTo = -(360f * RUN_ROUND - ms_instance.m_data.GetRewardIndex() * 360f / MAX_REWARD_NUM);
 	}
 
 	/// <summary>
