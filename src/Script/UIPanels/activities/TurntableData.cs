@@ -193,7 +193,7 @@ public class TurntableData
         m_strTurntableBroadcast = m_strTurntableBroadcast + str +"\n";
         if (m_strTurntableBroadcast.Length > 1024 * 10)
         {
-            m_strTurntableBroadcast = m_strTurntableBroadcast.TrimStart('\n');
+            m_strTurntableBroadcast = m_strTurntableBroadcast.Substring(m_strTurntableBroadcast.IndexOf('\n') + 1);
         }
 
         return str;
