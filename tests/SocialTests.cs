@@ -127,6 +127,10 @@ public class SocialTests : GameTest
 		Assert.True(RunUntil(() => Rows().Length == 0));
 		Assert.Equal(0u, LastSent(CMD_GAME.SUB_G_FRIEND_REJECT).dwF_UID);
 		Assert.Null(GameObject.Find("MainUI/btnFriend/lbTip"));
+		// two asking under one name are both listed
+		ChatTests.Push(CMD_GAME.MAIN_G_FRIEND_EVENT, CMD_GAME.SUB_G_FRIEND_REQUEST, Friend(20005, "铁壁"));
+		ChatTests.Push(CMD_GAME.MAIN_G_FRIEND_EVENT, CMD_GAME.SUB_G_FRIEND_REQUEST, Friend(20006, "铁壁"));
+		Assert.True(RunUntil(() => Rows().Length == 2));
 		Click(WND + "mButtonsUp/0");
 		Assert.True(RunUntil(() => Rows().Contains("20004")));
 	}

@@ -432,14 +432,16 @@ public class WndSocial : SocialWnd
 		//防止传入的是一个空列表
 		if (idToNames.Count <= 0)
 			return new List<uint>();
-		Dictionary<string, uint> nameToIDs = new Dictionary<string, uint>();
+		Dictionary<string, List<uint>> nameToIDs = new Dictionary<string, List<uint>>();
 		foreach (KeyValuePair<uint, string> data in idToNames)
 		{
-			nameToIDs[data.Value] = data.Key;
+			if (!nameToIDs.ContainsKey(data.Value))
+				nameToIDs[data.Value] = new List<uint>();
+			nameToIDs[data.Value].Add(data.Key);
 		}
 		string[] strings = new string[nameToIDs.Count];
 		int curIndex = 0;
-		foreach (KeyValuePair<string, uint> data in nameToIDs)
+		foreach (KeyValuePair<string, List<uint>> data in nameToIDs)
 		{
 			strings[curIndex] = data.Key;
 			++curIndex;
@@ -448,7 +450,7 @@ public class WndSocial : SocialWnd
 		List<uint> returnList = new List<uint>();
 		foreach (var str in strings)
 		{
-			returnList.Add(nameToIDs[str]);
+			returnList.AddRange(nameToIDs[str]);
 		}
 		return returnList;
 	}
