@@ -207,6 +207,7 @@ public class BattleScript : MonoBehaviour
 		this.m_RightUnits = Converter.Bytes2Struct<CMD_G_MonsterInfo>(CLZMA.Decompress(binaryReader.ReadBytes(srcSize), string.Empty, null));
 		srcSize = binaryReader.ReadInt32();
 		this.m_FightSave = Converter.Bytes2Structs<CMD_G_FightingSave>(CLZMA.Decompress(binaryReader.ReadBytes(srcSize), string.Empty, null), 0);
+		binaryReader.Close();
 	}
 
 	public void LoadScript()
