@@ -66,9 +66,3 @@ namespace LitJson
 		}
 	}
 }
-
-namespace LITJson
-{
-	// SDKControl.cs imports the library under this older name of the same copy; its types are those of LitJson.
-	internal static class Alias { }
-}

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Linq;
 using System;
-using LITJson;
+using LitJson;
 using System.Text;
 
 /// <summary>
