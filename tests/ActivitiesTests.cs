@@ -102,8 +102,8 @@ public class ActivitiesTests : GameTest
 		// the wheel stops on the server's reward (index 2: 20 diamonds); the next draw costs 100 + 50
 		Assert.True(Toasted("恭喜获得 钻石x20"));
 		LotteryActivitiesPanel lottery = WaitFor("TurntablePanel/lottery").GetComponent<LotteryActivitiesPanel>();
-		float a = lottery.trPointer.localEulerAngles.z * Mathf.PI / 180;
-		Vector3 to = new Vector3(-Mathf.Sin(a), Mathf.Cos(a), 0) * 150;
+		float angle = lottery.trPointer.localEulerAngles.z * Mathf.PI / 180;
+		Vector3 to = new Vector3(-Mathf.Sin(angle), Mathf.Cos(angle), 0) * 150;
 		Assert.Equal("钻石x20", lottery.GetComponentsInChildren<UILabel>().OrderBy(l => (l.transform.localPosition - to).magnitude).First().text);
 		Assert.Equal("花费：金币x150 ", Text(LOTTERY + "lbCost"));
 		Assert.Equal("剩余次数：2", Text(LOTTERY + "lbLeft"));
