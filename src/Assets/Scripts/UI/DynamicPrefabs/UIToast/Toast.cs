@@ -91,8 +91,8 @@ public class Toast : MonoBehaviour
 			string[] fields = strParam.Split(FIELD_SPLIT);
 			if (fields.Length == 5 && fields[0] == "icon")
 			{
-				UIAtlas atlas = Resources.Load(fields[1], typeof(UIAtlas)) as UIAtlas;
-				UISprite sp = NGUITools.AddSprite(gameObject, atlas, fields[2]);
+				UISprite sp = NGUITools.AddSprite(gameObject, null, fields[2]);
+				AssetBundleLoader.LoadAtlas(fields[1], sp);
 				sp.cachedTransform.localPosition = new Vector3(float.Parse(fields[3]), float.Parse(fields[4]), 0);
 			}
 			else
