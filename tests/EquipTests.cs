@@ -88,6 +88,10 @@ public class EquipTests : AreaTest
 			Forge = new[] { new CMD_G_Forge { iAID = 16, fValue = 12 }, new CMD_G_Forge { iAID = 18, fValue = 8 } } });
 		Assert.True(RunUntil(() => wnd.lbForge.text == "攻击 +12\n力量 +8\n"));
 		Assert.Equal("", wnd.lbTempForge.text);
+		// health percent reads in hundredths, as the lord's detail tab shows it
+		Push(CMD_GAME.MAIN_G_MASTER_EVENT_CITY, CMD_GAME.SUB_G_FORGE_EQUIP_SUC, new CMD_G_ForgeEquipSuc { key = 7001, confirmFlag = ENUM_ForgeEquipConfirm.EFEC_REPLACE,
+			Forge = new[] { new CMD_G_Forge { iAID = 14, fValue = 0.05f }, new CMD_G_Forge() } });
+		Assert.True(RunUntil(() => wnd.lbForge.text == "生命 +5\n"));
 		// a new result not replaced: leaving asks, and confirming drops it
 		Push(CMD_GAME.MAIN_G_MASTER_EVENT_CITY, CMD_GAME.SUB_G_FORGE_EQUIP_SUC, new CMD_G_ForgeEquipSuc { key = 7001, confirmFlag = ENUM_ForgeEquipConfirm.EFEC_TEMP_SUCCESS,
 			Forge = new[] { new CMD_G_Forge { iAID = 17, fValue = 5 }, new CMD_G_Forge() } });

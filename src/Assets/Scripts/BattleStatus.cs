@@ -271,13 +271,13 @@ public class BattleStatus : BaseWnd
 
         switch (iAID)
         {
-            case 14:
             case (int)AttrType.HitRate:
             case (int)AttrType.DodgeRate:
             case (int)AttrType.CritRate:
             case (int)AttrType.Resilient:
                 multi = 1000;
                 break;
+            case 14:
             case (int)AttrType.DmgIncPercent:
             case (int)AttrType.DmgDecPercent:
                 multi = 100;
