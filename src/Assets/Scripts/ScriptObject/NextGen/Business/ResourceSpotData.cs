@@ -751,7 +751,6 @@ public class ResourceSpotData
             SetSpotFalse(true);
         }
 
-        m_eStatus = ENUM_SpotActivityStatus.eOpen;
         foreach (var item in data)
         {
             ResourceSpotData spotActive = ResourceSpotData.GetSpotData(item.iSceneID, item.iSpot);
@@ -765,6 +764,7 @@ public class ResourceSpotData
                     + ": spotid = " + item.iSpot);
             }
         }
+        m_eStatus = ENUM_SpotActivityStatus.eOpen;
     }
     /// <summary>
     /// 设置活动关闭状态
